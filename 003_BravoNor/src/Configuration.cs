@@ -24,7 +24,9 @@ namespace BravoNor
             Webservice,
             IxmeTia,
             WebConfig,
-            FileImport
+            FileImport,
+            ZTApps,
+            System
         }
 
         private const string CONFIG_TABLE_NAME = "CONFIGURATION";
@@ -56,7 +58,7 @@ namespace BravoNor
             // Every typed getter throws FormatException when the stored text does not parse,
             // rather than returning a default.
             int val;
-            if (ParseHelper.TryParse<int>(GetValue(section, key), out val))
+            if (ParseHelper.TryParse(GetValue(section, key), out val))
             {
                 return val;
             }
@@ -75,7 +77,7 @@ namespace BravoNor
         public static long GetValueAsLong(SectionDef section, ParamDef key)
         {
             long val;
-            if (ParseHelper.TryParse<long>(GetValue(section, key), out val))
+            if (ParseHelper.TryParse(GetValue(section, key), out val))
             {
                 return val;
             }
@@ -94,7 +96,7 @@ namespace BravoNor
         public static DateTime GetValueAsDateTime(SectionDef section, ParamDef key)
         {
             DateTime val;
-            if (ParseHelper.TryParse<DateTime>(GetValue(section, key), out val))
+            if (ParseHelper.TryParse(GetValue(section, key), out val))
             {
                 return val;
             }
@@ -139,7 +141,7 @@ namespace BravoNor
         public static decimal GetValueAsDecimal(SectionDef section, ParamDef key)
         {
             decimal val;
-            if (ParseHelper.TryParse<decimal>(GetValue(section, key), out val))
+            if (ParseHelper.TryParse(GetValue(section, key), out val))
             {
                 return val;
             }
@@ -158,7 +160,7 @@ namespace BravoNor
         public static bool GetValueAsBool(SectionDef section, ParamDef key)
         {
             bool val;
-            if (ParseHelper.TryParse<bool>(GetValue(section, key), out val))
+            if (ParseHelper.TryParse(GetValue(section, key), out val))
             {
                 return val;
             }
@@ -177,7 +179,7 @@ namespace BravoNor
         public static float GetValueAsFloat(SectionDef section, ParamDef key)
         {
             float val;
-            if (ParseHelper.TryParse<float>(GetValue(section, key), out val))
+            if (ParseHelper.TryParse(GetValue(section, key), out val))
             {
                 return val;
             }
@@ -528,7 +530,7 @@ namespace BravoNor
         public static bool ImportParametersFromFile()
         {
 
-            FileInfo paramsFile = new FileInfo(ConstantValues.Cvd.PARAMS_IMPORT_FILE);
+            FileInfo paramsFile = new FileInfo(CommonUtilities.ConstantValues.Cvd.PARAMS_IMPORT_FILE);
 
             if (!paramsFile.Exists)
             {

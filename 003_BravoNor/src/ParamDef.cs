@@ -158,5 +158,12 @@ namespace BravoNor
         StartupDelay,
         MessageFreezeTimeout,
         ValnotiaCardsSupport,
+        TransactionsThreadTimingIntervalSecIco,
+        Version,
+        WS_TerminalUnitMedida,
+        WS_subcompañia,
+        WS_sujetos,
+        ApplicationLauncherAutoPowerOffDelay,
+        C_SL_GROUP_FG_COLOR,
     }
 }

@@ -198,15 +198,15 @@ namespace BravoNor
             {
                 case ParameterType.Boolean :
                     {
-                        return SQLiteDBType.Bool;
+                        return SQLiteDBType.Boolean;
                     }
                 case ParameterType.Enumerated :
                     {
-                        return SQLiteDBType.String;
+                        return SQLiteDBType.Varchar;
                     }
                 case ParameterType.List :
                     {
-                        return SQLiteDBType.String;
+                        return SQLiteDBType.Varchar;
                     }
                 case ParameterType.Integer :
                     {
@@ -214,15 +214,15 @@ namespace BravoNor
                     }
                 case ParameterType.String :
                     {
-                        return SQLiteDBType.String;
+                        return SQLiteDBType.Varchar;
                     }
                 case ParameterType.CryptedString :
                     {
-                        return SQLiteDBType.String;
+                        return SQLiteDBType.Varchar;
                     }
                 default :
                     {
-                        return SQLiteDBType.String;
+                        return SQLiteDBType.Varchar;
                     }
             }
         }

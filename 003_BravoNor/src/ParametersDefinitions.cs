@@ -71,6 +71,11 @@ namespace BravoNor
             Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.PushTransactionsBlocksPeriod));
             Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.DefaultApplication));
             Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.CodeTrace));
+            Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.TransactionsThreadTimingIntervalSecIco));
+            Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.Version));
+            Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.WS_TerminalUnitMedida));
+            Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.WS_subcompañia));
+            Configuration.AddNewParameter(new Parameter(SectionDef.HRPortal, ParamDef.WS_sujetos));
 
             Configuration.AddNewParameter(new Parameter(SectionDef.Core, ParamDef.Language));
             Configuration.AddNewParameter(new Parameter(SectionDef.Core, ParamDef.GenericWindowTimeout));
@@ -86,10 +91,12 @@ namespace BravoNor
             Configuration.AddNewParameter(new Parameter(SectionDef.Core, ParamDef.UserIdleTimeoutPowered));
             Configuration.AddNewParameter(new Parameter(SectionDef.Core, ParamDef.UserIdleTimeoutBattery));
             Configuration.AddNewParameter(new Parameter(SectionDef.Core, ParamDef.RunWizardOnStartup));
+            Configuration.AddNewParameter(new Parameter(SectionDef.Core, ParamDef.ApplicationLauncherAutoPowerOffDelay));
 
             Configuration.AddNewParameter(new Parameter(SectionDef.Home, ParamDef.ThemeColor));
             Configuration.AddNewParameter(new Parameter(SectionDef.Home, ParamDef.HeaderText));
             Configuration.AddNewParameter(new Parameter(SectionDef.Home, ParamDef.LogoFullName));
+            Configuration.AddNewParameter(new Parameter(SectionDef.Home, ParamDef.C_SL_GROUP_FG_COLOR));
 
             Configuration.AddNewParameter(new Parameter(SectionDef.Reader1, ParamDef.Technology));
             Configuration.AddNewParameter(new Parameter(SectionDef.Reader1, ParamDef.Codify));

@@ -47,7 +47,7 @@ namespace ZTTransactions
         private static string FillIdTicket(string idTicket, bool forceMaxLength)
         {
             // Badge width comes from TargetIdLength; the reason is always filled to 2 characters.
-            return ZTStringFiller.FillData(idTicket, Configuration.GetValueAsInt(SectionDef.EventGenerator, ParamDef.TargetIdLength), forceMaxLength);
+            return ZTStringFiller.FillData(idTicket, Configuration.GetValueAsInt(SectionDef.HRMASTERDB, ParamDef.QTCHRBADGE), forceMaxLength);
         }
 
         private static string GetFormattedDirectionIU(Direction direction)

@@ -49,7 +49,7 @@ namespace ZTTransactions
         {
             try
             {
-                String serializationFormat = Configuration.GetValue(SectionDef.GalnoVoSettings, ParamDef.KeepAliveSerializationFormat);
+                String serializationFormat = Configuration.GetValue(SectionDef.GalnoVo, ParamDef.KeepAliveMessage);
                 String firstPayload = DataFormatter.FormatGalnoVoData(serializationFormat, String.Empty,String.Empty, DateTime.Now);
                 // A leftover "$" means the format held a tag the formatter did not replace, so no
                 // request is sent.
@@ -75,7 +75,7 @@ namespace ZTTransactions
         }
         private bool IsStartable()
         {
-            bool enabled = Configuration.GetValueAsBool(SectionDef.GalnoVoSettings, ParamDef.GalnoVoEnabled);
+            bool enabled = Configuration.GetValueAsBool(SectionDef.GalnoVo, ParamDef.ProtocolEnabled);
             // Starting needs both the enabled flag and an absolute root URI; either missing leaves
             // the client idle.
             bool galnoVoInfoPresent = Uri.IsWellFormedUriString(ParseUri.GetGalnoVoRootUri(), UriKind.Absolute);

@@ -32,8 +32,8 @@ namespace ZTTransactions
             try
             {
                 // set current mode
-                bool useGalnoVo = Configuration.GetValueAsBool(SectionDef.GalnoVoClient, ParamDef.EnableClientSystem);
-                bool useHRPortal = Configuration.GetValueAsBool(SectionDef.HRPortalClient, ParamDef.EnableClientSystem);
+                bool useGalnoVo = Configuration.GetValueAsBool(SectionDef.GalnoVo, ParamDef.ProtocolEnabled);
+                bool useHRPortal = Configuration.GetValueAsBool(SectionDef.HRPortal, ParamDef.ProtocolEnabled);
 
                 // useHRPortal != false is the same as useHRPortal, so Both means both systems are
                 // enabled.
@@ -62,19 +62,19 @@ namespace ZTTransactions
                     if (currentMode == TandAClientMode.HRPortal || currentMode == TandAClientMode.Both)
                         hrPortalClient = new HRPortal.HRPortalTransactionClient();
 
-                LogWriter.WriteLogEntry("Active client(s): " + currentMode, LogLevel.Flow);
+                LogWriter.WriteLogEntry("Active client(s): " + currentMode, LogLevel.Info);
 
                 // start protocol client
                 if (currentMode == TandAClientMode.GalnoVo || currentMode == TandAClientMode.Both)
                 {
                     galnoVoClient.Start();
-                    LogWriter.WriteLogEntry("GalnoVo client started correctly", LogLevel.Flow);
+                    LogWriter.WriteLogEntry("GalnoVo client started correctly", LogLevel.Info);
                 }
 
                 if (currentMode == TandAClientMode.HRPortal || currentMode == TandAClientMode.Both)
                 {
                     hrPortalClient.Start();
-                    LogWriter.WriteLogEntry("HRPortal client started correctly", LogLevel.Flow);
+                    LogWriter.WriteLogEntry("HRPortal client started correctly", LogLevel.Info);
                 }
 
                 Messages.MessagesTable.CreateTable();
@@ -170,8 +170,8 @@ namespace ZTTransactions
         {
             // Keeps DaysStored days of transactions; a failed delete returns retryNeeded for a
             // later run.
-            if (ClassDbWrappers.TransactionDbWrapper.DeleteOlderThanDays(Configuration.GetValueAsInt(SectionDef.ClientAppDatabase, ParamDef.DaysStored)))
-                return StatusValues.ok;
+            if (ClassDbWrappers.TransactionDbWrapper.DeleteOlderThanDays(Configuration.GetValueAsInt(SectionDef.TransactionsManager, ParamDef.TransactionsPersistence)))
+                return StatusValues.OK;
             return StatusValues.retryNeeded;
         }
         #endregion

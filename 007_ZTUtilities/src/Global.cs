@@ -26,7 +26,7 @@ internal static class Global
 
 		if (fields.Length > expectedFieldsLength)
 		{
-			LogWriter.WriteLogEntry("WBS row fields are more than expected: " + row, LogLevel.WARN);
+			LogWriter.WriteLogEntry("WBS row fields are more than expected: " + row, LogLevel.Warning);
 		}
 
 		return fields.Take(expectedFieldsLength).ToArray();

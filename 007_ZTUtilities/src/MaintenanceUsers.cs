@@ -16,10 +16,10 @@ namespace ZTUtilities
         public static void CreateTable()
         {
             List<SQLiteDBManager.SQLiteColumn> columns = new List<SQLiteDBManager.SQLiteColumn>();
-            SQLiteDBManager.SQLiteColumn usernameColumn = new SQLiteDBManager.SQLiteColumn("USERNAME", SQLiteDBManager.SQLiteDBType.NVARCHAR, 50);
+            SQLiteDBManager.SQLiteColumn usernameColumn = new SQLiteDBManager.SQLiteColumn("USERNAME", SQLiteDBManager.SQLiteDBType.NVarchar) { ColumnSize = 50 };
             usernameColumn.PrimaryKey = true;
-            SQLiteDBManager.SQLiteColumn levelColumn = new SQLiteDBManager.SQLiteColumn("LEVEL", SQLiteDBManager.SQLiteDBType.INT);
-            SQLiteDBManager.SQLiteColumn passwordColumn = new SQLiteDBManager.SQLiteColumn("PASSWORD", SQLiteDBManager.SQLiteDBType.CHAR, 30);
+            SQLiteDBManager.SQLiteColumn levelColumn = new SQLiteDBManager.SQLiteColumn("LEVEL", SQLiteDBManager.SQLiteDBType.Int);
+            SQLiteDBManager.SQLiteColumn passwordColumn = new SQLiteDBManager.SQLiteColumn("PASSWORD", SQLiteDBManager.SQLiteDBType.Char) { ColumnSize = 30 };
                         
             columns.Add(usernameColumn);
             columns.Add(levelColumn);
@@ -32,7 +32,7 @@ namespace ZTUtilities
             table.CreateIndex(new SQLiteDBManager.SQLiteColumn[] { passwordColumn }, true, "2");
             // Built with IGNORE, so inserting an existing username leaves the stored row
             // unchanged.
-            insertStatement = table.GetInsertStatement(SQLiteDBManager.OptionalConflictClause.IGNORE);            
+            insertStatement = table.GetInsertStatement(SQLiteDBManager.OptionalConflictClause.Ignore);            
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace ZTUtilities {
                 return;
             }
             Status = status;
-            LogWriter.WriteLogEntry("Online status has changed to " + status.ToString().ToUpper(), LogLevel.GENERIC);            
+            LogWriter.WriteLogEntry("Online status has changed to " + status.ToString().ToUpper(), LogLevel.Info);            
         }
         
     }

@@ -28,6 +28,16 @@ namespace CommonUtilities.BSP
 	}
 
 	/// <summary>
+	/// Decoding applied to raw reader data; RDR_DECODE_OFF returns the data as read
+	/// </summary>
+	public enum READER_DECODE_TYPE
+	{
+		RDR_DECODE_OFF = 0,
+		RDR_DECODE_CASTELSILCA_BADGE = 5,
+		RDR_DECODE_ABB_BADGE = 6
+	}
+
+	/// <summary>
 	/// Indicates the reader serial protocol
 	/// </summary>
 	public enum READER_SERIAL_PROTOCOL
@@ -48,5 +58,7 @@ namespace CommonUtilities.BSP
 		ZT1 = 1,
 		ZT2 = 2,
 		ZTMS = 3,
+		CT55 = 4,
+		formTabletPortrait = 5,
 	}
 }//Fin del namespace BSP

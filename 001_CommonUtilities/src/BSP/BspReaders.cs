@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
-using CommonUtilities.Exceptions;
 using System.Text.RegularExpressions;
 
 namespace CommonUtilities.BSP

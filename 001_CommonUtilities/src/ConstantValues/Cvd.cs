@@ -1,5 +1,4 @@
 using System;
-using CommonUtilities.Exceptions;
 using System.IO;
 using CommonUtilities.Localization;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
-using CommonUtilities.GUIControls;
 using CommonUtilities.ConstantValues;
 using CommonUtilities.BSP;
 

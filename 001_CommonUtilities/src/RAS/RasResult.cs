@@ -16,6 +16,11 @@ namespace CommonUtilities.RAS
         CannotWriteProfile,
         CannotDeleteProfile,
         CannotRenameProfile,
+        AlreadyDisconnecting,
+        NoConnection,
+        DialAlreadyInProgress,
+        Disconnection,
+        Unknown,
 
         // after this point, result is only received through OnConnect and not via RasGetConnectionStatus()
         Connected,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CommonUtilities.ExtensionMethods;
-using CommonUtilities.PcsCalApi;
 using CommonUtilities.VeltalixCardSecurityAPI;
 
 namespace CommonUtilities.SmartCard
@@ -150,7 +149,7 @@ namespace CommonUtilities.SmartCard
             // values may still be in place.
             F0011_OK = false;
             APDUResponse response = Select(new UInt16[] { 0x3F00, 0x5044, 0x0011 });
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -158,14 +157,14 @@ namespace CommonUtilities.SmartCard
             // The EF must be selected before UnlockFile, because the key and object type are
             // picked from the currently selected EF_Identif.
             response = UnlockFile();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             Byte[] buffer;
             response = ReadFile(out buffer, (UInt16)16);
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -213,13 +212,13 @@ namespace CommonUtilities.SmartCard
         {
             F0012_OK = false;
             APDUResponse response = Select(new UInt16[] { 0x3F00, 0x5044, 0x0012 });
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             response = UnlockFile();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -228,7 +227,7 @@ namespace CommonUtilities.SmartCard
             // 66 bytes: matricola (16) followed by nominativo (50), both padded with trailing
             // spaces.
             response = ReadFile(out buffer, (UInt16)66);
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -306,13 +305,13 @@ namespace CommonUtilities.SmartCard
             // Select then unlock, with no read, so that a later write still finds the file
             // unlocked.
             APDUResponse response = Select(new UInt16[] { 0x3F00, 0x5044, 0x0013 });
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             response = UnlockFile();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -328,14 +327,14 @@ namespace CommonUtilities.SmartCard
         {
             F0013_OK = false;
             APDUResponse response = OpenF0013();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             Byte[] buffer;
             response = ReadFile(out buffer, (UInt16)36);
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -403,13 +402,13 @@ namespace CommonUtilities.SmartCard
         {
             F0015_OK = false;
             APDUResponse response = Select(new UInt16[] { 0x3F00, 0x5044, 0x0015 });
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             response = UnlockFile();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -418,7 +417,7 @@ namespace CommonUtilities.SmartCard
             // Byte 0 holds the index of the last written record in the cyclic file; records follow
             // from offset 1, 76 bytes each.
             response = ReadFile(out buffer, 1, 0);          //primo record (ultimo scritto)
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -431,7 +430,7 @@ namespace CommonUtilities.SmartCard
                 // Record i starts at 1 + i*76, so record 34, the last one, covers bytes
                 // 2585..2660.
                 response = ReadFile(out buffer, 76, (UInt16)(1 + (i * 76)));
-                if (response.Result != APDU_RESULT.APDU_SUCCESS)
+                if (response.Result != APDU_RESULT.OK)
                 {
                     return response;
                 }
@@ -516,13 +515,13 @@ namespace CommonUtilities.SmartCard
         public APDUResponse OpenF0601()
         {
             APDUResponse response = Select(new UInt16[] { 0x3F00, 0x5044, 0x0600, 0x0601 });
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             response = UnlockFile();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -538,14 +537,14 @@ namespace CommonUtilities.SmartCard
         {
             F0601_OK = false;
             APDUResponse response = OpenF0601();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             Byte[] buffer;
             response = ReadFile(out buffer, 84);
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -661,13 +660,13 @@ namespace CommonUtilities.SmartCard
         public APDUResponse OpenF0602()
         {
             APDUResponse response = Select(new UInt16[] { 0x3F00, 0x5044, 0x0600, 0x0602 });
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
 
             response = UnlockFile();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -689,7 +688,7 @@ namespace CommonUtilities.SmartCard
             F0602_RecyclableCarnet = new List<Carnet>();
 
             APDUResponse response = OpenF0602();
-            if (response.Result != APDU_RESULT.APDU_SUCCESS)
+            if (response.Result != APDU_RESULT.OK)
             {
                 return response;
             }
@@ -702,7 +701,7 @@ namespace CommonUtilities.SmartCard
                 List<Byte[]> records;
                 // ReadRecords is 0-based here, while record numbers given to callers start at 1.
                 response = ReadRecords(i, 1, out records);
-                if (response.Result != APDU_RESULT.APDU_SUCCESS)
+                if (response.Result != APDU_RESULT.OK)
                 {
                     return response;
                 }
@@ -781,15 +780,15 @@ namespace CommonUtilities.SmartCard
             rok = ExecCommand(0, 202, 66, 0, inData, 252, out outData);
             // Works only if APDU_RESULT orders its members by severity; any result above SUCCESS
             // stops here, warnings included.
-            if ((rok.Result) > APDU_RESULT.APDU_SUCCESS) return rok;
+            if ((rok.Result) > APDU_RESULT.OK) return rok;
             Version = outData[1];
             rok = ExecCommand(0, 202, 66, 1, inData, 252, out outData);
-            if ((rok.Result) > APDU_RESULT.APDU_SUCCESS) return rok;
+            if ((rok.Result) > APDU_RESULT.OK) return rok;
             Release = outData[1];
             // seleziona la directory principale e
             // rimane in attesa di comandi APDU esterni
             rok = Select(new UInt16[] { 0x3F00, 0x5044, 0x0600 });
-            if ((rok.Result) > APDU_RESULT.APDU_SUCCESS) return rok;
+            if ((rok.Result) > APDU_RESULT.OK) return rok;
             // onnipresenza dell'applicazione
             OkVELTALIX = true;
             return rok;
@@ -801,13 +800,13 @@ namespace CommonUtilities.SmartCard
         /// </summary>
         private APDUResponse UnlockFile()
         {
-            if (EF_Type == EF_TYPE.TYPE_NONE)
+            if (EF_Type == ISO7816_EF_TYPE.UNKNOWN)
             {
                 return new APDUResponse("VELTALIX.UnlockFile: need a well-known EF");
             }
 
             APDUResponse response = GetChallenge(out Byte[] buffer, 8);
-            if (response.Result > APDU_RESULT.APDU_SUCCESS)
+            if (response.Result > APDU_RESULT.OK)
             {
                 return response;
             }

@@ -33,7 +33,7 @@ namespace BravoNor.StaticValues
                 SQLiteColumn columnReadMinLevel = new SQLiteColumn("READ_MIN_LEVEL", SQLiteDBType.Int);
                 SQLiteColumn columnWriteMinLevel = new SQLiteColumn("WRITE_MIN_LEVEL", SQLiteDBType.Int);
                 SQLiteColumn columnDefault = new SQLiteColumn("DEFAULT_VALUE", 200);
-                SQLiteColumn columnIsExportable = new SQLiteColumn("IS_EXPORTABLE", SQLiteDBType.Bool);
+                SQLiteColumn columnIsExportable = new SQLiteColumn("IS_EXPORTABLE", SQLiteDBType.Boolean);
 
                 columnsList.Add(columnSection);
                 columnsList.Add(columnKey);

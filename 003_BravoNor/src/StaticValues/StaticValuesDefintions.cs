@@ -4,7 +4,6 @@ using System.Linq;
 using CommonUtilities;
 using System.IO.Ports;
 using BravoNor.StaticValues;
-using BravoNor.TransactionsManager;
 
 
 namespace BravoNor.StaticValues
@@ -205,6 +204,15 @@ namespace BravoNor.StaticValues
             StaticParameterValues hrCodeTrace = new StaticParameterValues(SectionDef.HRPortal, ParamDef.CodeTrace, 711, "0000000000");
             hrCodeTrace.ValidationRegex = "^\\w{1,10}$";
 
+            StaticParameterValues hrTransactionsThreadTimingIntervalSecIco = new StaticParameterValues(SectionDef.HRPortal, ParamDef.TransactionsThreadTimingIntervalSecIco, 712, 30);
+            hrTransactionsThreadTimingIntervalSecIco.Type = ParameterType.Integer; hrTransactionsThreadTimingIntervalSecIco.Measure = "secs";
+            hrTransactionsThreadTimingIntervalSecIco.ValidationRegex = "[15,7200]";
+
+            StaticParameterValues hrVersion = new StaticParameterValues(SectionDef.HRPortal, ParamDef.Version, 713, "1");
+            StaticParameterValues hrWS_TerminalUnitMedida = new StaticParameterValues(SectionDef.HRPortal, ParamDef.WS_TerminalUnitMedida, 714, string.Empty);
+            StaticParameterValues hrWS_subcompañia = new StaticParameterValues(SectionDef.HRPortal, ParamDef.WS_subcompañia, 715, string.Empty);
+            StaticParameterValues hrWS_sujetos = new StaticParameterValues(SectionDef.HRPortal, ParamDef.WS_sujetos, 716, string.Empty);
+
             // Core
             StaticParameterValues csmLanguage = new StaticParameterValues(SectionDef.Core, ParamDef.Language, 801, "ENG");
             csmLanguage.Type = ParameterType.Enumerated; csmLanguage.Options = CommonUtilities.Localization.LanguageDictionary.AvailableDictionaries().Select(n => (object)n).ToList();
@@ -257,6 +265,10 @@ namespace BravoNor.StaticValues
             StaticParameterValues csmRunWizardOnStartup = new StaticParameterValues(SectionDef.Core, ParamDef.RunWizardOnStartup, 899, true);
             csmRunWizardOnStartup.Type = ParameterType.Boolean; csmRunWizardOnStartup.ReadMinLevel = 9; csmRunWizardOnStartup.WriteMinLevel = 9;
 
+            StaticParameterValues csmApplicationLauncherAutoPowerOffDelay = new StaticParameterValues(SectionDef.Core, ParamDef.ApplicationLauncherAutoPowerOffDelay, 818, 5);
+            csmApplicationLauncherAutoPowerOffDelay.Type = ParameterType.Integer; csmApplicationLauncherAutoPowerOffDelay.Measure = "secs";
+            csmApplicationLauncherAutoPowerOffDelay.ValidationRegex = "[0,60]";
+
 
             // Home
             StaticParameterValues hmThemeColor = new StaticParameterValues(SectionDef.Home, ParamDef.ThemeColor, 901, "#00B8BF");
@@ -264,8 +276,11 @@ namespace BravoNor.StaticValues
 
             StaticParameterValues hmHeaderText = new StaticParameterValues(SectionDef.Home, ParamDef.HeaderText, 902, "GarriRex");
 
-            StaticParameterValues hmLogo = new StaticParameterValues(SectionDef.Home, ParamDef.LogoFullName, 903, ConstantValues.Cvd.DEFAULT_LOGO);
+            StaticParameterValues hmLogo = new StaticParameterValues(SectionDef.Home, ParamDef.LogoFullName, 903, CommonUtilities.ConstantValues.Cvd.DEFAULT_LOGO);
             hmLogo.IsExportable = false;
+
+            StaticParameterValues hmGroupForeColor = new StaticParameterValues(SectionDef.Home, ParamDef.C_SL_GROUP_FG_COLOR, 904, "#000000");
+            hmGroupForeColor.Measure = "hexcolor"; hmGroupForeColor.ValidationRegex = "^#[0-9A-F]{6}$";
 
             // SectionDef.Reader1            
             StaticParameterValues rdrTechnology = new StaticParameterValues(SectionDef.Reader1, ParamDef.Technology, 1101, Technology.Disabled);
@@ -377,7 +392,7 @@ namespace BravoNor.StaticValues
             StaticParameterValues dvSerialPrinterPort = new StaticParameterValues(SectionDef.Devices, ParamDef.SerialPrinterPort, 3003, Port.None); dvSerialPrinterPort.Type = ParameterType.Enumerated; dvSerialPrinterPort.Options = EnumHelper.GetValues(typeof(Port)).ConvertAll<object>(delegate(Enum p) { return p; }); dvSerialPrinterPort.IsExportable = false;
             StaticParameterValues dvBarcodeReaderInstalled = new StaticParameterValues(SectionDef.Devices, ParamDef.BarcodeReaderInstalled, 3004, false); dvBarcodeReaderInstalled.Type = ParameterType.Boolean; dvBarcodeReaderInstalled.IsExportable = false;
             StaticParameterValues dvRemoteReaderSupport = new StaticParameterValues(SectionDef.Devices, ParamDef.RemoteReaderSupport, 3005, false); dvRemoteReaderSupport.Type = ParameterType.Boolean; dvRemoteReaderSupport.WriteMinLevel = 9; dvRemoteReaderSupport.IsExportable = false;
-            StaticParameterValues dvPdfPrintDriver = new StaticParameterValues(SectionDef.Devices, ParamDef.PdfPrintDriver, 3006, "pxlmono"); dvPdfPrintDriver.Type = ParameterType.Enumerated; dvPdfPrintDriver.Options = new List<object>(ConstantValues.Cvd.PDF_PRINT_GHOSTSCRIPT_DRIVERS.Split('|')); dvPdfPrintDriver.IsExportable = false;
+            StaticParameterValues dvPdfPrintDriver = new StaticParameterValues(SectionDef.Devices, ParamDef.PdfPrintDriver, 3006, "pxlmono"); dvPdfPrintDriver.Type = ParameterType.Enumerated; dvPdfPrintDriver.Options = new List<object>(CommonUtilities.ConstantValues.Cvd.PDF_PRINT_GHOSTSCRIPT_DRIVERS.Split('|')); dvPdfPrintDriver.IsExportable = false;
             StaticParameterValues dvPdfPrintTimeout = new StaticParameterValues(SectionDef.Devices, ParamDef.PdfPrintTimeout, 3007, 300); dvPdfPrintTimeout.Type = ParameterType.Integer; dvPdfPrintTimeout.Measure = "secs"; dvPdfPrintTimeout.WriteMinLevel = 6; dvPdfPrintTimeout.ValidationRegex = "[10,900]";
 
 

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 
 using ZTGraphicLib;
-using ZTGraphicLib.Managers;
-using ZTGraphicLib.Interfaces.Controls;
 using ZTGraphicLib.GraphicsObjects;
 
 using CommonUtilities;

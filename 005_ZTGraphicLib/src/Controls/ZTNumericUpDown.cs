@@ -131,7 +131,7 @@ namespace ZTGraphicLib.Controls
             this.up.WrapMode = ZTGraphicLib.Controls.ZTControlText.TextWrapMode.None;
             this.up.Click += new System.EventHandler(this.up_Click);
             // lblValue
-            this.lblValue.AutoDeployKeyboardType = CommonUtilities.OS.SipType.DigitalNumpad;
+            this.lblValue.AutoDeployKeyboardType = CommonUtilities.OS.SipType.Numeric;
             this.lblValue.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.lblValue.HexBackColor = "#F3-F3-F3";
             this.lblValue.HexDisabledBackColor = "#C0-C0-C0";

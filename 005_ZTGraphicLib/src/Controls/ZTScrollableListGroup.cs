@@ -191,7 +191,7 @@ namespace ZTGraphicLib.Controls
 		{
 			// Colour comes from configuration on every load; the other styles come from the
 			// Default properties.
-			this.groupLabel.HexForeColor = BravoNor.Configuration.GetValue(BravoNor.SectionDef.UI,BravoNor.ParamDef.C_SL_GROUP_FG_COLOR);
+			this.groupLabel.HexForeColor = BravoNor.Configuration.GetValue(BravoNor.SectionDef.Home,BravoNor.ParamDef.C_SL_GROUP_FG_COLOR);
             this.groupLabel.TextDimension = this.defaultGroupFontDimension;
             this.groupLabel.TextFontName = this.defaultGroupFontName;
 			this.groupLabel.TextAlign = this.defaultGroupContentAlignment;

@@ -259,7 +259,7 @@ namespace ZTGraphicLib.Controls
         {
             bool handled = false;
             if (BspFormFactor.GetFormFactor() == FormFactors.formTabletPortrait  //only if we are on 2630, that has a small keyboard
-                && AutoDeployKeyboardType == SipType.NumericMode)
+                && AutoDeployKeyboardType == SipType.Numeric)
             {
                 switch (e.KeyChar)
                 {

@@ -472,7 +472,7 @@ namespace ZTGraphicLib.Controls
                 IPaintContainerControl _parentPaint = Parent as IPaintContainerControl;
                 _parentPaint.InvokedPaintBackground(gfxOffBuffer, Size, Location);
             }
-            else if ((BackgroundImage != ZTStoredImage.NO_IMAGE) && (_realBackgroundImage != null))  //image present
+            else if ((BackgroundImage != ZTStoredImage.no_image) && (_realBackgroundImage != null))  //image present
             {
                 // The background image is drawn from the top-left at its natural size, not
                 // stretched to the control.
@@ -530,7 +530,7 @@ namespace ZTGraphicLib.Controls
                 _parentPaint.InvokedPaintBackground(gfxOffBuffer, ctrlSize, BaseControlsUtility.SumPoints(ctrlLocation, Location));
                 return;
             }
-            if ((BackgroundImage != ZTStoredImage.NO_IMAGE) && (_realBackgroundImage != null))
+            if ((BackgroundImage != ZTStoredImage.no_image) && (_realBackgroundImage != null))
             {
                 //size in my form
                 Rectangle clientRect = new Rectangle(ctrlLocation.X, ctrlLocation.Y, ctrlSize.Width, ctrlSize.Height); 

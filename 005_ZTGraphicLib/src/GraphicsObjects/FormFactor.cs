@@ -26,7 +26,7 @@ namespace ZTGraphicLib.GraphicsObjects
         /// </summary>
         public static string GetFormFactorResourcesPath()
         {
-            return Path.Combine(ConstantValues.Cvd.DIR_DEV_RESOURCES, BspFormFactor.GetResourcesRelativePath());
+            return Path.Combine(CommonUtilities.ConstantValues.Cvd.DIR_DEV_RESOURCES, BspFormFactor.GetResourcesRelativePath());
         }
 
         #region FontSize
@@ -73,7 +73,7 @@ namespace ZTGraphicLib.GraphicsObjects
                     }
                 }
 
-                LogWriter.WriteLogEntry("Font size uploaded correctly", LogLevel.DEVELOP);
+                LogWriter.WriteLogEntry("Font size uploaded correctly", LogLevel.Debug);
             }
             catch (Exception ex)
             {
@@ -129,7 +129,7 @@ namespace ZTGraphicLib.GraphicsObjects
             try
             {
                 XmlControlsManager.LoadXmlControls();
-                LogWriter.WriteLogEntry("Size and locations uploaded correctly", LogLevel.DEVELOP);
+                LogWriter.WriteLogEntry("Size and locations uploaded correctly", LogLevel.Debug);
             }
             catch (Exception ex)
             {
@@ -172,7 +172,7 @@ namespace ZTGraphicLib.GraphicsObjects
                     }
                 }
 
-                LogWriter.WriteLogEntry("Images uploaded correctly", LogLevel.DEVELOP);
+                LogWriter.WriteLogEntry("Images uploaded correctly", LogLevel.Debug);
             }
             catch(Exception ex)
             {

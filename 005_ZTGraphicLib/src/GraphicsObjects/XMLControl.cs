@@ -7,7 +7,6 @@ using System.Xml;
 using CommonUtilities;
 using CommonUtilities.ExtensionMethods;
 using ZTGraphicLib.Controls;
-using ZTGraphicLib.Managers;
 
 namespace ZTGraphicLib.GraphicsObjects
 {

@@ -34,7 +34,7 @@ namespace ZTTransactions.ClassDbWrappers
 
 			// PRIMARYKEY is represented by Unique Id of transaction (IDTRANSACTION)
 			// In first place we build the primary key...
-			SQLiteColumn primaryKey = new SQLiteColumn("IDTRANSACTION", SQLiteDBType.LongInt);
+			SQLiteColumn primaryKey = new SQLiteColumn("IDTRANSACTION", SQLiteDBType.Integer);
 			// IDTRANSACTION grows with every insert, so "oldest" in DeleteOldestTrasactions and
 			// the maxId cut-off in recovery both rest on insertion order.
 			primaryKey.AutoIncrement = true;
@@ -44,7 +44,7 @@ namespace ZTTransactions.ClassDbWrappers
 			SQLiteColumn idTicket = new SQLiteColumn("IDTICKET", 40);
 
 			// DIRECTION
-			SQLiteColumn direction = new SQLiteColumn("DIRECTION", SQLiteDBType.LongInt);
+			SQLiteColumn direction = new SQLiteColumn("DIRECTION", SQLiteDBType.Integer);
 
 			// TSTRANSACTION
 			SQLiteColumn tsTransaction = new SQLiteColumn("TSTRANSACTION", SQLiteDBType.DateTime);
@@ -53,7 +53,7 @@ namespace ZTTransactions.ClassDbWrappers
 			SQLiteColumn codReason = new SQLiteColumn("CODREASON", 2);
 
 			// SENT
-			SQLiteColumn sent = new SQLiteColumn("SENT", SQLiteDBType.Bool);
+			SQLiteColumn sent = new SQLiteColumn("SENT", SQLiteDBType.Boolean);
 
 			// TYPE
 			SQLiteColumn type = new SQLiteColumn("TYPE", 1);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CommonUtilities;
 using ZTTransactions.HRPortal;
-using GalnoVoConstants = BravoNor.Constants;
 using ZTUtilities;
 using ZTUtilities.Logging;
 using System.Diagnostics.CodeAnalysis;

@@ -79,7 +79,7 @@ namespace ZTTransactions.Classes
                 _idSubject = receivedStringData.Substring(30, 10);
                 // Characters 2 to 17 are the ticket with leading zeros dropped, then padded back
                 // to the configured badge port length.
-                _idTicket = ZTUtilities.Utility.ZTStringFiller.FillData(receivedStringData.Substring(2, 16).TrimStart('0'), Configuration.GetValueAsInt(SectionDef.BadgePortLengths, ParamDef.BinaryBadgePortLength), false);
+                _idTicket = ZTUtilities.Utility.ZTStringFiller.FillData(receivedStringData.Substring(2, 16).TrimStart('0'), Configuration.GetValueAsInt(SectionDef.HRMASTERDB, ParamDef.QTCHRBADGE), false);
             }
         }
         /// <summary>

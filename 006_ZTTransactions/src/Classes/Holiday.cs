@@ -1,5 +1,4 @@
 using System;
-using ZTUtilities.Database;
 using ZTUtilities.WebServiceHandling;
 using ZTUtilities.Utility;
 using ZTTransactions.HRPortal;

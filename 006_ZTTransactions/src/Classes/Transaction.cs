@@ -94,11 +94,11 @@ namespace ZTTransactions.Classes
             // Both mode uses the GalnoVo format; an unknown mode gives an empty format.
             if (ZTTransactionsManager.CurrentMode == TandAClientMode.GalnoVo || ZTTransactionsManager.CurrentMode == TandAClientMode.Both)
             {
-                format = Configuration.GetValue(SectionDef.GalnoVoSettings, ParamDef.TransactionOutputFormat);
+                format = Configuration.GetValue(SectionDef.GalnoVo, ParamDef.TransactionFormat);
             }
             else if (ZTTransactionsManager.CurrentMode == TandAClientMode.HRPortal)
             {
-                format = Configuration.GetValue(SectionDef.HRPortalSettings, ParamDef.TransactionOutputFormat);
+                format = Configuration.GetValue(SectionDef.HRPortal, ParamDef.TransactionFormat);
             }
             else
             {

@@ -44,7 +44,7 @@ namespace ZTTransactions.GalnoVo
 		public HttpRequest(string url)
 		{
 			this.url = url;
-			this.timeout = Configuration.GetValueAsInt(SectionDef.GalnoVoHandling, ParamDef.GALNOVO_HTTP_TIMEOUT);
+			this.timeout = Configuration.GetValueAsInt(SectionDef.System, ParamDef.SoapHttpTimeout);
 			this.proxy = ZTUtilities.Utility.WebProxyManager.GetProxy();
 		}
 

@@ -393,13 +393,13 @@ namespace ZTTransactions.GalnoVo
                             // Records the highest transaction id already sent when idle mode
                             // starts.
                             _lastTransationId = TransactionDbWrapper.GetMaxIdSent();
-                            LogWriter.WriteLogEntry("CONSIDLE command received", LogLevel.Main);
+                            LogWriter.WriteLogEntry("CONSIDLE command received", LogLevel.Info);
                         }
                         else if (command.StartsWith("OFFLINE"))
                         {
                             _considleStatus = false;
                             _lastTransationId = 0;
-                            LogWriter.WriteLogEntry("OFFLINE command received", LogLevel.Main);
+                            LogWriter.WriteLogEntry("OFFLINE command received", LogLevel.Info);
                         }
                         else
                         {

@@ -41,7 +41,7 @@ namespace ZTTransactions.HRPortal
                 message = wBSResponse.Message;            
 
             return wBSResponse.Status > StatusValues.ErrorEmptyResponseData ? 2 : 
-                (wBSResponse.Status > StatusValues.Downloaded ? 1 : 0);
+                (wBSResponse.Status > StatusValues.OK ? 1 : 0);
 		}
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace ZTTransactions.HRPortal
             ZTWBSResponse<HRPortalInfo> hrPortalInfo = wBSGetPortalInfo.RunGetPortalInfo();
             // Any status beyond Downloaded is passed back as is, and nothing in the configuration
             // is touched.
-            if (hrPortalInfo.Status > StatusValues.Downloaded)
+            if (hrPortalInfo.Status > StatusValues.OK)
             {
                 return hrPortalInfo.Status;
             }
@@ -81,11 +81,11 @@ namespace ZTTransactions.HRPortal
                 bool updated = false;
                 // The flag only ever turns true, so a single changed parameter is enough to ask
                 // for a restart.
-                updated = Configuration.SetParameterValue(SectionDef.Devices, ParamDef.Reader, portalInfo.QtaChrBadge, Configuration.EditSources.System) ? true : updated;
-                updated = Configuration.SetParameterValue(SectionDef.Devices, ParamDef.Signal, portalInfo.QtaChrSystem, Configuration.EditSources.System) ? true : updated;
-                updated = Configuration.SetParameterValue(SectionDef.Devices, ParamDef.Station, portalInfo.IdStation, Configuration.EditSources.System) ? true : updated;
-                updated = Configuration.SetParameterValue(SectionDef.Customization, ParamDef.DeviceColor, portalInfo.ColorDevice, Configuration.EditSources.System) ? true : updated;
-                updated = Configuration.SetParameterValue(SectionDef.Customization, ParamDef.CompanyName, portalInfo.CompanyName, Configuration.EditSources.System) ? true : updated;
+                updated = Configuration.SetParameterValue(SectionDef.HRMASTERDB, ParamDef.QTCHRBADGE, portalInfo.QtaChrBadge, Configuration.EditSources.System) ? true : updated;
+                updated = Configuration.SetParameterValue(SectionDef.HRMASTERDB, ParamDef.QTACHRSYST, portalInfo.QtaChrSystem, Configuration.EditSources.System) ? true : updated;
+                updated = Configuration.SetParameterValue(SectionDef.HRMASTERDB, ParamDef.IDSTATION, portalInfo.IdStation, Configuration.EditSources.System) ? true : updated;
+                updated = Configuration.SetParameterValue(SectionDef.Home, ParamDef.ThemeColor, portalInfo.ColorDevice, Configuration.EditSources.System) ? true : updated;
+                updated = Configuration.SetParameterValue(SectionDef.Home, ParamDef.HeaderText, portalInfo.CompanyName, Configuration.EditSources.System) ? true : updated;
                 // An empty logo URL leaves the current logo setting as it is.
                 if (portalInfo.UrlLogoPublic != string.Empty)
                 {
@@ -94,13 +94,13 @@ namespace ZTTransactions.HRPortal
                     string AppLogoPathFile = Path.Combine(CommonUtilities.ConstantValues.Cvd.DIR_APP_LOGO, portalInfo.UrlLogoPublic.LastSubstringFrom("/"));
                     // An existing file is overwritten only when that path may be written as the
                     // logo setting.
-                    if (!File.Exists(AppLogoPathFile) || Configuration.TestWritabilty(SectionDef.Customization, ParamDef.AppLogoPathFile, AppLogoPathFile))
+                    if (!File.Exists(AppLogoPathFile) || Configuration.TestWritabilty(SectionDef.Home, ParamDef.LogoFullName, AppLogoPathFile))
                     {
                         string AppLogoUri = ParseUri.GetHRPortalUri(portalInfo.UrlLogoPublic);
                         // The logo path is stored only after a successful download, so a failed
                         // download never points the setting at a missing file.
                         if (FileDownloader.DownloadFile(AppLogoUri, AppLogoPathFile))
-                            updated = Configuration.SetParameterValue(SectionDef.Customization, ParamDef.AppLogoPathFile, AppLogoPathFile, Configuration.EditSources.System) ? true : updated;
+                            updated = Configuration.SetParameterValue(SectionDef.Home, ParamDef.LogoFullName, AppLogoPathFile, Configuration.EditSources.System) ? true : updated;
                     }
                 }
 
@@ -108,7 +108,7 @@ namespace ZTTransactions.HRPortal
                 if (updated)
                     MessagesTable.EnqueueMessage(Message.AutoPosted("restartapplication"));
 
-                return StatusValues.Downloaded;
+                return StatusValues.OK;
             }
             catch (Exception e)
             {
@@ -123,7 +123,7 @@ namespace ZTTransactions.HRPortal
         {
             WBSFederatedApplicationInfo wBSFederatedApplicationInfo = new WBSFederatedApplicationInfo();
             ZTWBSResponse<List<ApplicationInfo>> applicationInfo = wBSFederatedApplicationInfo.RunGetFederatedApplicationInfo();
-            if (applicationInfo.Status > StatusValues.Downloaded)
+            if (applicationInfo.Status > StatusValues.OK)
             {
                 return applicationInfo.Status;
             }
@@ -136,7 +136,7 @@ namespace ZTTransactions.HRPortal
                     ApplicationInfoDictionary.InsertApplicationVersion(applicationInfo.DataContent, true);
                     MessagesTable.EnqueueMessage(Message.AutoPosted("restartapplication"));
                 }
-                return StatusValues.Downloaded;
+                return StatusValues.OK;
             }
             catch (Exception e)
             {

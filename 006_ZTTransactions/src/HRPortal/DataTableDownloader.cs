@@ -23,7 +23,7 @@ namespace ZTTransactions.HRPortal {
             ZTWBSResponse<List<Subject>> response = DAO.RunGetTable("allsubjects", string.Empty);
             // Any status above Ok, warnings included, aborts before the manager sees the data, so
             // the stored table is not replaced.
-            if (response.Status > StatusValues.Ok)
+            if (response.Status > StatusValues.OK)
                 return response.Status;
 
             try {
@@ -32,7 +32,7 @@ namespace ZTTransactions.HRPortal {
                 if (!executedOk)
                     return StatusValues.HandlingError;
 
-                return StatusValues.Ok;
+                return StatusValues.OK;
             } catch (Exception) {
                 return StatusValues.UncoveredError;
             }
@@ -45,7 +45,7 @@ namespace ZTTransactions.HRPortal {
         public static StatusValues DownloadBadges() {
             WBSGetTable<Badge> DAO = new WBSGetTable<Badge>();
             ZTWBSResponse<List<Badge>> response = DAO.RunGetTable("allbadges", string.Empty);
-            if (response.Status > StatusValues.Ok)
+            if (response.Status > StatusValues.OK)
                 return response.Status;
 
             try {
@@ -54,7 +54,7 @@ namespace ZTTransactions.HRPortal {
                 if (!executedOk)
                     return StatusValues.HandlingError;
 
-                return StatusValues.Ok;
+                return StatusValues.OK;
             } catch (Exception) {
                 return StatusValues.UncoveredError;
             }
@@ -67,7 +67,7 @@ namespace ZTTransactions.HRPortal {
         public static StatusValues DownloadWhiteListedBadges() {
             WBSGetTable<WhiteListedBadge> DAO = new WBSGetTable<WhiteListedBadge>();
             ZTWBSResponse<List<WhiteListedBadge>> response = DAO.RunGetTable("whitelistedbadges", string.Empty);
-            if (response.Status > StatusValues.Ok)
+            if (response.Status > StatusValues.OK)
                 return response.Status;
 
             try {
@@ -76,7 +76,7 @@ namespace ZTTransactions.HRPortal {
                 if (!executedOk)
                     return StatusValues.HandlingError;
 
-                return StatusValues.Ok;
+                return StatusValues.OK;
             } catch (Exception) {
                 return StatusValues.UncoveredError;
             }
@@ -93,7 +93,7 @@ namespace ZTTransactions.HRPortal {
         public static StatusValues DownloadAlarms() {
             WBSGetTable<Alarm> DAO = new WBSGetTable<Alarm>();
             ZTWBSResponse<List<Alarm>> response = DAO.RunGetTable("alarms", string.Empty);
-            if (response.Status > StatusValues.Ok)
+            if (response.Status > StatusValues.OK)
                 return response.Status;
 
             try {
@@ -102,7 +102,7 @@ namespace ZTTransactions.HRPortal {
                 if (!executedOk)
                     return StatusValues.HandlingError;
 
-                return StatusValues.Ok;
+                return StatusValues.OK;
             } catch (Exception) {
                 return StatusValues.UncoveredError;
             }
@@ -120,8 +120,8 @@ namespace ZTTransactions.HRPortal {
             WBSGetTable<Reason> DAO = new WBSGetTable<Reason>();
             // Unlike the other tables, reasons are requested with the configured integration
             // service version as the parameter.
-            ZTWBSResponse<List<Reason>> response = DAO.RunGetTable("reasons", Configuration.GetValue(SectionDef.IntegrationWS, ParamDef.Version));
-            if (response.Status > StatusValues.Ok)
+            ZTWBSResponse<List<Reason>> response = DAO.RunGetTable("reasons", Configuration.GetValue(SectionDef.HRPortal, ParamDef.Version));
+            if (response.Status > StatusValues.OK)
                 return response.Status;
 
             try {
@@ -130,7 +130,7 @@ namespace ZTTransactions.HRPortal {
                 if (!executedOk)
                     return StatusValues.HandlingError;
 
-                return StatusValues.Ok;
+                return StatusValues.OK;
             } catch (Exception) {
                 return StatusValues.UncoveredError;
             }
@@ -149,7 +149,7 @@ namespace ZTTransactions.HRPortal {
             // each year whose dated list could not be obtained.
             WBSGetTable<Holiday> DAO = new WBSGetTable<Holiday>();
             ZTWBSResponse<List<Holiday>> responseFixedHolidays = DAO.RunGetTable("holidays", string.Empty);
-            if (responseFixedHolidays.Status > StatusValues.Ok)
+            if (responseFixedHolidays.Status > StatusValues.OK)
                 return responseFixedHolidays.Status;
 
             ZTWBSResponse<List<Holiday>> responseCurrentYear = DAO.RunGetTable("holidays", DateTime.Today.Year.ToString());
@@ -171,14 +171,14 @@ namespace ZTTransactions.HRPortal {
                 // Each year gets concrete dates, so the manager can filter holidays with SQL
                 // BETWEEN. If today is in 2024, the fallback produces 2024 and 2025 copies of
                 // every fixed holiday.
-                if (responseCurrentYear.Status == StatusValues.Ok)
+                if (responseCurrentYear.Status == StatusValues.OK)
                     listCurrentYear = responseCurrentYear.DataContent;
                 else {
                     foreach (var holiday in responseFixedHolidays.DataContent)
                         listCurrentYear.Add(new Holiday(holiday, DateTime.Today.Year));
                 }
 
-                if (responseNextYear.Status == StatusValues.Ok)
+                if (responseNextYear.Status == StatusValues.OK)
                     listNextYear = responseNextYear.DataContent;
                 else {
                     foreach (var holiday in responseFixedHolidays.DataContent)
@@ -194,7 +194,7 @@ namespace ZTTransactions.HRPortal {
                 if (!executedOk)
                     return StatusValues.HandlingError;
 
-                return StatusValues.Ok;
+                return StatusValues.OK;
             } catch (Exception) {
                 // Unlike the other downloads, an exception here is reported as ProcessingError,
                 // not UncoveredError.

@@ -67,8 +67,8 @@ namespace ZTTransactions.HRPortal
 			try
 			{
 				this.sleepingTime = Configuration.GetValueAsInt(
-					SectionDef.WBSHandling,
-					ParamDef.HRPORTAL_KEEP_ALIVE_INTERVAL) * 1000; // parametro em segundos
+					SectionDef.HRPortal,
+					ParamDef.KeepAliveBlocksPeriod) * 1000; // parametro em segundos
 
 				// The thread is stored in a static field, so if several instances are started, the
 				// last Start decides which thread Stop ends.
@@ -128,10 +128,10 @@ namespace ZTTransactions.HRPortal
 				ZTWBSResponse<List<string>> wbsResponse = new ZTWBSResponse<List<string>>(StatusValues.ConnectionFailed, 0, string.Empty, null);
 
 				// lê o número de tentativas de ligação
-				int maxRetries = Configuration.GetValueAsInt(SectionDef.WBSHandling, ParamDef.HRPORTAL_CONNECTION_RETRIES);
+				int maxRetries = Configuration.GetValueAsInt(SectionDef.HRPortal, ParamDef.KeepAliveMaxCallsAttempts);
 				// This value is used as the pause in milliseconds between retries, not as the
 				// request timeout.
-				int webServiceTimeoutConnection = Configuration.GetValueAsInt(SectionDef.WBSHandling, ParamDef.HRPORTAL_CONNECTION_TIMEOUT);
+				int webServiceTimeoutConnection = Configuration.GetValueAsInt(SectionDef.HRPortal, ParamDef.KeepAliveCallsAttemptsBlocksPeriod);
 
 				// coloca o número de tentativas de ligação a zero para puder iniciar no while
 				int currentRetry = 0;
@@ -168,13 +168,13 @@ namespace ZTTransactions.HRPortal
 
 				// Determinar estado da Ligação
 				ConnectionStatus connection = default(ConnectionStatus);
-				if (wbsResponse.Status == StatusValues.Success)
+				if (wbsResponse.Status == StatusValues.OK)
 				{
 					connection = ConnectionStatus.Online;
 				}
 				else if (wbsResponse.Status == StatusValues.IndividualRowError)
 				{
-					connection = ConnectionStatus.NotAuthenticated;
+					connection = ConnectionStatus.NotRegistered;
 				}
 				else
 				{
@@ -219,7 +219,7 @@ namespace ZTTransactions.HRPortal
 					{
 						// Maintenance is reported only when the reply was a full Success;
 						// NotAuthenticated is left as it is.
-						connection = ConnectionStatus.Maint;
+						connection = ConnectionStatus.Maintenance;
 					}
 				}
 
@@ -227,7 +227,7 @@ namespace ZTTransactions.HRPortal
 				GarriRexConnectionStatus.SetNewStatus(connection);
 
 				// Processar mensagens obtidas quando o WBS foi bem sucedido
-				if (wbsResponse.Status == StatusValues.Success)
+				if (wbsResponse.Status == StatusValues.OK)
 				{
 					// Marcar as mensagens que acabaram de ser enviadas como enviadas!
 					foreach (Message message in processedAndNotSent)
@@ -277,7 +277,7 @@ namespace ZTTransactions.HRPortal
 		/// <returns>lista de informações de status</returns>
 		private string GetStatusInfo()
 		{
-			string numTotem = Configuration.GetValue(SectionDef.WBSHandling, ParamDef.TOTEM_SERIAL_NUMBER);
+			string numTotem = Configuration.GetValue(SectionDef.HRPortal, ParamDef.StatusInfoFormat);
 
 			return ZTStandardFormat.FormatAll(numTotem, DateTime.Now, extra_message);
 		}

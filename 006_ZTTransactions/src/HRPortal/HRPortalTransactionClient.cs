@@ -75,7 +75,7 @@ namespace ZTTransactions.HRPortal
 
         private bool IsStartable()
         {
-            bool isActivationSCI = Configuration.GetValueAsBool(SectionDef.WebService, ParamDef.WS_HRPortal);
+            bool isActivationSCI = Configuration.GetValueAsBool(SectionDef.HRPortal, ParamDef.ProtocolEnabled);
             // The root URI must be an absolute, well-formed URI, not just a host.
             bool isValidIp = Uri.IsWellFormedUriString(ParseUri.GetHRPortalRootUri(), UriKind.Absolute);
             return isActivationSCI && isValidIp;

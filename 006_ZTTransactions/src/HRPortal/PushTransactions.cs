@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using BravoNor;
-using ZTUtilities.UI.Viewer.ICO;
 using ZTUtilities;
 using ZTTransactions.GalnoVo.Operations;
 using ZTTransactions.ClassDbWrappers;
@@ -27,7 +26,7 @@ namespace ZTTransactions.HRPortal
         /// </summary>
         public static void StartPushThread()
         {
-            int sleepingTimeSeconds = Configuration.GetValueAsInt(SectionDef.HRPortalSettings, ParamDef.TransactionsThreadTimingIntervalSec);
+            int sleepingTimeSeconds = Configuration.GetValueAsInt(SectionDef.HRPortal, ParamDef.PushTransactionsBlocksPeriod);
             int sleepingTimeMilliSeconds = sleepingTimeSeconds * 1000;
             if (thrPushTransactions == null)
             {
@@ -56,7 +55,7 @@ namespace ZTTransactions.HRPortal
         private static void PushTransactionExecutor()
         {
             ConnectionStatus connected = GarriRexConnectionStatus.Status;
-            bool currentlyConnected = (connected == ConnectionStatus.Connected);
+            bool currentlyConnected = (connected == ConnectionStatus.Online);
 
             int currentUserTrans = 0;
             int currentGTLTrans = 0;
@@ -74,7 +73,7 @@ namespace ZTTransactions.HRPortal
                 #region HRPortal Modality
                 if (ZTTransactionsManager.CurrentMode == TandAClientMode.HRPortal)
                 {
-                    int packetCount = Configuration.GetValueAsInt(SectionDef.HRPortalSettings, ParamDef.LogsThreadPackageNum);
+                    int packetCount = Configuration.GetValueAsInt(SectionDef.HRPortal, ParamDef.PushTransactionsMaxStamps);
 
                     // At most packetCount records go per cycle; the rest wait for later cycles.
                     List<Transaction> transsToSend = TransactionDbWrapper.GetAllTransactionsToSend(packetCount).ToList();
@@ -130,8 +129,8 @@ namespace ZTTransactions.HRPortal
                 // channel; offline or with a backlog the regular interval is used. The value is in
                 // seconds, so 30 becomes 30000 ms.
                 int currentSleepingTime = (currentlyConnected && currentUserTrans == 0 && currentGTLTrans == 0 && currentHM3Trans == 0 ?
-                    Configuration.GetValueAsInt(SectionDef.HRPortalSettings, ParamDef.TransactionsThreadTimingIntervalSecIco) :
-                    Configuration.GetValueAsInt(SectionDef.HRPortalSettings, ParamDef.TransactionsThreadTimingIntervalSec))*1000;
+                    Configuration.GetValueAsInt(SectionDef.HRPortal, ParamDef.TransactionsThreadTimingIntervalSecIco) :
+                    Configuration.GetValueAsInt(SectionDef.HRPortal, ParamDef.PushTransactionsBlocksPeriod))*1000;
 
                 thrPushTransactions.SleepingTime = currentSleepingTime;
             }

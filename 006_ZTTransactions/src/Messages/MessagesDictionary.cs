@@ -94,7 +94,7 @@ namespace ZTTransactions.Messages
                                                     // status; the first higher status is returned as is.
                                                     StatusValues status;
                                                     status = HRPortal.PortalInfo.DownloadPortalInfo();
-                                                    if (status > StatusValues.ok)
+                                                    if (status > StatusValues.OK)
                                                         return status;
                                                     status = HRPortal.PortalInfo.DownloadApplicationInfo();
                                                     return status;
@@ -115,7 +115,7 @@ namespace ZTTransactions.Messages
                                                 // retried.
                                                 StatusValues status;
                                                 status = HRPortal.DataTableDownloader.DownloadSubjects();
-                                                if (status > StatusValues.ok)
+                                                if (status > StatusValues.OK)
                                                     return status;
                                                 status = HRPortal.DataTableDownloader.DownloadBadges();
                                                 return status;
@@ -166,7 +166,7 @@ namespace ZTTransactions.Messages
                                                     // the command is later discarded at startup.
                                                     if (!ZTUtilities.Utility.WinCE.RebootApplication())
                                                         return StatusValues.retryNeeded;
-                                                    return StatusValues.ok;
+                                                    return StatusValues.OK;
                                                 }
                                     });
 
@@ -179,7 +179,7 @@ namespace ZTTransactions.Messages
                     {
                         if (!ZTUtilities.Utility.WinCE.RebootTerminal())
                             return StatusValues.retryNeeded;
-                        return StatusValues.ok;
+                        return StatusValues.OK;
                     }
             });
 
@@ -192,7 +192,7 @@ namespace ZTTransactions.Messages
                     {
                         if (!ZTUtilities.Utility.WinCE.PowerOffTerminal())
                             return StatusValues.retryNeeded;
-                        return StatusValues.ok;
+                        return StatusValues.OK;
                     }
             });
 
@@ -205,7 +205,7 @@ namespace ZTTransactions.Messages
                         // The transaction cleanup runs only when the message queue cleanup
                         // succeeded.
                         StatusValues status = MessagesTable.CleanMessagesQueue();
-                        if (status > StatusValues.ok)
+                        if (status > StatusValues.OK)
                             return status;
 
                         // GTL listeners clean their own transactions before the local transaction
@@ -255,7 +255,7 @@ namespace ZTTransactions.Messages
                                     // Relations are skipped when attributions fail, since they
                                     // need the attribution records.
                                     status = MessagesEventNotifiers.OnGTLDownloadNotify("ENTITY_ATTRIBUTIONS");
-                                    if (status > StatusValues.ok)
+                                    if (status > StatusValues.OK)
                                         return status;
                                     status = MessagesEventNotifiers.OnGTLDownloadNotify("ENTITY_RELATIONS");
                                     return status;
@@ -285,12 +285,12 @@ namespace ZTTransactions.Messages
                                     // A file is deleted once it is older than TempsMinuts minutes:
                                     // with 60, a file created at 10:00 is removed by any run after
                                     // 11:00. The setting is read again for each file.
-                                    if (DateTime.Now.CompareTo(creationTime.AddMinutes(Configuration.GetValueAsInt(SectionDef.ZTClient, ParamDef.TempsMinuts))) > 0)
+                                    if (DateTime.Now.CompareTo(creationTime.AddMinutes(Configuration.GetValueAsInt(SectionDef.Core, ParamDef.TempFilePersistence))) > 0)
                                         System.IO.File.Delete(file);
                                 }
                                 catch { }
                             }
-                            return StatusValues.ok;
+                            return StatusValues.OK;
                         }
                         catch
                         {

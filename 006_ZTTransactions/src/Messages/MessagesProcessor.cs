@@ -43,7 +43,7 @@ namespace ZTTransactions.Messages {
 
             StatusValues status = msgDef.Executor();
             switch (status) {
-                case StatusValues.Ok:
+                case StatusValues.OK:
                 case StatusValues.IntegrationRejected:
                     // IntegrationRejected is acknowledged like Ok, so the sender is not asked to
                     // resend a message the integration has already refused.
@@ -51,7 +51,7 @@ namespace ZTTransactions.Messages {
                         processingMessage.SetAsProcessedAndAcknoledgementById(Message.Acknowledgement.StatelessProcessed);
                     else
                         processingMessage.SetAsProcessedAndAcknoledgementById(Message.Acknowledgement.StatefulProcessed);
-                    WriteLogMessage(processingMessage, (status == StatusValues.Ok ? LogLevel.Warning : LogLevel.Info), status, string.Empty);
+                    WriteLogMessage(processingMessage, (status == StatusValues.OK ? LogLevel.Warning : LogLevel.Info), status, string.Empty);
                     return true;
                 case StatusValues.ApplicationNotFound:
                     processingMessage.SetAsProcessedAndAcknoledgementById(Message.Acknowledgement.NoTargetApplication);
@@ -59,13 +59,13 @@ namespace ZTTransactions.Messages {
                     return true;
                 // Transport and server failures leave the message unprocessed until the retry
                 // limit is reached; only then does it count as handled.
-                case StatusValues.CommunicationError:
-                case StatusValues.HttpError:
-                case StatusValues.ServerError:
+                case StatusValues.KO_OFFLINE:
+                case StatusValues.EX_PROTOCOL:
+                case StatusValues.EX:
                     bool msgDiscarded = SetMessageForRetry(processingMessage);
                     // The shown maximum is clamped to at least 1 for the log only, while
                     // SetMessageForRetry compares against the raw setting.
-                    WriteLogMessage(processingMessage, LogLevel.Debug, status, ", Retry:" + processingMessage.RetryCount + "/" + Math.Max(1, Configuration.GetValueAsInt(SectionDef.PushMessages, ParamDef.RetrySend)));
+                    WriteLogMessage(processingMessage, LogLevel.Debug, status, ", Retry:" + processingMessage.RetryCount + "/" + Math.Max(1, Configuration.GetValueAsInt(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorMaxRetries)));
                     return msgDiscarded;
                 case StatusValues.InvalidInput:
                     processingMessage.SetAsProcessedAndAcknoledgementById(Message.Acknowledgement.ProcessingError);
@@ -89,7 +89,7 @@ namespace ZTTransactions.Messages {
         /// </summary>
         private static bool SetMessageForRetry(Message msg) {
             msg.IncrementRetry();
-            int retries = Configuration.GetValueAsInt(SectionDef.PushMessages, ParamDef.RetrySend);
+            int retries = Configuration.GetValueAsInt(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorMaxRetries);
             bool msgOverRetries = (msg.RetryCount >= retries) ? true : false;
 
             if (msgOverRetries) {
@@ -107,7 +107,7 @@ namespace ZTTransactions.Messages {
         public static void StartProcessor() {
             // The setting is in seconds. Calling again while the thread exists only changes its
             // period and never starts a second thread.
-            int period = Configuration.GetValueAsInt(SectionDef.PushMessages, ParamDef.MessageProcessingInterval) * 1000; //seconds to ms
+            int period = Configuration.GetValueAsInt(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorBlocksPeriod) * 1000; //seconds to ms
             if (thrProcessMessages == null) {
                 thrProcessMessages = new ZTThread(new Action(ProcessMessagesExecutor), period, ThreadPriority.BelowNormal, "ProcessMessages", 10003);
                 thrProcessMessages.Start();

@@ -220,8 +220,8 @@ namespace ZTTransactions.Messages {
         public static StatusValues CleanMessagesQueue() {
             // A message is deleted by age only, whether it was sent or processed or not. With a
             // setting of 7, anything received more than seven days before now is removed.
-            if (DeleteFromMessagesQueue(Configuration.GetValueAsInt(SectionDef.PushMessages, ParamDef.DaysToKeepOldMessagesOnQueue)))
-                return StatusValues.Ok;
+            if (DeleteFromMessagesQueue(Configuration.GetValueAsInt(SectionDef.TransactionsManager, ParamDef.PushMessagesPersistence)))
+                return StatusValues.OK;
 
             return StatusValues.ClientError;
         }

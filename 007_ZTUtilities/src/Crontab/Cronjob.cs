@@ -115,11 +115,11 @@ namespace ZTUtilities.Crontab
                 bool jobStatus = _job();
                 if (jobStatus)
                 {
-                    LogWriter.WriteLogEntry(jobLogInfo + " executed", LogLevel.INFO);
+                    LogWriter.WriteLogEntry(jobLogInfo + " executed", LogLevel.Info);
                 }
                 else
                 {
-                    LogWriter.WriteLogEntry(jobLogInfo + " not executed", LogLevel.WARNING);                    
+                    LogWriter.WriteLogEntry(jobLogInfo + " not executed", LogLevel.Warning);                    
                 }
                 return jobStatus;
             }
@@ -186,7 +186,7 @@ namespace ZTUtilities.Crontab
             catch (Exception)
             {
                 // The first failure is logged at level NULL and later ones at WARNING.
-                LogWriter.WriteLogEntry(String.Format("Invalid crontab value \"{0}\" on job \"{1}\"", timeData, _name), _loggedError ? LogLevel.WARNING : LogLevel.NULL);
+                LogWriter.WriteLogEntry(String.Format("Invalid crontab value \"{0}\" on job \"{1}\"", timeData, _name), _loggedError ? LogLevel.Warning : LogLevel.Admin);
                 _loggedError = true;
                 return new List<Int32>();
             }

@@ -29,7 +29,7 @@ namespace ZTUtilities.Logging
         static String logDir = String.Empty;
         static String logFileName = String.Empty;
 
-        static LogLevel _logLevel = LogLevel.TrackMethods;
+        static LogLevel _logLevel = LogLevel.Admin;
 
         static int numOfFiles = 5;
         static int logFileSizeKB = 512;
@@ -198,13 +198,13 @@ namespace ZTUtilities.Logging
                 try
                 {
                     logDir = @"\Flash Disk\Logs";
-                    logFileName = Configuration.GetValue(SectionDef.Log, ParamDef.LogFileName);
-                    _logLevel = (LogLevel)Configuration.GetValueAsEnum(SectionDef.Log, ParamDef.LogLevel, typeof(LogLevel));
-                    numOfFiles = Configuration.GetValueAsInt(SectionDef.Log, ParamDef.NumberOfFiles);
-                    logFileSizeKB = Configuration.GetValueAsInt(SectionDef.Log, ParamDef.LogFileSizeKB);
-                    logEntryFormat = Configuration.GetValue(SectionDef.Log, ParamDef.LogFormat);
-                    flushAfterBytes = Configuration.GetValueAsInt(SectionDef.Log, ParamDef.FlushAfterBytes);
-                    flushAfterSeconds = Configuration.GetValueAsInt(SectionDef.Log, ParamDef.FlushAfterSeconds);
+                    logFileName = Configuration.GetValue(SectionDef.Logging, ParamDef.FileName);
+                    _logLevel = (LogLevel)Configuration.GetValueAsEnum(SectionDef.Logging, ParamDef.Level, typeof(LogLevel));
+                    numOfFiles = Configuration.GetValueAsInt(SectionDef.Logging, ParamDef.MaxFiles);
+                    logFileSizeKB = Configuration.GetValueAsInt(SectionDef.Logging, ParamDef.MaxFileSize);
+                    logEntryFormat = Configuration.GetValue(SectionDef.Logging, ParamDef.Format);
+                    flushAfterBytes = Configuration.GetValueAsInt(SectionDef.Logging, ParamDef.AutoFlushMaxSize);
+                    flushAfterSeconds = Configuration.GetValueAsInt(SectionDef.Logging, ParamDef.AutoFlushMaxTime);
                     filePath = Path.Combine(logDir, logFileName);
 
                     if (!Directory.Exists(logDir))
@@ -271,15 +271,15 @@ namespace ZTUtilities.Logging
         {
             // Below TrackMethods only the messages are logged; at TrackMethods or higher the full
             // exception with stack trace is logged.
-            if (_logLevel < LogLevel.TrackMethods)
+            if (_logLevel < LogLevel.Admin)
             {
                 if (friendlyMessage == ex.Message)
-                    WriteLogEntry("Unexpected Exception: " + ex.Message, LogLevel.Critical);
+                    WriteLogEntry("Unexpected Exception: " + ex.Message, LogLevel.Error);
                 else
-                    WriteLogEntry("Unexpected Exception: " + friendlyMessage + "-->" + ex.Message, LogLevel.Critical);
+                    WriteLogEntry("Unexpected Exception: " + friendlyMessage + "-->" + ex.Message, LogLevel.Error);
             }
             else
-                WriteLogEntry("Unexpected Exception: " + friendlyMessage + "-->" + ex.ToString(), LogLevel.Critical);
+                WriteLogEntry("Unexpected Exception: " + friendlyMessage + "-->" + ex.ToString(), LogLevel.Error);
         }
 
         public static void WriteLogEntryUnexpectedException(Exception ex)
@@ -298,12 +298,12 @@ namespace ZTUtilities.Logging
 
         public static void WriteLogEntrySilentException(Exception ex)
         {
-            WriteLogEntry("Silent exception: " + ex.ToString(), LogLevel.Critical);
+            WriteLogEntry("Silent exception: " + ex.ToString(), LogLevel.Error);
         }
 
         public static void WriteLogEntryAPDUResponse(APDUResponse r)
         {
-            WriteLogEntry("APDU: " + r.ErrMessage, LogLevel.Critical);
+            WriteLogEntry("APDU: " + r.ErrMessage, LogLevel.Error);
         }
 
         public static void WriteLogEntryServletRequest(LogLevel level, String normalResponse, String debugResponse, String url, ParameterInfo[] argsInfo, Object[] argsValue)
@@ -359,7 +359,7 @@ namespace ZTUtilities.Logging
 
             String response = String.Empty;
 
-            if (_logLevel >= LogLevel.TrackMethods)
+            if (_logLevel >= LogLevel.Admin)
                 response = debugResponse;
             else
                 response = normalResponse;
@@ -387,7 +387,7 @@ namespace ZTUtilities.Logging
 
         public static void WriteLogMessageStartProcessing(long idMessage, long cpRowNum, String message)
         {
-            WriteLogEntry(String.Format("Start processing Message:{0}, MessageID:{2}, CPROWNUM:{1}", message, cpRowNum, idMessage), LogLevel.Low);
+            WriteLogEntry(String.Format("Start processing Message:{0}, MessageID:{2}, CPROWNUM:{1}", message, cpRowNum, idMessage), LogLevel.Debug);
         }
 
         public static void WriteLogEntryWin32(LogLevel level, int errorCode)

@@ -209,14 +209,14 @@ namespace ZTUtilities.Queues
                 LogWriter.WriteLogEntry(
                         String.Format("Created queue {0} with access {1}. Queue handler {2}",
                         _name, _accessRights.ToString(), _queueHandler.ToString()),
-                        LogLevel.TrackMethods
+                        LogLevel.Admin
                 );
 
                 return true;
             }
             catch (Win32Exception w32)
             {
-                LogWriter.WriteLogEntry(String.Format("Error creating queue {0} with access {1}->{2}-{3}", _name, _accessRights.ToString(), w32.NativeErrorCode, w32.Message), LogLevel.Critical);
+                LogWriter.WriteLogEntry(String.Format("Error creating queue {0} with access {1}->{2}-{3}", _name, _accessRights.ToString(), w32.NativeErrorCode, w32.Message), LogLevel.Error);
 
                 return false;
             }
@@ -240,14 +240,14 @@ namespace ZTUtilities.Queues
                 LogWriter.WriteLogEntry(
                         String.Format("Closed  queue {0}. Queue handler {1}",
                         _name, _queueHandler),
-                        LogLevel.TrackMethods
+                        LogLevel.Admin
                 );
 
                 return true;
             }
             catch (Win32Exception w32)
             {
-                LogWriter.WriteLogEntry(String.Format("Error closing queue {0}->{1}-{2}", _name, w32.NativeErrorCode, w32.Message), LogLevel.Critical);
+                LogWriter.WriteLogEntry(String.Format("Error closing queue {0}->{1}-{2}", _name, w32.NativeErrorCode, w32.Message), LogLevel.Error);
                 return false;
             }
         }
@@ -283,7 +283,7 @@ namespace ZTUtilities.Queues
                 message = Encoding.ASCII.GetString(buffer, 0, messageSize).TrimEnd('\0');
 
                 String log = String.Format("Q<{0}>R<{1}>", _name, message);
-                LogWriter.WriteLogEntry(log, LogLevel.TrackMethods);
+                LogWriter.WriteLogEntry(log, LogLevel.Admin);
 
                 return true;
             }
@@ -291,7 +291,7 @@ namespace ZTUtilities.Queues
             {
                 message = String.Empty;
                 LogWriter.WriteLogEntry(String.Format("Error reading from queue {0}->{1}-{2}", 
-                    _name,w32.NativeErrorCode, w32.Message), LogLevel.Critical);
+                    _name,w32.NativeErrorCode, w32.Message), LogLevel.Error);
 
                 return false;
             }
@@ -316,14 +316,14 @@ namespace ZTUtilities.Queues
                     throw new Win32Exception(Marshal.GetLastWin32Error());
                 }
 
-                LogWriter.WriteLogEntry(String.Format("Q: {0} :W: {1}", _name, message), LogLevel.TrackMethods);
+                LogWriter.WriteLogEntry(String.Format("Q: {0} :W: {1}", _name, message), LogLevel.Admin);
 
                 return true;
             }
             catch (Win32Exception w32)
             {
                 LogWriter.WriteLogEntry(String.Format("Error writing on queue {0}->{1}-{2}", 
-                    _name,w32.NativeErrorCode, w32.Message), LogLevel.Critical);
+                    _name,w32.NativeErrorCode, w32.Message), LogLevel.Error);
                 return false;
             }
         }

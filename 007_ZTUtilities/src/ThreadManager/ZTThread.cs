@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using BravoNor;
 using ZTUtilities.Logging;
-using BravoNor.Data.Labels;
 using ZTUtilities.Utility;
 
 namespace ZTUtilities.ThreadManager
@@ -160,7 +159,7 @@ namespace ZTUtilities.ThreadManager
 			_ztThread.Start();
 
 			// Log action after process start-up
-			LogWriter.WriteLogEntry(_threadName + " has started correctly", LogLevel.INFO);
+			LogWriter.WriteLogEntry(_threadName + " has started correctly", LogLevel.Info);
 		}
 
 		// Stopper
@@ -224,11 +223,11 @@ namespace ZTUtilities.ThreadManager
 						{
 							if (Suspended)
 							{
-								LogWriter.WriteLogEntry(this.ThreadName + " is suspended", LogLevel.DEBUG);
+								LogWriter.WriteLogEntry(this.ThreadName + " is suspended", LogLevel.Debug);
 							}
 							else
 							{
-								LogWriter.WriteLogEntry(this.ThreadName + " starts executing tasks", LogLevel.DEBUG);
+								LogWriter.WriteLogEntry(this.ThreadName + " starts executing tasks", LogLevel.Debug);
 
 								// Invoke the delegate
 								_taskExecutor.Invoke();
@@ -242,7 +241,7 @@ namespace ZTUtilities.ThreadManager
 					}
 					while (!_waitTaskHandle.WaitOne(_sleepingTime, false));
 
-					LogWriter.WriteLogEntry("Thread " + _threadName + " stopped correctly", LogLevel.INFO);
+					LogWriter.WriteLogEntry("Thread " + _threadName + " stopped correctly", LogLevel.Info);
 				}
 				catch (Exception ex)
 				{

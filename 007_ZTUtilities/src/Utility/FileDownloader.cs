@@ -19,7 +19,7 @@ namespace ZTUtilities.Utility
                 // Configures proxy from Config
                 request.Proxy = WebProxyManager.GetProxy();
                 // The timeout is in milliseconds, as WebRequest.Timeout expects.
-                request.Timeout = Configuration.GetValueAsInt(SectionDef.Client, ParamDef.DownloadTimeout);
+                request.Timeout = Configuration.GetValueAsInt(SectionDef.System, ParamDef.SoapHttpTimeout);
                 // Tries obtaining the WebResponse data
                 IAsyncResult iRes = request.BeginGetResponse(null, null);
                 // Busy-waits while pumping UI messages so the window keeps responding during the
@@ -30,7 +30,7 @@ namespace ZTUtilities.Utility
                 }
                 WebResponse remote = request.EndGetResponse(iRes);
                 // If file size is within the limit
-                if (remote.ContentLength <= Configuration.GetValueAsInt(SectionDef.Client, ParamDef.MaxDownloadFileSize))
+                if (remote.ContentLength <= Configuration.GetValueAsInt(SectionDef.System, ParamDef.MaxDownloadFileSize))
                 {                    
                     remoteFile = remote.GetResponseStream();
                     // OpenWrite does not truncate an existing file, so a shorter download leaves

@@ -45,12 +45,12 @@ namespace ZTUtilities.Utility
         /// </summary>
         public static String GetHRPortalRootUri()
         {
-            return Configuration.GetValue(SectionDef.HRPortal, ParamDef.AppsURL);
+            return Configuration.GetValue(SectionDef.HRPortal, ParamDef.MasterUrl);
         }
 
         public static String GetGalnoVoRootUri()
         {
-            return Configuration.GetValue(SectionDef.GalnoVo, ParamDef.GalnoVoURL);
+            return Configuration.GetValue(SectionDef.GalnoVo, ParamDef.MasterUrl);
         }
 
         public static String GetHRPortalUri(String relativePath)

@@ -2,14 +2,11 @@ using System;
 using System.Linq;
 using System.Text;
 using BravoNor;
-using BravoNor.Data;
-using BravoNor.Data.Labels;
 using CommonUtilities;
 using ZTUtilities.Logging;
 using System.IO;
 using CommonUtilities.BSP;
 using CommonUtilities;
-using CommonUtilities.LogFiles;
 using CommonUtilities.Localization;
 
 using ZTUtilities.VersioningControl;
@@ -50,7 +47,7 @@ namespace ZTUtilities.Utility
 			// Check file existence
 			if (!File.Exists(fileName))
 			{
-				LogWriter.WriteLogEntry("Print template " + templateFile + " not found", LogLevel.ERROR);
+				LogWriter.WriteLogEntry("Print template " + templateFile + " not found", LogLevel.Error);
 				return;
 			}
 
@@ -92,7 +89,7 @@ namespace ZTUtilities.Utility
 
 		protected void ExecutePrint(int number_of_copies)
 		{
-			Port serial_port = (Port)Configuration.GetValueAsEnum(Sections.LEGACY_DEVICES, Params.SerialPortPrinter, typeof(Port));
+			Port serial_port = (Port)Configuration.GetValueAsEnum(SectionDef.Devices, ParamDef.SerialPrinterPort, typeof(Port));
 			ExecutePrint(serial_port, number_of_copies);
 		}
 		
@@ -111,7 +108,7 @@ namespace ZTUtilities.Utility
 			}
 
 			// Check serial port validity
-			if (serial_port == Port.NONE)
+			if (serial_port == Port.None)
 			{
 				return;
 			}

@@ -15,7 +15,7 @@ namespace ZTUtilities.Utility
 
         public static void StartManager()
         {
-            String gprsEntryName = Configuration.GetValue(SectionDef.GPRS, ParamDef.EntryName);
+            String gprsEntryName = Configuration.GetValue(SectionDef.GPRS, ParamDef.Connection);
             // The literal "None" in the configuration turns GPRS management off completely.
             if (gprsEntryName == "None") return;
 
@@ -24,17 +24,17 @@ namespace ZTUtilities.Utility
             if (gprsEntry != null) return;
             if (!RasEntry.Entries.Contains(gprsEntryName))
             {
-                LogWriter.WriteLogEntry(gprsEntryName + " GPRS entry does not exists, check your configuration", LogLevel.Critical);
+                LogWriter.WriteLogEntry(gprsEntryName + " GPRS entry does not exists, check your configuration", LogLevel.Error);
                 return;
             }
             gprsEntry = new RasEntry(gprsEntryName, true);
             gprsEntry.DialConnectionStatusChanged += new DialConnectionStatusChangedEventHandler(gprsEntry_DialConnectionStatusChanged);
-            LogWriter.WriteLogEntry(gprsEntryName + " entry loaded", LogLevel.Low);
+            LogWriter.WriteLogEntry(gprsEntryName + " entry loaded", LogLevel.Debug);
 
 
             // CheckTime is configured in seconds and converted to milliseconds for the thread
             // period.
-            gprsRedialTh = new ZTThread(new Action(PPPThread), Configuration.GetValueAsInt(SectionDef.GPRS, ParamDef.CheckTime) * 1000, ThreadPriority.BelowNormal, "GPRSController", 20005);
+            gprsRedialTh = new ZTThread(new Action(PPPThread), Configuration.GetValueAsInt(SectionDef.GPRS, ParamDef.RetryDelay) * 1000, ThreadPriority.BelowNormal, "GPRSController", 20005);
             gprsRedialTh.Start();
         }
 
@@ -58,24 +58,24 @@ namespace ZTUtilities.Utility
                 RasConnectionStatus status = gprsEntry.Connection.CurrentStatus;
 
 
-                LogWriter.WriteLogEntry("GPRS connection status: " + status.ToString(), status == RasConnectionStatus.RASCS_Connected ? LogLevel.TrackMethods : LogLevel.High);
+                LogWriter.WriteLogEntry("GPRS connection status: " + status.ToString(), status == RasConnectionStatus.Connected ? LogLevel.Admin : LogLevel.Warning);
 
                 //Connected and GarriRex is offline
-                if (status == RasConnectionStatus.RASCS_Connected)
+                if (status == RasConnectionStatus.Connected)
                 {
                     // Being connected is not enough: when GarriRex is offline the link is still hung
                     // up and redialled.
                     if (GarriRexConnectionStatus.Status != ConnectionStatus.Offline)
                         return;
 
-                    LogWriter.WriteLogEntry("GPRS connected but GarriRex is offline, try reconnection", LogLevel.High);
+                    LogWriter.WriteLogEntry("GPRS connected but GarriRex is offline, try reconnection", LogLevel.Warning);
                 }
 
                 //Hangup the connection
                 RasResult hangupResult = gprsEntry.Hangup();
                 // A failed hangup is only logged; the dial below is still attempted.
                 if (hangupResult != RasResult.Success)
-                    LogWriter.WriteLogEntry("RAS Hangup error: " + hangupResult, LogLevel.Critical);
+                    LogWriter.WriteLogEntry("RAS Hangup error: " + hangupResult, LogLevel.Error);
 
 
             }
@@ -83,7 +83,7 @@ namespace ZTUtilities.Utility
             LogWriter.WriteLogEntry("Starting RAS Dial on " + gprsEntry.Name, LogLevel.Forced);
             RasResult dialResult = gprsEntry.TryDial();
             if (dialResult != RasResult.Success)
-                LogWriter.WriteLogEntry("RAS Dial error: " + dialResult.ToString(), LogLevel.Critical);
+                LogWriter.WriteLogEntry("RAS Dial error: " + dialResult.ToString(), LogLevel.Error);
 
 
         }
@@ -98,7 +98,7 @@ namespace ZTUtilities.Utility
             if (result != RasResult.Success)
                 logStr += ", result: " + result.ToString();
 
-            LogWriter.WriteLogEntry(logStr, LogLevel.TrackMethods);
+            LogWriter.WriteLogEntry(logStr, LogLevel.Admin);
 
         }
     }

@@ -34,15 +34,15 @@ namespace ZTUtilities.Utility
             {
                 case Port.COM1:
                     portName = "COM1";
-                    _paramSection = SectionDef.COM1;
+                    _paramSection = SectionDef.SerialPortCOM1;
                     break;
                 case Port.COM2:
                     portName = "COM2";
-                    _paramSection = SectionDef.COM2;
+                    _paramSection = SectionDef.SerialPortCOM2;
                     break;
                 case Port.COM3:
                     portName = "COM3";
-                    _paramSection = SectionDef.COM3;
+                    _paramSection = SectionDef.SerialPortCOM3;
                     break;
                 default:
                     break;
@@ -51,7 +51,7 @@ namespace ZTUtilities.Utility
             {
                 _internalCom = new SerialPort(portName);
             }
-            _internalCom.BaudRate = Configuration.GetValueAsInt(_paramSection, ParamDef.Baudrate);
+            _internalCom.BaudRate = Configuration.GetValueAsInt(_paramSection, ParamDef.BaudRate);
             _internalCom.Parity = (Parity) Configuration.GetValueAsEnum(_paramSection, ParamDef.Parity, typeof(Parity));
             _internalCom.StopBits = (StopBits) Configuration.GetValueAsEnum(_paramSection, ParamDef.StopBits, typeof(StopBits));
             _internalCom.Handshake = (Handshake)Configuration.GetValueAsEnum(_paramSection, ParamDef.Handshake, typeof(Handshake));

@@ -13,17 +13,17 @@ namespace ZTUtilities.Utility
         /// </summary>
         public static WebProxy GetProxy()
         {
-            if (!Configuration.GetValueAsBool(SectionDef.Client, ParamDef.UseProxy))
+            if (!Configuration.GetValueAsBool(SectionDef.System, ParamDef.UseProxy))
             {
                 return null;
             }
             else
             {
-                String address = Configuration.GetValue(SectionDef.Client, ParamDef.ProxyAddress);
-                Int32 port = Configuration.GetValueAsInt(SectionDef.Client, ParamDef.ProxyPort);
-                bool bypass = Configuration.GetValueAsBool(SectionDef.Client, ParamDef.ProxyLocalBypass);
-                String user = Configuration.GetValue(SectionDef.Client, ParamDef.ProxyUserName);
-                String pass = Configuration.GetValue(SectionDef.Client, ParamDef.ProxyPassword);
+                String address = Configuration.GetValue(SectionDef.System, ParamDef.ProxyAddress);
+                Int32 port = Configuration.GetValueAsInt(SectionDef.System, ParamDef.ProxyPort);
+                bool bypass = Configuration.GetValueAsBool(SectionDef.System, ParamDef.ProxyByPassOnLocal);
+                String user = Configuration.GetValue(SectionDef.System, ParamDef.ProxyUser);
+                String pass = Configuration.GetValue(SectionDef.System, ParamDef.ProxyPassword);
                 // Credentials are always attached, even when the user name and password are empty.
                 return new WebProxy(address, port) { BypassProxyOnLocal=bypass, Credentials = new NetworkCredential(user, pass) };
             }

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BravoNor;
 using ZTUtilities.Logging;
 using CommonUtilities;
-using BravoNor.Data.Labels;
 using ZTUtilities.Queues;
 
 
@@ -170,7 +169,7 @@ namespace ZTUtilities.Utility
 		{
 
 			// Get delay
-			int delay = Configuration.GetValueAsInt(Sections.POWEROFF, Params.ApplicationLauncherAutoPowerOffDelay);
+			int delay = Configuration.GetValueAsInt(SectionDef.Core, ParamDef.ApplicationLauncherAutoPowerOffDelay);
 
 			// Memorize last invocation
 			lastLauncherInvocation = type;

@@ -1,13 +1,10 @@
 using System;
 using BravoNor;
-using BravoNor.Data;
-using BravoNor.Data.Labels;
 using CommonUtilities;
 using ZTUtilities.Logging;
 using System.Text.RegularExpressions;
 using CommonUtilities.BSP;
 using CommonUtilities;
-using CommonUtilities.LogFiles;
 using CommonUtilities.Localization;
 
 using ZTUtilities.VersioningControl;
@@ -94,10 +91,10 @@ namespace ZTUtilities.Utility
 			string output = format;
 
 			// Terminal id
-			output = output.Replace("$termid$", Configuration.GetValue(Sections.Terminal, Params.TerminalId));
+			output = output.Replace("$termid$", Configuration.GetValue(SectionDef.HRMASTERDB, ParamDef.IDSTATION));
 
 			// Terminal name
-			output = output.Replace("$termname$", Configuration.GetValue(Sections.TerminalPrinter, Params.PrinterName));
+			output = output.Replace("$termname$", Configuration.GetValue(SectionDef.TransactionsManager, ParamDef.TerminalName));
 
 			// Replace mac address
 			output = output.Replace("$mac$", BspId.GetMacAddress());
@@ -115,7 +112,7 @@ namespace ZTUtilities.Utility
 			output = output.Replace("$bsp$", BspVersion.Version); 
 			
 			// Terminal progressive number
-			output = output.Replace("$idsystem$", Configuration.GetValue(Sections.Terminal, Params.TerminalSerialNumber).FillData(Configuration.GetValueAsInt(Sections.Terminal, Params.TerminalSerialNumberPrintFormat), false));
+			output = output.Replace("$idsystem$", ZTStringFiller.FillData(Configuration.GetValue(SectionDef.HRMASTERDB, ParamDef.IDSYSTEM), Configuration.GetValueAsInt(SectionDef.HRMASTERDB, ParamDef.QTACHRSYST), false));
 
 			//model
 			output = output.Replace("$model$", BspId.GetTerminalModel());

@@ -71,7 +71,7 @@ namespace ZTUtilities.VersioningControl
             // An unknown code is logged and the row rejected, and no field is changed.
             if (!EnumHelper.GetNames(typeof(WebApp)).Contains(fields[0]))
             {
-                LogWriter.WriteLogEntry("Unknown web application code " + fields[0], LogLevel.High);
+                LogWriter.WriteLogEntry("Unknown web application code " + fields[0], LogLevel.Warning);
                 return false;
             }
 

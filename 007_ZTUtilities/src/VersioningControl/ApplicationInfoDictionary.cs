@@ -29,11 +29,11 @@ namespace ZTUtilities.VersioningControl
             try
             {
                 List<SQLiteColumn> columns = new List<SQLiteColumn>();
-                SQLiteColumn webappColumn = new SQLiteColumn("WEBAPP", SQLiteDBType.INT);
+                SQLiteColumn webappColumn = new SQLiteColumn("WEBAPP", SQLiteDBType.Int);
                 webappColumn.PrimaryKey = true;
-                SQLiteColumn releaseColumn = new SQLiteColumn("WEBAPP_VERSION_RELEASE", SQLiteDBType.CHAR, 10);
-                SQLiteColumn updateColumn = new SQLiteColumn("WEBAPP_VERSION_UPDATE", SQLiteDBType.INT);
-                SQLiteColumn webAppPathColumn = new SQLiteColumn("WEBAPP_PATH", SQLiteDBType.NVARCHAR, 255);
+                SQLiteColumn releaseColumn = new SQLiteColumn("WEBAPP_VERSION_RELEASE", SQLiteDBType.Char) { ColumnSize = 10 };
+                SQLiteColumn updateColumn = new SQLiteColumn("WEBAPP_VERSION_UPDATE", SQLiteDBType.Int);
+                SQLiteColumn webAppPathColumn = new SQLiteColumn("WEBAPP_PATH", SQLiteDBType.NVarchar) { ColumnSize = 255 };
 
                 columns.Add(webappColumn);
                 columns.Add(releaseColumn);
@@ -45,7 +45,7 @@ namespace ZTUtilities.VersioningControl
 
                 // Built with REPLACE, so inserting an existing WebApp overwrites its row;
                 // InsertApplicationVersion depends on this statement being set first.
-                insertStatement = table.GetInsertStatement(OptionalConflictClause.REPLACE);
+                insertStatement = table.GetInsertStatement(OptionalConflictClause.Replace);
             }
             catch (Exception ex)
             {
@@ -127,7 +127,7 @@ namespace ZTUtilities.VersioningControl
             ApplicationInfo appInfo = _internalDictionary.Find(i => i.WebApp == webApp);
             if (appInfo == null)
             {
-                LogWriter.WriteLogEntry("WebApp " + webApp.ToString() + " not found", LogLevel.ERROR);
+                LogWriter.WriteLogEntry("WebApp " + webApp.ToString() + " not found", LogLevel.Error);
             }
             return appInfo;
         }

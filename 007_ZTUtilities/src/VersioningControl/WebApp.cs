@@ -24,6 +24,7 @@ namespace ZTUtilities.VersioningControl
 		HRC, // HR Cartellino
 		F24, // F24
 		AGO, // Agora timbrature on web
-		HCF  // HR Calcolo Fisso (TMFix)
+		HCF, // HR Calcolo Fisso (TMFix)
+		RootPortal
 	}
 }

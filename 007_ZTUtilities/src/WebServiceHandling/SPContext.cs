@@ -42,8 +42,8 @@ namespace ZTUtilities.WebServiceHandling
         {
             get
             {
-                string username = Configuration.GetValue(SectionDef.Server, ParamDef.SPUsername);
-                string password = Configuration.GetValue(SectionDef.Server, ParamDef.SPPassword);
+                string username = Configuration.GetValue(SectionDef.SPCONTEXT, ParamDef.UserName);
+                string password = Configuration.GetValue(SectionDef.SPCONTEXT, ParamDef.Password);
                 return new SPContext(username, password);
             }
         }
@@ -54,7 +54,7 @@ namespace ZTUtilities.WebServiceHandling
             _password = password;
             // The environment always comes from configuration, whichever credentials are passed
             // in.
-            _environment = Configuration.GetValue(SectionDef.Server, ParamDef.SPEnvironment);
+            _environment = Configuration.GetValue(SectionDef.SPCONTEXT, ParamDef.Company);
         }
     }
 }

@@ -1,12 +1,35 @@
 namespace ZTUtilities.WebServiceHandling
 {
 	/// <summary>
-	/// OK means success; KO_* are refusals before any call; EX_* are exceptions.
+	/// OK means success; KO_* are refusals before any call; EX_* are exceptions. The values
+	/// between WARN and KO are ordered by severity, as callers compare them: up to ParseError and
+	/// IndividualRowError the server answered, above ClientWarning the call itself failed.
 	/// </summary>
 	public enum StatusValues
 	{
 		OK,
 		WARN,
+		IntegrationRejected,
+		ApplicationNotFound,
+		NoDataReceived,
+		ErrorEmptyResponseData,
+		ErrorInvalidResponseData,
+		WrongFileFormat,
+		RowParseError,
+		WbsxClientAssemblyError,
+		ParseError,
+		IndividualRowError,
+		ClientWarning,
+		InvalidInput,
+		OperationRejected,
+		Unprocessable,
+		HandlingError,
+		ProcessingError,
+		UncoveredError,
+		UnexpectedError,
+		ClientError,
+		retryNeeded,
+		ConnectionFailed,
 		KO,
 		KO_OFFLINE,
 		KO_NO_TARGET,

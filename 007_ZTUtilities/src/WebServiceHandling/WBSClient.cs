@@ -153,7 +153,7 @@ namespace ZTUtilities.WebServiceHandling
 			_endMethod = "End" + serviceName + METHOD_SUFFIX;
 
 			// Set timeout
-			_timeout = Configuration.GetValueAsInt(Sections.WEBSERVICE, Params.WebServiceTimeout);
+			_timeout = Configuration.GetValueAsInt(SectionDef.System, ParamDef.SoapHttpTimeout);
 
 			_logWbsParams = new List<object>();
 
@@ -203,7 +203,7 @@ namespace ZTUtilities.WebServiceHandling
 			if (!_skipOnlineRequirement && GarriRexConnectionStatus.Status != ConnectionStatus.Online)
 			{
 				// log
-				LogWriter.WriteLogEntry("Starting WebService call " + _wbsUrl + " -> keepalive is offline", LogLevel.DEBUG);
+				LogWriter.WriteLogEntry("Starting WebService call " + _wbsUrl + " -> keepalive is offline", LogLevel.Debug);
 
 				return new ZTWBSResponse<string>(
 						StatusValues.KO_OFFLINE,
@@ -245,7 +245,7 @@ namespace ZTUtilities.WebServiceHandling
 				_wbsParameters.Add(null);
 
 				// log
-				LogWriter.WriteLogEntry("Starting WebService call " + _wbsUrl, LogLevel.DEBUG);
+				LogWriter.WriteLogEntry("Starting WebService call " + _wbsUrl, LogLevel.Debug);
 
 				// Invoke asynchronous Begin<..>, invoke asynchronous method and save the IAsyncResult instance
 				var asyncResult = _wbsBeginMethod.Invoke(_soapHttpClientProtocol, _wbsParameters.ToArray());
@@ -287,7 +287,7 @@ namespace ZTUtilities.WebServiceHandling
 		private ZTWBSResponse<string> ExceptionResponse(Exception ex)
 		{
 			ZTWebServiceException wsEx = new ZTWebServiceException(ex);
-			LogWriter.WriteLogEntryServletExcpetion(logErrorAsWarning ? LogLevel.WARN : LogLevel.ERROR, wsEx, _wbsUrl, _wbsBeginMethod.GetParameters(), _logWbsParams.ToArray());
+			LogWriter.WriteLogEntryServletExcpetion(logErrorAsWarning ? LogLevel.Warning : LogLevel.Error, wsEx, _wbsUrl, _wbsBeginMethod.GetParameters(), _logWbsParams.ToArray());
 			return new ZTWBSResponse<string>(StatusValues.EX_PROTOCOL, wsEx.Code, wsEx.Message);
 		}
 	}

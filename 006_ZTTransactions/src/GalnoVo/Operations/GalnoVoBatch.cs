@@ -37,10 +37,10 @@ namespace ZTTransactions.GalnoVo.Operations
                 while (transToSend.Count > 0 && (currentStatus == Status.Responding || currentStatus == Status.Recovering))
                 {
                     Transaction curTrans = transToSend.Dequeue();
-                    String serializationFormat = Configuration.GetValue(SectionDef.GalnoVoSettings, ParamDef.SerializationFormat);
+                    String serializationFormat = Configuration.GetValue(SectionDef.GalnoVo, ParamDef.BatchMessage);
                     // The hash joins the MAC address, the formatted record and the configured key,
                     // so the server can check both sender and content.
-                    Command = DataFormatter.FormatGalnoVoData(serializationFormat, curTrans.FormattedTransaction, HashMD5.GetHashMD5(BspId.GetMacAddress() + curTrans.FormattedTransaction + Configuration.GetValue(SectionDef.GalnoVoSettings, ParamDef.CrcKey)), DateTime.Now);
+                    Command = DataFormatter.FormatGalnoVoData(serializationFormat, curTrans.FormattedTransaction, HashMD5.GetHashMD5(BspId.GetMacAddress() + curTrans.FormattedTransaction + Configuration.GetValue(SectionDef.GalnoVo, ParamDef.SharedKey)), DateTime.Now);
                     DateTime timestamp = DateTime.Now;
                     if (!DoHttpGetRequest())
                     {

@@ -1,6 +1,5 @@
 using CommonUtilities.BSP;
 using System;
-using CommonUtilities.Http;
 using ZTUtilities;
 using ZTUtilities.Logging;
 using BravoNor;
@@ -21,7 +20,7 @@ namespace ZTTransactions.GalnoVo.Operations
 		/// <summary>Current operation couter timeout.</summary>
 		protected int timeout = 10000;
 		/// <summary>Last valid galnovo mode.</summary>
-        protected static GalnoVoMode currentMode = GalnoVoMode.Normal;
+        protected static GalnoVoMode currentMode = GalnoVoMode.Offline;
         /// <summary>
         /// Static, so the mode, status and warning flag are shared by every operation that talks to
         /// the gateway.
@@ -56,7 +55,7 @@ namespace ZTTransactions.GalnoVo.Operations
             {
                 // Only the part before "?" is logged, so the query data does not go into the
                 // trace.
-                LogWriter.WriteLogEntry("Starting http get request " + Url.Split('?')[0], LogLevel.Trace);
+                LogWriter.WriteLogEntry("Starting http get request " + Url.Split('?')[0], LogLevel.Debug);
 
                 // Verify if command contains unsupported tags
                 if (Command.Contains("$")) throw new FormatException("Unknown tag");

@@ -34,9 +34,9 @@ namespace ZTTransactions.GalnoVo.Operations
 		
 		public void Start()
 		{
-            currentMode = (GalnoVoMode)Configuration.GetValueAsEnum(SectionDef.GalnoVoServer, ParamDef.OperationMode, typeof(GalnoVoMode));
+            currentMode = (GalnoVoMode)Configuration.GetValueAsEnum(SectionDef.GalnoVo, ParamDef.TransactionMode, typeof(GalnoVoMode));
             // The setting is in seconds and the thread takes milliseconds.
-            int timeout = Configuration.GetValueAsInt(SectionDef.GalnoVoServer, ParamDef.KeepAliveTimeout) * 1000;
+            int timeout = Configuration.GetValueAsInt(SectionDef.GalnoVo, ParamDef.KeepAliveBlocksPeriod) * 1000;
 			if (thrGalnoVoKeepAlive == null)
 			{
 				//Creates and starts a new thread
@@ -70,14 +70,14 @@ namespace ZTTransactions.GalnoVo.Operations
 		{
             try
             {
-                string urlcommand = Configuration.GetValue(SectionDef.GalnoVoServer, ParamDef.CmdKeepAlive);
+                string urlcommand = Configuration.GetValue(SectionDef.GalnoVo, ParamDef.KeepAliveMessage);
                 Command = DataFormatter.FormatGalnoVoData(urlcommand, string.Empty, string.Empty, DateTime.Now);
                 // Adds the ok or error feedback for the file or command from the previous
                 // response.
                 Command += addCommandTags;
 
-                int attempts = Configuration.GetValueAsInt(SectionDef.GalnoVoServer, ParamDef.CmdRetryAttempts);
-                int attemptsWaitMilliseconds = Configuration.GetValueAsInt(SectionDef.GalnoVoServer, ParamDef.CmdRetryWaitTime);
+                int attempts = Configuration.GetValueAsInt(SectionDef.GalnoVo, ParamDef.KeepAliveMaxCallsAttempts);
+                int attemptsWaitMilliseconds = Configuration.GetValueAsInt(SectionDef.GalnoVo, ParamDef.KeepAliveCallsAttemptsBlocksPeriod);
 
                 int counter = 0;
                 // A run that fails every time uses all attempts and then marks the server not
@@ -102,7 +102,7 @@ namespace ZTTransactions.GalnoVo.Operations
                     {
                         // Normal mode sends a batch on every good poll. Online mode sends one only
                         // when contact is regained.
-                        if ((IsStatusChanged && currentMode == GalnoVoMode.Online) || currentMode == GalnoVoMode.Normal)
+                        if ((IsStatusChanged && currentMode == GalnoVoMode.Online) || currentMode == GalnoVoMode.Offline)
                         {
                             _batchOperation.DoBatchBlock();
                         }
@@ -110,7 +110,7 @@ namespace ZTTransactions.GalnoVo.Operations
                 }
 
                 // Status changes are not reported while a transfer is in progress.
-                if (ZTTransactionsManager.CurrentMode == ZTTransactionsManager.Mode.Standalone && currentStatus != Status.Downloading)
+                if (ZTTransactionsManager.CurrentMode == TandAClientMode.GalnoVo && currentStatus != Status.Downloading)
                 {
                     GarriRexConnectionStatus.SetNewStatus(currentStatus == Status.Responding ? ConnectionStatus.Online : ConnectionStatus.Offline);
                 }
@@ -156,7 +156,7 @@ namespace ZTTransactions.GalnoVo.Operations
                         int tRecovered = ZTTransactionsManager.RecoverTransactionsFrom(keepAliveParser.RecoverFrom, KeepAliveParser.LastTransactionId);
                         if (tRecovered > 0)
                         {
-                            LogWriter.WriteLogEntry(String.Format("Recovering {0} transactions from {1:dd/MM/yyyy}", tRecovered, keepAliveParser.RecoverFrom), LogLevel.Attention);
+                            LogWriter.WriteLogEntry(String.Format("Recovering {0} transactions from {1:dd/MM/yyyy}", tRecovered, keepAliveParser.RecoverFrom), LogLevel.Warning);
                         }
                     }
                 }
@@ -168,7 +168,7 @@ namespace ZTTransactions.GalnoVo.Operations
                     int periodToUse = keepAliveParser.KeepAlivePeriod;
                     if (periodToUse == 0)
                     {
-                        periodToUse = Configuration.GetValueAsInt(SectionDef.GalnoVoServer, ParamDef.KeepAliveTimeout);
+                        periodToUse = Configuration.GetValueAsInt(SectionDef.GalnoVo, ParamDef.KeepAliveBlocksPeriod);
                     }
                     else
                     {

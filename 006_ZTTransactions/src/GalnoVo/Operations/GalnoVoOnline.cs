@@ -24,15 +24,15 @@ namespace ZTTransactions.GalnoVo.Operations
             {
                 // In Normal mode the transaction is only stored here. Sending is left to the batch
                 // run.
-                if (currentMode == GalnoVoMode.Normal)
+                if (currentMode == GalnoVoMode.Offline)
                 {
                     return TransactionDbWrapper.Insert(trns);
                 }
                 else
                 {
-                    string urlcommand = Configuration.GetValue(SectionDef.GalnoVoServer, ParamDef.CmdTrACS);
+                    string urlcommand = Configuration.GetValue(SectionDef.GalnoVo, ParamDef.OnLineMessage);
                     // The hash is an MD5 of the MAC address, the transaction and the terminal id.
-                    Command = DataFormatter.FormatGalnoVoData(urlcommand, trns.FormattedTransaction, HashMD5.GetHashMD5(BspId.GetMacAddress() + trns.FormattedTransaction + Configuration.GetValue(SectionDef.Misc, ParamDef.GarriRexId)), DateTime.Now);
+                    Command = DataFormatter.FormatGalnoVoData(urlcommand, trns.FormattedTransaction, HashMD5.GetHashMD5(BspId.GetMacAddress() + trns.FormattedTransaction + Configuration.GetValue(SectionDef.GalnoVo, ParamDef.SharedKey)), DateTime.Now);
 
                     DateTime transactionSendDate = DateTime.Now;
                     // In Online mode a failed send just stores the transaction. In other modes the

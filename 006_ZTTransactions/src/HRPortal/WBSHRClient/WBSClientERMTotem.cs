@@ -30,7 +30,7 @@ namespace ZTTransactions.HRPortal.WBSHRClient
         protected ZTWBSResponse<List<string>> RunERMWbs(params object[] wbsSpecificParameters)
         {
             string macAddress = BspId.GetMacAddress();
-            string addressArch = Configuration.GetValue(SectionDef.Translation, ParamDef.TS_Arquitectura);
+            string addressArch = Configuration.GetValue(SectionDef.HRMASTERDB, ParamDef.IDSYSTEM);
 
             List<object> parameters = new List<object>();
             parameters.Add(macAddress);                     //variable 0 y 1 ERM5 (Terminal y Subterminales)
@@ -57,7 +57,7 @@ namespace ZTTransactions.HRPortal.WBSHRClient
                     return new ZTWBSResponse<List<string>>(StatusValues.ParseError, 0, summary);
                 }
 
-                LogLevel logLevel = (LogLevel)Configuration.GetValueAsEnum(SectionDef.Log, ParamDef.LG_NivelDeLog, typeof(LogLevel));
+                LogLevel logLevel = (LogLevel)Configuration.GetValueAsEnum(SectionDef.Logging, ParamDef.Level, typeof(LogLevel));
                 // The whole response is logged only when the online requirement is skipped and the
                 // log level is Debug. Otherwise only its first line is logged.
                 bool debugOutputLevel = _skipOnlineRequirement && logLevel == LogLevel.Debug;
@@ -65,7 +65,7 @@ namespace ZTTransactions.HRPortal.WBSHRClient
 
                 LogWriter.WriteLogEntryServletRequest(LogLevel.Info, resultMessage, result.DataContent, _wbsUrl, _wbsBeginMethod.GetParameters(), _logWbsParams.ToArray());
 
-                return new ZTWBSResponse<List<string>>(StatusValues.Success, 0, summary, rows);
+                return new ZTWBSResponse<List<string>>(StatusValues.OK, 0, summary, rows);
             }
             catch (Exception ex)
             {

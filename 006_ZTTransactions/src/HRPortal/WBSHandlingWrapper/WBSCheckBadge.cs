@@ -29,7 +29,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 			ZTWBSResponse<List<string>> wbsResponse = RunERMWbs(badge);
 
 			// Any status above Success is passed on without data, including IndividualRowError.
-			if (wbsResponse.Status > StatusValues.Success)
+			if (wbsResponse.Status > StatusValues.OK)
 			{
 				return new ZTWBSResponse<HRUser>(wbsResponse.Status, wbsResponse.ErrorCode, wbsResponse.Message);
 			}
@@ -39,7 +39,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 				HRUser data = new HRUser();
 				data.FillFromHRPortalRow(wbsResponse.DataContent, wbsResponse.Message, badge);
 
-				ZTWBSResponse<HRUser> retVal = new ZTWBSResponse<HRUser>(StatusValues.Success, 0, wbsResponse.Message, data);
+				ZTWBSResponse<HRUser> retVal = new ZTWBSResponse<HRUser>(StatusValues.OK, 0, wbsResponse.Message, data);
 
 				return retVal;
 			}

@@ -21,7 +21,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 		{
 			ZTWBSResponse<List<string>> wbsResponse = RunERMWbs();
 
-			if (wbsResponse.Status > StatusValues.Success)
+			if (wbsResponse.Status > StatusValues.OK)
 			{
 				return new ZTWBSResponse<List<ApplicationInfo>>(wbsResponse.Status, wbsResponse.ErrorCode, wbsResponse.Message);
 			}
@@ -43,7 +43,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 
 			// The server message is not kept; the result always carries an empty message.
 			return new ZTWBSResponse<List<ApplicationInfo>>(
-				StatusValues.Success, 0, string.Empty, allApps);
+				StatusValues.OK, 0, string.Empty, allApps);
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 		{
 			ZTWBSResponse<List<string>> wbsResponse = RunERMWbs(tableName, info);
 
-			if (wbsResponse.Status > StatusValues.Success)
+			if (wbsResponse.Status > StatusValues.OK)
 			{
 				return new ZTWBSResponse<List<T>>(wbsResponse.Status, wbsResponse.ErrorCode, wbsResponse.Message);
 			}
@@ -46,7 +46,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 					allData.Add(data);
 				}
 
-				return new ZTWBSResponse<List<T>>(StatusValues.Success, 0, wbsResponse.Message, allData);
+				return new ZTWBSResponse<List<T>>(StatusValues.OK, 0, wbsResponse.Message, allData);
 			}
 			catch (WBSRowParseException rParseEx)
 			{

@@ -25,9 +25,9 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
             // No data is treated as success with an empty list, not as an error.
             if (response.Status == StatusValues.NoDataReceived)
             {
-                return new ZTWBSResponse<List<PendingNotification>>(StatusValues.Ok, 0, string.Empty, new List<PendingNotification>());
+                return new ZTWBSResponse<List<PendingNotification>>(StatusValues.OK, 0, string.Empty, new List<PendingNotification>());
             }
-            else if (response.Status > StatusValues.Ok)
+            else if (response.Status > StatusValues.OK)
             {
                 return new ZTWBSResponse<List<PendingNotification>>(response.Status, response.ErrorCode, response.Message);
             }
@@ -40,7 +40,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
                     item.FillFromHRPortalRow(row);
                     dataList.Add(item);
                 }
-                return new ZTWBSResponse<List<PendingNotification>>(StatusValues.Ok, 0, response.Message, dataList);
+                return new ZTWBSResponse<List<PendingNotification>>(StatusValues.OK, 0, response.Message, dataList);
             }
             catch (WBSRowParseException ex)
             {

@@ -25,14 +25,14 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
 
         public ZTWBSResponse<object> RunWBSTerminals(XmlCDataSection data)
         {
-            string addressArch = Configuration.GetValue(SectionDef.Translation, ParamDef.TS_Arquitectura);
-            string measuringUnit = Configuration.GetValue(SectionDef.Terminal, ParamDef.WS_TerminalUnitMedida);
-            string idSubComp = Configuration.GetValue(SectionDef.WebService, ParamDef.WS_subcompañia);
-            string idSubjects = Configuration.GetValue(SectionDef.WebService, ParamDef.WS_sujetos);
+            string addressArch = Configuration.GetValue(SectionDef.HRMASTERDB, ParamDef.IDSYSTEM);
+            string measuringUnit = Configuration.GetValue(SectionDef.HRPortal, ParamDef.WS_TerminalUnitMedida);
+            string idSubComp = Configuration.GetValue(SectionDef.HRPortal, ParamDef.WS_subcompañia);
+            string idSubjects = Configuration.GetValue(SectionDef.HRPortal, ParamDef.WS_sujetos);
 
             // The architecture file name is padded to the width set in TL_ArquitecturaColumnas,
             // without zero fill.
-            addressArch = ZTStringFiller.FillData(addressArch, Configuration.GetValueAsInt(SectionDef.Translation, ParamDef.TL_ArquitecturaColumnas), useZero: false);
+            addressArch = ZTStringFiller.FillData(addressArch, Configuration.GetValueAsInt(SectionDef.HRMASTERDB, ParamDef.QTACHRSYST), forceMaxLength: false);
 
             // The parameters are positional, so their order must match the service's parameter
             // order.

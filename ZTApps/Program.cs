@@ -1,0 +1,1 @@
+namespace ZTApps { static class Program { static void Main() { } } }
