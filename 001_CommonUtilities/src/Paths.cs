@@ -9,9 +9,9 @@ namespace CommonUtilities
     {
         public static String GetExePath()
         {
-            // CodeBase is the assembly location; GetDirectoryName removes the file name and leaves
-            // the folder.
-            String path = @Assembly.GetExecutingAssembly().GetName().CodeBase;
+            // CodeBase is the assembly location as a URI; LocalPath makes it a file path and
+            // GetDirectoryName removes the file name and leaves the folder.
+            String path = new Uri(@Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath;
             path = Path.GetDirectoryName(path);
             return path;
         }
