@@ -1,0 +1,36 @@
+using System.IO;
+using BravoNor;
+using CommonUtilities.ConstantValues;
+using SQLiteDBManager;
+using Xunit;
+
+namespace ZTApps.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartCreatesDatabaseAppliesParamsDeltaAndLogs()
+        {
+            TestEnvironment.Init();
+            Directory.CreateDirectory(Cvd.DIR_APP_STARTUP);
+            File.WriteAllLines(Cvd.PARAMS_IMPORT_FILE, new[] { "Logging.Level=Info", "Core.TempFilePersistence=42", "Core.NoSuchKey=1", "Core.GenericWindowTimeout=1", "Home.HeaderText=Kiosk 7" });
+
+            Program.Start();
+            try
+            {
+                Assert.False(File.Exists(Cvd.PARAMS_IMPORT_FILE));
+                Assert.Equal(42, Configuration.GetValueAsInt(SectionDef.Core, ParamDef.TempFilePersistence));
+                Assert.Equal("Kiosk 7", Configuration.GetValue(SectionDef.Home, ParamDef.HeaderText));
+                // Out of its [5,900] range: skipped, the default stays
+                Assert.Equal(15, Configuration.GetValueAsInt(SectionDef.Core, ParamDef.GenericWindowTimeout));
+                Assert.Equal("42", SQLiteDatabase.ExecuteScalar("SELECT VALUE FROM CONFIGURATION WHERE SECTION='Core' AND KEY='TempFilePersistence'"));
+            }
+            finally
+            {
+                Program.Stop();
+            }
+            string log = File.ReadAllText(Path.Combine(Cvd.DIR_APP_LOGS, Configuration.GetValue(SectionDef.Logging, ParamDef.FileName)));
+            Assert.Contains("ZTApps [", log);
+        }
+    }
+}
