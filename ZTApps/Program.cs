@@ -54,7 +54,7 @@ namespace ZTApps
             bool imported = Configuration.ImportParametersFromFile();
 
             AssemblyInformation.SetMainAssemblyInformation(Assembly.GetExecutingAssembly());
-            LogWriter.WriteLogEntry(AssemblyInformation.MainApplicationDisplayNameVersion + " starting" + (imported ? ", " + Cvd.PARAMS_DELTA_FILE_NAME + " imported" : string.Empty), LogLevel.Info, true);
+            LogWriter.WriteLogEntry(AssemblyInformation.MainApplicationDisplayNameVersion + " starting" + (imported ? ", " + Cvd.PARAMS_DELTA_FILE_NAME + " imported" : string.Empty), LogLevel.Forced, true);
 
             Localize.LanguageDictionaryChangedNotification += (message, isInfo) => LogWriter.WriteLogEntry(message, isInfo ? LogLevel.Info : LogLevel.Warning);
             Localize.SetTerminalLanguage(Configuration.GetValue(SectionDef.Core, ParamDef.Language));
@@ -79,7 +79,7 @@ namespace ZTApps
             ZTTransactionsManager.Stop();
             Crontab.Stop();
             RASManager.StopManager();
-            LogWriter.WriteLogEntry(AssemblyInformation.MainApplicationName + " stopped", LogLevel.Info, true);
+            LogWriter.WriteLogEntry(AssemblyInformation.MainApplicationName + " stopped", LogLevel.Forced, true);
             LogWriter.StopLogThread();
             if (WinCE.LastLauncherInvocation != LauncherInvokeType.None)
                 Process.Start(Cvd.LAUNCHER_FULL_PATHNAME, WinCE.LauncherArguments);

@@ -30,15 +30,15 @@ namespace ZTUtilities.Crontab
 				// Start thread
 				crontabThread = new ZTThread(DoCrontab, ThreadPriority.BelowNormal, "CRONTAB");
 			}
-			// Calling Start a second time reuses the same ZTThread, whose Start then throws.
-			crontabThread.Start();
 
+			// The list exists before the thread starts, since DoCrontab locks it.
 			if (cronJobs == null)
 			{
-				// The list is created after the thread starts; DoCrontab locks it, so there is a
-				// race unless AddJob was called first.
 				cronJobs = new List<Cronjob>();
 			}
+
+			// Calling Start a second time reuses the same ZTThread, whose Start then throws.
+			crontabThread.Start();
 		}
 
 		public static void Stop()
