@@ -42,15 +42,28 @@ namespace ZTApps
             Stop();
         }
 
-        internal static void Start()
+        static bool _settingsLoaded;
+
+        /// <summary>
+        /// The database and the settings catalogue, once per process.
+        /// </summary>
+        internal static void LoadSettings()
         {
-            // Database and settings; PARAMSDELTA.TXT is applied last and deleted
+            if (_settingsLoaded)
+                return;
             Paths.CheckFolder(Cvd.DIR_APP_DB);
             SQLiteDatabase.CreateDbFile();
             StaticValuesDefintions.CreateList();
             StaticParameterValuesCollection.SyncDBValues();
             Configuration.LoadParameters();
             ParametersDefinitions.AddParameters();
+            _settingsLoaded = true;
+        }
+
+        internal static void Start()
+        {
+            // PARAMSDELTA.TXT is applied after the stored settings and deleted
+            LoadSettings();
             bool imported = Configuration.ImportParametersFromFile();
 
             AssemblyInformation.SetMainAssemblyInformation(Assembly.GetExecutingAssembly());

@@ -6,7 +6,8 @@ using SQLiteDBManager;
 namespace ZTApps.Tests
 {
     /// <summary>
-    /// Points the program's database at a fresh file in a temp folder, once per test run.
+    /// Points the program's database at a fresh file in a temp folder and loads the settings
+    /// catalogue into it, once per test run.
     /// </summary>
     static class TestEnvironment
     {
@@ -21,7 +22,7 @@ namespace ZTApps.Tests
                 Directory.CreateDirectory(Folder);
                 Directory.CreateDirectory(Cvd.DIR_DEV_LIBRARY);
                 File.WriteAllText(Cvd.DATABASE_INFO_FILE_NAME, Path.Combine(Folder, "test.db"));
-                SQLiteDatabase.CreateDbFile();
+                Program.LoadSettings();
                 _done = true;
             }
         }
