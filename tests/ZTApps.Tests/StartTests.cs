@@ -32,5 +32,30 @@ namespace ZTApps.Tests
             string log = File.ReadAllText(Path.Combine(Cvd.DIR_APP_LOGS, Configuration.GetValue(SectionDef.Logging, ParamDef.FileName)));
             Assert.Contains("ZTApps [", log);
         }
+
+        [Fact]
+        public void CryptedSettingIsStoredScrambledAndReadBackPlain()
+        {
+            TestEnvironment.Init();
+            Configuration.SetParameterValue(SectionDef.SPCONTEXT, ParamDef.Password, "s3cret!", Configuration.EditSources.System);
+
+            string stored = (string)SQLiteDatabase.ExecuteScalar("SELECT VALUE FROM CONFIGURATION WHERE SECTION='SPCONTEXT' AND KEY='Password'");
+            Assert.NotEqual("s3cret!", stored);
+            Configuration.LoadParameters();
+            Assert.Equal("s3cret!", Configuration.GetValue(SectionDef.SPCONTEXT, ParamDef.Password));
+        }
+
+        [Fact]
+        public void ChangedSettingSurvivesARestart()
+        {
+            TestEnvironment.Init();
+            Configuration.SetParameterValue(SectionDef.Home, ParamDef.ThemeColor, "#123456", Configuration.EditSources.System);
+
+            // A restart reads the settings back from the database, then registers the catalogue
+            ParametersDefinitions.AddParameters();
+            Configuration.LoadParameters();
+            ParametersDefinitions.AddParameters();
+            Assert.Equal("#123456", Configuration.GetValue(SectionDef.Home, ParamDef.ThemeColor));
+        }
     }
 }
