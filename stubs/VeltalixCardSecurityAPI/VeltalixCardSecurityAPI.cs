@@ -2,7 +2,8 @@
 // canteen card), outside code that is not in the tree. Only the members SmartCard_VELTALIX calls.
 // The response is the card's 8-byte challenge encrypted with TripleDESEncryptor under the key of
 // the environment setting VELTALIX_CARD_KEY (48 hex digits), its last byte XORed with the object
-// type; the card reader stand-in (stubs/native/readers.c) checks it with the same key.
+// type; the card reader stand-in (stubs/native/readers_card.c) checks it with the same key, or with
+// the KEY line of its card image. Without the setting, calculateResponse throws.
 using System;
 
 namespace CommonUtilities.VeltalixCardSecurityAPI
