@@ -17,6 +17,7 @@ namespace ZTApps.Tests
         static readonly string StubDir = Environment.GetEnvironmentVariable("ZT_STUB_DIR") ?? "/tmp/ztapps-stubs";
         static readonly string Badges = Path.Combine(StubDir, "badges.txt");
         static readonly string Card = Path.Combine(StubDir, "card.txt");
+        static readonly string Valnotia = Path.Combine(StubDir, "valnotia.txt");
 
         public DevicesTests()
         {
@@ -30,6 +31,7 @@ namespace ZTApps.Tests
         {
             File.Delete(Badges);
             File.Delete(Card);
+            File.Delete(Valnotia);
         }
 
         static string Text(string s, int width) { return "\"" + s.PadRight(width) + "\""; }
@@ -84,6 +86,14 @@ namespace ZTApps.Tests
             // Reader 2 is not open: its read waits in the queue
             Assert.Equal(new[] { "2 0 3939" }, File.ReadAllLines(Badges));
             Assert.True(BspReaders.CloseAllDevices());
+
+            // A Valnotia tag: its uid, byte order reversed, names the data kept for it
+            File.WriteAllText(Valnotia, "0016777216 P01 S9 T123 ROSSI MARIO\n");
+            Assert.True(BspReaders.DecodeValnotiaUID("0000000001", out string uid));
+            Assert.True(BspReaders.DecodeValnotiaData(READER_ID.RDR_ID_READER1, uid, out string plant, out string ticket, out string name));
+            Assert.Equal(new[] { "P01", "T123", "ROSSI MARIO" }, new[] { plant, ticket, name });
+            Assert.False(BspReaders.DecodeValnotiaData(READER_ID.RDR_ID_READER1, "0000000002", out plant, out ticket, out name));
+            Assert.Equal("", plant);
         }
 
         [Theory]
