@@ -45,6 +45,8 @@ namespace ZTTransactions.HRPortal
             if (thrPushTransactions != null)
             {
                 thrPushTransactions.Stop();
+                // A stopped thread cannot run again, so the next StartPushThread builds a new one.
+                thrPushTransactions = null;
             }
         }
         

@@ -72,9 +72,9 @@ namespace ZTTransactions.Messages {
                     WriteLogMessage(processingMessage, LogLevel.Debug, status, string.Empty);
                     return true;
                 default:
-                    // An unlisted status returns true without marking the message processed, so it
-                    // is picked again on the next pass.
-                    return true; // anomalous case
+                    // An unlisted status leaves the message unprocessed and returns false, so it
+                    // stays queued and is picked again on the next run.
+                    return false; // anomalous case
             }
         }
 
@@ -119,8 +119,10 @@ namespace ZTTransactions.Messages {
         /// Stops the messages processor
         /// </summary>
         public static void StopProcessor() {
+            // A stopped thread cannot run again, so the next StartProcessor builds a new one.
             if (thrProcessMessages != null)
                 thrProcessMessages.Stop();
+            thrProcessMessages = null;
         }
 
         /// <summary>

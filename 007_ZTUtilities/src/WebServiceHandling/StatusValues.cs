@@ -2,8 +2,9 @@ namespace ZTUtilities.WebServiceHandling
 {
 	/// <summary>
 	/// OK means success; KO_* are refusals before any call; EX_* are exceptions. The values
-	/// between WARN and KO are ordered by severity, as callers compare them: up to ParseError and
-	/// IndividualRowError the server answered, above ClientWarning the call itself failed.
+	/// between WARN and KO are ordered by severity, as callers compare them: up to
+	/// IndividualRowError the server answered and its reply is read, up to ParseError the server
+	/// answered, above ClientWarning the call itself failed.
 	/// </summary>
 	public enum StatusValues
 	{
@@ -17,8 +18,8 @@ namespace ZTUtilities.WebServiceHandling
 		WrongFileFormat,
 		RowParseError,
 		WbsxClientAssemblyError,
-		ParseError,
 		IndividualRowError,
+		ParseError,
 		ClientWarning,
 		InvalidInput,
 		OperationRejected,
