@@ -91,7 +91,7 @@ namespace ZTUtilities.Utility
             // The root gets a dummy last segment so that relative resolution replaces it instead
             // of the root's own last folder; "a/b" + "x" resolves to "a/b/x", and a leading "../"
             // climbs one level above the root.
-            servicesRoot = CombinePath(servicesRoot, "fakeRelativePath");
+            servicesRoot = CombinePath(servicesRoot, "fakeRelativePath").TrimEnd('/');
             return new Uri(new Uri(servicesRoot), relativePath).AbsoluteUri;
         }
 

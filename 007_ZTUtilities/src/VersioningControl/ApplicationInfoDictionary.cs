@@ -29,10 +29,11 @@ namespace ZTUtilities.VersioningControl
             try
             {
                 List<SQLiteColumn> columns = new List<SQLiteColumn>();
-                SQLiteColumn webappColumn = new SQLiteColumn("WEBAPP", SQLiteDBType.Int);
+                // The web application is stored by its code and the update as given, both text.
+                SQLiteColumn webappColumn = new SQLiteColumn("WEBAPP", SQLiteDBType.Char) { ColumnSize = 10 };
                 webappColumn.PrimaryKey = true;
                 SQLiteColumn releaseColumn = new SQLiteColumn("WEBAPP_VERSION_RELEASE", SQLiteDBType.Char) { ColumnSize = 10 };
-                SQLiteColumn updateColumn = new SQLiteColumn("WEBAPP_VERSION_UPDATE", SQLiteDBType.Int);
+                SQLiteColumn updateColumn = new SQLiteColumn("WEBAPP_VERSION_UPDATE", SQLiteDBType.Char) { ColumnSize = 10 };
                 SQLiteColumn webAppPathColumn = new SQLiteColumn("WEBAPP_PATH", SQLiteDBType.NVarchar) { ColumnSize = 255 };
 
                 columns.Add(webappColumn);
