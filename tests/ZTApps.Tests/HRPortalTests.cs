@@ -139,8 +139,8 @@ namespace ZTApps.Tests
         {
             string timeLog = Path.Combine(Environment.GetEnvironmentVariable("ZT_STUB_DIR") ?? "/tmp/ztapps-stubs", "time.log");
             int timeLines = File.Exists(timeLog) ? File.ReadAllLines(timeLog).Length : 0;
-            _portal.Write("maintenance");
             _portal.Write("clockoffset.txt", "3600");
+            _portal.Write("maintenance");
             _portal.Write("commands.txt", "nosuchcommand");
 
             PortalFixture.WaitFor(() => GarriRexConnectionStatus.Status == ConnectionStatus.Maintenance, 15);

@@ -218,7 +218,7 @@ namespace ZTTransactions.HRPortal
 						connection == ConnectionStatus.Online)
 					{
 						// Maintenance is reported only when the reply was a full Success;
-						// NotAuthenticated is left as it is.
+						// NotRegistered is left as it is.
 						connection = ConnectionStatus.Maintenance;
 					}
 				}
