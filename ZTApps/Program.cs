@@ -64,6 +64,8 @@ namespace ZTApps
         {
             // PARAMSDELTA.TXT is applied after the stored settings and deleted
             LoadSettings();
+            Paths.CheckFolder(Cvd.DIR_APP_TEMP);
+            Paths.CheckFolder(Cvd.DIR_APP_LOGO);
             bool imported = Configuration.ImportParametersFromFile();
 
             AssemblyInformation.SetMainAssemblyInformation(Assembly.GetExecutingAssembly());
