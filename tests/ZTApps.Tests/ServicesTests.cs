@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using BravoNor;
 using CommonUtilities.ConstantValues;
 using ZTExtWebServiceClient.Veltalix;
 using ZTUtilities;
+using ZTUtilities.Crontab;
 using ZTUtilities.Utility;
 using ZTUtilities.VersioningControl;
 using Xunit;
@@ -135,6 +141,110 @@ namespace ZTApps.Tests
                 Assert.Matches("^[0-9]{6}$", reply.codAutorizzazione);
                 Assert.Equal(new[] { "T0001", "0200", "000000000042", "4000123412341234", "1x12.50" }, new[] { reply.idTerminale, reply.funzioneMsg, reply.rrn, reply.numCarta, reply.datiDettaglio_r });
                 Assert.Equal(3, reply.macKeyIndex_r);
+            }
+        }
+
+        [Fact]
+        public void SchedulerRunsDueJobsAndDropsRemovedOnes()
+        {
+            Init();
+            Cronjob.LoadHolidays(new List<DateTime>());
+            var ran = new List<string>();
+            string notNow = ((DateTime.Now.Minute + 30) % 60).ToString();
+            Crontab.ClearJobs();
+            Crontab.AddJob(new Cronjob("*", "*", "*", "*", "*") { Name = "due", JobType = 1, Job = () => { ran.Add("due"); return true; } });
+            Crontab.AddJob(new Cronjob(notNow, "*", "*", "*", "*") { Name = "later", JobType = 1, Job = () => { ran.Add("later"); return true; } });
+            Crontab.AddJob(new Cronjob("*", "*", "*", "*", "*") { Name = "removed", JobType = 2, Job = () => { ran.Add("removed"); return true; } });
+            Crontab.RemoveJobType(2);
+            // One minute's work of the CRONTAB thread
+            MethodInfo minute = typeof(Crontab).GetMethod("DoCrontab", BindingFlags.NonPublic | BindingFlags.Static);
+
+            minute.Invoke(null, null);
+            Crontab.ClearJobs();
+            minute.Invoke(null, null);
+
+            Assert.Equal(new[] { "due" }, ran);
+        }
+
+        [Theory]
+        [InlineData("*/15", "*", "*", "*", "*", "2026-03-09 08:30", true)]
+        [InlineData("*/15", "*", "*", "*", "*", "2026-03-09 08:31", false)]
+        [InlineData("0,30", "8-17", "*", "*", "*", "2026-03-09 08:30", true)]
+        [InlineData("0,30", "8-17", "*", "*", "*", "2026-03-09 18:30", false)]
+        [InlineData("0-30/10", "*", "*", "*", "*", "2026-03-09 08:20", true)]
+        [InlineData("0-30/10", "*", "*", "*", "*", "2026-03-09 08:25", false)]
+        [InlineData("0", "8", "1-15", "3,6", "*", "2026-03-09 08:00", true)]
+        [InlineData("0", "8", "1-15", "3,6", "*", "2026-04-09 08:00", false)]
+        [InlineData("0", "8", "1-15", "3,6", "*", "2026-03-16 08:00", false)]
+        [InlineData("0", "8", "*", "*", "1-5", "2026-03-08 08:00", false)]
+        [InlineData("x", "8", "*", "*", "*", "2026-03-09 08:00", false)]
+        public void CronFieldsWithListsRangesAndSteps(string minutes, string hours, string monthDays, string months, string weekDays, string at, bool due)
+        {
+            Init();
+            Cronjob.LoadHolidays(new List<DateTime>());
+            Assert.Equal(due, new Cronjob(minutes, hours, monthDays, months, weekDays).CheckExecutionTime(DateTime.ParseExact(at, "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture)));
+        }
+
+        [Theory]
+        [InlineData("1-5", false)]
+        [InlineData("1-5,7", true)]
+        [InlineData("*", true)]
+        public void HolidaySkippedUnlessWeekdaysHold7(string weekDays, bool due)
+        {
+            Init();
+            Cronjob.LoadHolidays(new List<DateTime> { new DateTime(2026, 3, 9) });
+            Assert.Equal(due, new Cronjob("0", "8", "*", "*", weekDays).CheckExecutionTime(new DateTime(2026, 3, 9, 8, 0, 0)));
+            Assert.True(new Cronjob("0", "8", "*", "*", weekDays).CheckExecutionTime(new DateTime(2026, 3, 10, 8, 0, 0)));
+        }
+
+        /// <summary>
+        /// A loopback HTTP server on a free port: /small and /big (one byte over the size limit
+        /// set below) answer at once, /slow after two seconds.
+        /// </summary>
+        static HttpListener DownloadServer(out string url)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch (Exception) { return; }
+                    ThreadPool.QueueUserWorkItem(_ =>
+                    {
+                        string path = context.Request.Url.AbsolutePath;
+                        if (path == "/slow") Thread.Sleep(2000);
+                        byte[] body = path == "/big" ? new byte[1048576 + 1] : System.Text.Encoding.ASCII.GetBytes("logo " + path);
+                        try { context.Response.ContentLength64 = body.Length; context.Response.OutputStream.Write(body, 0, body.Length); context.Response.Close(); } catch (Exception) { }
+                    });
+                }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        [Fact]
+        public void DownloadReplacesFileAndRefusesOneOverSizeLimitOrTimeout()
+        {
+            Init();
+            Configuration.SetParameterValue(SectionDef.System, ParamDef.MaxDownloadFileSize, 1048576, Configuration.EditSources.System);
+            Configuration.SetParameterValue(SectionDef.System, ParamDef.SoapHttpTimeout, 500, Configuration.EditSources.System);
+            string dest = Path.Combine(TestEnvironment.Folder, "logo.png");
+            File.WriteAllText(dest, "an older and longer logo");
+            string url;
+            using (DownloadServer(out url))
+            {
+                Assert.True(FileDownloader.DownloadFile(url + "small", dest));
+                Assert.Equal("logo /small", File.ReadAllText(dest));
+
+                Assert.False(FileDownloader.DownloadFile(url + "big", dest));
+                Assert.False(FileDownloader.DownloadFile(url + "slow", dest));
+                Assert.Equal("logo /small", File.ReadAllText(dest));
             }
         }
     }

@@ -33,9 +33,9 @@ namespace ZTUtilities.Utility
                 if (remote.ContentLength <= Configuration.GetValueAsInt(SectionDef.System, ParamDef.MaxDownloadFileSize))
                 {                    
                     remoteFile = remote.GetResponseStream();
-                    // OpenWrite does not truncate an existing file, so a shorter download leaves
-                    // old trailing bytes in place.
-                    using (Stream localFile = File.OpenWrite(destFile))
+                    // Create truncates an existing file, so a shorter download leaves no old
+                    // trailing bytes in place.
+                    using (Stream localFile = File.Create(destFile))
                     {
                         // Saves file
                         CopyStream(remoteFile, localFile);
