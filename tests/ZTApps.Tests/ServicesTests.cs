@@ -9,6 +9,8 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using BravoNor;
+using BravoNor.LiteEngine;
+using CommonUtilities;
 using CommonUtilities.ConstantValues;
 using ZTExtWebServiceClient.Veltalix;
 using ZTUtilities;
@@ -246,6 +248,42 @@ namespace ZTApps.Tests
                 Assert.False(FileDownloader.DownloadFile(url + "slow", dest));
                 Assert.Equal("logo /small", File.ReadAllText(dest));
             }
+        }
+
+        [Fact]
+        public void LiteIniFileRead()
+        {
+            Init();
+            string ini = Path.Combine(TestEnvironment.Folder, "Lite.ini");
+            File.WriteAllLines(ini, new[] { "# Lite engine", "[System]", "Firmware=LITE_2.4.1", "RunAsService=0", "[Reader1]", "Direction=2", "CardDecode=43", "#Direction=1", "[Biometric]", "Enabled=1" });
+            var lite = new LiteConfiguration();
+
+            lite.LoadFromFile(ini);
+
+            Assert.Equal("Lite 2.4.1", lite.DisplayNameVersion);
+            Assert.Equal(new[] { true, true, true, false }, new[] { lite.isInternalReaderBidirectional, lite.canInternalReaderValnotiaCards, lite.isBiometricEnabled, lite.isEngine });
+        }
+
+        [Theory]
+        [InlineData(2008, 1, -1, "2007-12")]
+        [InlineData(2008, 1, -13, "2006-12")]
+        [InlineData(2008, 6, -6, "2007-12")]
+        [InlineData(2008, 2, 11, "2009-01")]
+        [InlineData(2008, 6, 18, "2009-12")]
+        public void YearMonthAddsMonthsAcrossYears(int year, int month, int months, string expected)
+        {
+            YearMonth result = new YearMonth(year, month).AddMonths(months);
+            Assert.Equal(expected, result.Year.ToString("0000") + "-" + result.Month.ToString("00"));
+            Assert.True(result.AddMonths(-months) == new YearMonth(year, month));
+            Assert.Equal(months > 0, result > new YearMonth(year, month));
+        }
+
+        [Fact]
+        public void TripleDesEncryptsCbcWithZeroIvAndPadding()
+        {
+            byte[] key = Enumerable.Range(0, 24).Select(i => Convert.ToByte("0123456789ABCDEFFEDCBA987654321089ABCDEF01234567".Substring(i * 2, 2), 16)).ToArray();
+            byte[] encrypted = TripleDESEncryptor.Encrypt(System.Text.Encoding.ASCII.GetBytes("RNDCHLNG"), key);
+            Assert.Equal("1c86c124ae557b0f3b4c60c975d8b4ca", string.Concat(encrypted.Select(b => b.ToString("x2"))));
         }
     }
 }
