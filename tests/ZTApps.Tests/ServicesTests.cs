@@ -34,6 +34,23 @@ namespace ZTApps.Tests
             AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
         }
 
+        /// <summary>
+        /// Sets a setting for one test and puts the value it had back afterwards.
+        /// </summary>
+        static IDisposable Setting(SectionDef section, ParamDef key, object value)
+        {
+            string old = Configuration.GetValue(section, key);
+            Configuration.SetParameterValue(section, key, value, Configuration.EditSources.System);
+            return new Restore(() => Configuration.SetParameterValue(section, key, old, Configuration.EditSources.System));
+        }
+
+        class Restore : IDisposable
+        {
+            readonly Action _undo;
+            public Restore(Action undo) { _undo = undo; }
+            public void Dispose() { _undo(); }
+        }
+
         static string StubFile(string name)
         {
             string dir = Environment.GetEnvironmentVariable("ZT_STUB_DIR");
@@ -108,11 +125,11 @@ namespace ZTApps.Tests
         public void ReceiptTemplateFilledAndPrintedOnSerialPort()
         {
             Init();
-            Configuration.SetParameterValue(SectionDef.Devices, ParamDef.SerialPrinterPort, Port.COM1, Configuration.EditSources.System);
-            Configuration.SetParameterValue(SectionDef.TransactionsManager, ParamDef.TerminalName, "Gate-3", Configuration.EditSources.System);
-            Configuration.SetParameterValue(SectionDef.HRMASTERDB, ParamDef.IDSYSTEM, "7", Configuration.EditSources.System);
-
-            string printed = PrintOnCom1(() => new ClockingReceipt("TandA.txt").Send("00012345", new DateTime(2026, 3, 9, 8, 5, 0), 2));
+            string printed;
+            using (Setting(SectionDef.Devices, ParamDef.SerialPrinterPort, Port.COM1))
+            using (Setting(SectionDef.TransactionsManager, ParamDef.TerminalName, "Gate-3"))
+            using (Setting(SectionDef.HRMASTERDB, ParamDef.IDSYSTEM, "7"))
+                printed = PrintOnCom1(() => new ClockingReceipt("TandA.txt").Send("00012345", new DateTime(2026, 3, 9, 8, 5, 0), 2));
 
             string receipt = "\u001b@\nGate-3  99999/07\n09/03/2026 08:05\nBadge 00012345\n\n\n";
             Assert.Equal(receipt + receipt, printed);
@@ -122,10 +139,10 @@ namespace ZTApps.Tests
         public void MissingTemplatePrintsNothing()
         {
             Init();
-            Configuration.SetParameterValue(SectionDef.Devices, ParamDef.SerialPrinterPort, Port.COM1, Configuration.EditSources.System);
             Assert.False(File.Exists(Path.Combine(Cvd.DIR_DEV_TEMPLATES, "NoSuch.txt")));
 
-            Assert.Equal(string.Empty, PrintOnCom1(() => new ClockingReceipt("NoSuch.txt").Send("00012345", DateTime.Now, 1)));
+            using (Setting(SectionDef.Devices, ParamDef.SerialPrinterPort, Port.COM1))
+                Assert.Equal(string.Empty, PrintOnCom1(() => new ClockingReceipt("NoSuch.txt").Send("00012345", DateTime.Now, 1)));
         }
 
         [Fact]
@@ -133,8 +150,8 @@ namespace ZTApps.Tests
         {
             Init();
             using (var server = new VeltalixVoucherServer(0))
+            using (Setting(SectionDef.VELTALIX, ParamDef.Url, server.Url))
             {
-                Configuration.SetParameterValue(SectionDef.VELTALIX, ParamDef.Url, server.Url, Configuration.EditSources.System);
                 var service = new WSTransazioniCardGarriRex { Url = Configuration.GetValue(SectionDef.VELTALIX, ParamDef.Url) };
 
                 RispostaOpOnline reply = service.operazioneOnline("T0001", "C77", "0200", "01", "20260309080500", "000000000042", "01", "02", "4000123412341234", null, "01", "1x12.50", 3, true, "4D41", "48");
@@ -234,12 +251,12 @@ namespace ZTApps.Tests
         public void DownloadReplacesFileAndRefusesOneOverSizeLimitOrTimeout()
         {
             Init();
-            Configuration.SetParameterValue(SectionDef.System, ParamDef.MaxDownloadFileSize, 1048576, Configuration.EditSources.System);
-            Configuration.SetParameterValue(SectionDef.System, ParamDef.SoapHttpTimeout, 500, Configuration.EditSources.System);
             string dest = Path.Combine(TestEnvironment.Folder, "logo.png");
             File.WriteAllText(dest, "an older and longer logo");
             string url;
             using (DownloadServer(out url))
+            using (Setting(SectionDef.System, ParamDef.MaxDownloadFileSize, 1048576))
+            using (Setting(SectionDef.System, ParamDef.SoapHttpTimeout, 500))
             {
                 Assert.True(FileDownloader.DownloadFile(url + "small", dest));
                 Assert.Equal("logo /small", File.ReadAllText(dest));
