@@ -9,6 +9,7 @@ namespace CommonUtilities.OS
 {
     internal class Sip
     {
+        [StructLayout(LayoutKind.Sequential)]
         private class SIPINFO
         {
             public int cbSize;

@@ -106,7 +106,9 @@ namespace ZTGraphicLib.Controls
 
         public override string Text
         {
-            get { return _text; }
+            // Unset or null text reads as empty, as a Control's Text does: the window is created
+            // with it as caption.
+            get { return _text ?? string.Empty; }
             // Assigning the same text does nothing, which avoids a relayout and repaint.
             set
             {

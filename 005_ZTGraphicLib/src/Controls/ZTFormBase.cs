@@ -159,6 +159,7 @@ namespace ZTGraphicLib.Controls
             this.ClientSize = new System.Drawing.Size(480, 800);
             this.ControlBox = false;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Name = "ZTFormBase";
             this.Text = "ZZFormBase";
             this.TopMost = true;

@@ -14,8 +14,8 @@ namespace ZTGraphicLib.GraphicsObjects
 	{
 		public static bool IsDesignTime
 		{
-			// True on every platform except Windows CE.
-			get { return (Environment.OSVersion.Platform != PlatformID.WinCE); }
+			// True only inside a designer, never on Windows CE.
+			get { return (Environment.OSVersion.Platform != PlatformID.WinCE) && (System.ComponentModel.LicenseManager.UsageMode == System.ComponentModel.LicenseUsageMode.Designtime); }
 		}
 
 		public const string PARENT_TREE_SEPARATOR = ".";

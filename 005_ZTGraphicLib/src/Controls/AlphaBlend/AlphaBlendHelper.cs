@@ -314,11 +314,17 @@ namespace ZTGraphicLib.Controls.AlphaBlend
         /// </summary>
         public static void DrawAlphaImage(Graphics gfx, ZTStoredImage img, Rectangle imgRect)
         {
+            // Returns null for no_image or an image not loaded by UploadInterfacedImages (no
+            // native imaging but on Windows CE): GDI+ then draws the loaded image, alpha included.
+            // imgRect holds right and bottom in Width and Height, as the native RECT does.
+            IImage image = InterfacedImages.GetAlphaImage(img);
+            if (image == null)
+            {
+                gfx.DrawImage(FormFactor.GetImage(img), imgRect.X, imgRect.Y, imgRect.Width - imgRect.X, imgRect.Height - imgRect.Y);
+                return;
+            }
             IntPtr hdc = gfx.GetHdc();
             Rectangle r = imgRect;
-            // Returns null for no_image or an image not loaded by UploadInterfacedImages, in which
-            // case Draw throws NullReferenceException.
-            IImage image = InterfacedImages.GetAlphaImage(img);
             image.Draw(hdc, ref r, IntPtr.Zero);
             gfx.ReleaseHdc(hdc);
         }
