@@ -158,6 +158,7 @@ namespace ZTApps.Tests
             ZTCustomComboBox combo = new ZTCustomComboBox();
             combo.DisplayMember = "Length";
             combo.Items = new List<object> { "x", "yy", "zzz" };
+            combo.Location = new Point(0, 300);
             window.Controls.Add(combo);
             int changes = 0;
             combo.SelectionChanged += (sender, e) => changes++;
@@ -175,6 +176,18 @@ namespace ZTApps.Tests
                 Assert.Equal("2", combo.SelectedText);
                 Assert.Equal(1, changes);
                 Assert.False(window.Controls.Contains(popup));
+
+                // A press outside the open popup (at the window's corner), here on the combo, is
+                // passed on by SendMessage and closes it
+                string uiLog = Path.Combine(Environment.GetEnvironmentVariable("ZT_STUB_DIR") ?? "/tmp/ztapps-stubs", "ui.log");
+                long recorded = File.Exists(uiLog) ? new FileInfo(uiLog).Length : 0;
+                Raise(Child<ZTControl>(combo, "controlImage"), "OnClick", EventArgs.Empty);
+                popup = Child<ZTCustomComboBoxPopup>(window, "ZTCustomComboBoxPopup");
+                Raise(popup, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 310, 0));
+                Assert.False(window.Controls.Contains(popup));
+                Assert.Equal("yy", combo.SelectedItem);
+                string ui = File.ReadAllText(uiLog).Substring((int)recorded);
+                Assert.Contains("msg=0x201 wparam=0 lparam=" + ((310 << 16) + 5), ui);
             }
             finally
             {
