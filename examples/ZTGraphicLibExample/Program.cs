@@ -9,6 +9,7 @@ using ZTGraphicLib.BaseControls.Controls;
 using ZTGraphicLib.BaseControls.Controls.ZTComboBox;
 using ZTGraphicLib.Controls;
 using ZTGraphicLib.GraphicsObjects;
+using ZTUtilities.Logging;
 
 namespace ZTGraphicLibExample
 {
@@ -91,6 +92,8 @@ namespace ZTGraphicLibExample
             days.SelectedItems = new List<object> { days.Items[0] };
 
             Application.Run(form);
+            // The log's writer thread keeps the process alive until stopped, as at the program's end
+            LogWriter.StopLogThread();
         }
 
         static string Text(string key, string text)

@@ -314,9 +314,9 @@ namespace ZTGraphicLib.Controls.AlphaBlend
         /// </summary>
         public static void DrawAlphaImage(Graphics gfx, ZTStoredImage img, Rectangle imgRect)
         {
-            // Returns null for no_image or an image not loaded by UploadInterfacedImages (no
-            // native imaging but on Windows CE): GDI+ then draws the loaded image, alpha included.
-            // imgRect holds right and bottom in Width and Height, as the native RECT does.
+            // Returns null for no_image or an image UploadInterfacedImages did not load (its
+            // native imaging exists only on Windows CE): GDI+ then draws the loaded image, alpha
+            // included. imgRect holds right and bottom in Width and Height, as the native RECT does.
             IImage image = InterfacedImages.GetAlphaImage(img);
             if (image == null)
             {
