@@ -12,6 +12,7 @@ using CommonUtilities.ConstantValues;
 using CommonUtilities.Localization;
 using SQLiteDBManager;
 using ZTGraphicLib.Controls;
+using ZTGraphicLib.GraphicsObjects;
 using ZTTransactions;
 using ZTTransactions.Classes;
 using ZTTransactions.Messages;
@@ -75,6 +76,10 @@ namespace ZTApps
             Localize.SetTerminalLanguage(Configuration.GetValue(SectionDef.Core, ParamDef.Language));
             Localize.UploadDictionary();
             BspFormFactor.UploadFormFactor();
+            FormFactor.UploadLabelsFontSize();
+            FormFactor.UploadControlsSizeAndLocations();
+            FormFactor.UploadImages();
+            X509CertificatePolicy.SetValidationCertificate(!Configuration.GetValueAsBool(SectionDef.System, ParamDef.BypassCertificateCheck));
 
             ApplicationInfoDictionary.CreateTable();
             ApplicationInfoDictionary.LoadDictionaryFromDB();
