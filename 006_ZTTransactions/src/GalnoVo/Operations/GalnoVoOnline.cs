@@ -46,6 +46,7 @@ namespace ZTTransactions.GalnoVo.Operations
                         // The transaction is always stored first. It is marked sent only when the
                         // response contains "ack=1", using the time taken before the request.
                         long transactionId = TransactionDbWrapper.Insert(trns);
+                        trns.UniqueIdTransaction = transactionId;
                         if(HttpResponse.Contains(RESPONSE_OK))
                             TransactionDbWrapper.UpdateAsSent(trns, transactionSendDate);
                         return transactionId;
