@@ -28,11 +28,17 @@ namespace ZTApps.Tests
         public readonly GalnoVoServer Server;
         public readonly List<AsyncDataReceivedEventArgs> Received = new List<AsyncDataReceivedEventArgs>();
 
-        public GalnoVoFixture()
+        /// <summary>Database, settings and what the log lines and texts need.</summary>
+        public static void Init()
         {
             TestEnvironment.Init();
             AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
             Localize.UploadDictionary("do-not-localize");
+        }
+
+        public GalnoVoFixture()
+        {
+            Init();
             Server = new GalnoVoServer(Folder, Key);
             Server.Start(0);
             Set(SectionDef.GalnoVo, ParamDef.ProtocolEnabled, "True");
@@ -313,6 +319,97 @@ namespace ZTApps.Tests
             {
                 gv.Server.Start(gv.Server.Port);
             }
+        }
+    }
+
+    /// <summary>
+    /// The keep-alive reply rules, parsed as the keep-alive does while no GalnoVo client runs.
+    /// </summary>
+    public class GalnoVoParserTests
+    {
+        static KeepAliveParser Parse(string reply)
+        {
+            var parser = new KeepAliveParser(reply);
+            parser.DoParse();
+            return parser;
+        }
+
+        static void Reset()
+        {
+            KeepAliveParser.ClearLists();
+            KeepAliveParser.ReleaseData = false;
+            KeepAliveParser.IsIncremental = false;
+        }
+
+        [Theory]
+        [InlineData("file=USERS.TXT,74", new[] { 73, 73 }, "[0000000042]", false)] // the count covers the first row only
+        [InlineData("file=USERS.TXT,999", new[] { 73, 73 }, "[0000000042][0000000043]", false)] // a count past the reply ends with it
+        [InlineData("file=USERS.TXT,x", new[] { 73 }, "", true)]
+        [InlineData("file=USERS.TXT", new[] { 73 }, "", true)]
+        [InlineData("file=USERS.TXT,73", new[] { 72 }, "[]", false)] // a row of another length is not read
+        public void FileBlockRowsAndByteCount(string header, int[] rowLengths, string ids, bool error)
+        {
+            GalnoVoFixture.Init();
+            Reset();
+            string rows = string.Concat(rowLengths.Select((length, i) => ("00000000" + (42 + i)).PadRight(16).PadRight(73, 'N').Substring(0, length) + "\n").ToArray());
+
+            KeepAliveParser parser = Parse(header + "\n" + rows);
+
+            Assert.True(parser.FileReceived);
+            Assert.Equal(error, parser.IsFileError);
+            Assert.Equal(!error, KeepAliveParser.ReleaseData);
+            Assert.Equal(ids, string.Concat(KeepAliveParser.Subjects.Select(s => "[" + s.IdSubject + "]").ToArray()));
+            // A good block of the same file clears an error
+            Assert.False(Parse("file=USERS.TXT,0\n").IsFileError);
+            Reset();
+        }
+
+        [Fact]
+        public void MalformedCalendarIsAnErrorUntilItComesAgain()
+        {
+            GalnoVoFixture.Init();
+            Reset();
+            Assert.True(Parse("file=CALENDAR.TXT,5\n2512\n").IsFileError);
+            Assert.False(KeepAliveParser.ReleaseData);
+
+            KeepAliveParser parser = Parse("file=CALENDAR.TXT,21\n251224_000000_010125\n");
+            Assert.False(parser.IsFileError);
+            Assert.Equal(new[] { new DateTime(2024, 12, 25), new DateTime(2025, 1, 1) }, KeepAliveParser.Holidays.Select(h => h.Date));
+            Reset();
+        }
+
+        [Theory]
+        [InlineData("RECOVER 01032024", false, false)]
+        [InlineData("CONSIDLE", false, false)] // with no clocking sent yet
+        [InlineData("FOO BAR", false, true)] // an unknown command is taken as incremental
+        public void CommandsAreTakenOrRefused(string command, bool error, bool incremental)
+        {
+            GalnoVoFixture.Init();
+            Reset();
+            TransactionDbWrapper.CreateTable();
+            TransactionDbWrapper.DeleteAllTransactions();
+
+            KeepAliveParser parser = Parse("cmd=" + command + "\n");
+            Assert.True(parser.CommandReceived);
+            Assert.Equal(error, parser.IsCommandError);
+            Assert.Equal(incremental, KeepAliveParser.IsIncremental);
+            Assert.Equal(command.StartsWith("RECOVER"), parser.Recover);
+            if (parser.Recover)
+                Assert.Equal(new DateTime(2024, 3, 1), parser.RecoverFrom);
+            Assert.Equal(command == "CONSIDLE", KeepAliveParser.ConsidleStatus);
+            Parse("cmd=OFFLINE\n");
+            Assert.False(KeepAliveParser.ConsidleStatus);
+            Reset();
+        }
+
+        [Theory]
+        [InlineData("date=20240301\ntime=101500\n", "2024-03-01 10:15:00")]
+        [InlineData("time=101500\nkeepaliveperiod=9\n", "today 10:15:00")] // the date missing is today's
+        public void ServerTimeAndPeriod(string reply, string expected)
+        {
+            KeepAliveParser parser = Parse(reply);
+            Assert.Equal(expected.Replace("today", DateTime.Today.ToString("yyyy-MM-dd")), parser.DateTimeServer.ToString("yyyy-MM-dd HH:mm:ss"));
+            Assert.Equal(reply.Contains("keepaliveperiod=9") ? 9 : 0, parser.KeepAlivePeriod);
         }
     }
 }

@@ -199,9 +199,8 @@ namespace ZTTransactions.ClassDbWrappers
 		internal static long GetMaxIdSent()
 		{
 			object retVal = SQLiteDatabase.ExecuteScalar("SELECT MAX(IDTRANSACTION) FROM TRANSACTIONS WHERE SENT=1");
-			// Over an empty result set MAX returns SQL NULL. The check here only catches a null
-			// reference.
-			if (retVal == null)
+			// Over an empty result set MAX returns SQL NULL, which comes back as DBNull.
+			if (retVal == null || retVal is DBNull)
 			{
 				return 0;
 			}
