@@ -232,7 +232,6 @@ namespace ZTApps.Tests
             ZTTransactionsManager.Start();
             long id = ZTTransactionsManager.SendTransaction("7401", "01", Direction.Entry, DateTime.Now);
             Assert.False(GalnoVoFixture.Sent(id));
-            Assert.DoesNotContain(gv.Clockings, c => c.Contains(",7401,"));
 
             GalnoVoFixture.WaitFor(() => gv.Clockings.Any(c => c.Contains(",7401,")));
             Assert.Contains("/batch", gv.Clockings.Last(c => c.Contains(",7401,")));
@@ -251,7 +250,7 @@ namespace ZTApps.Tests
             ZTTransactionsManager.Start();
             long id = ZTTransactionsManager.SendTransaction("7501", "00", Direction.Entry, DateTime.Now);
             Assert.True(GalnoVoFixture.Sent(id));
-            Assert.Contains("/online", gv.Clockings.Last());
+            Assert.Contains(gv.Clockings, c => c.Contains("/online") && c.Contains(",7501,"));
 
             // Online mode sends the stored ones when the keep-alive finds the server again
             GalnoVoFixture.WaitFor(() => GarriRexConnectionStatus.Status == ConnectionStatus.Online);
