@@ -1,7 +1,10 @@
 // Stand-in for Microsoft.WindowsCE.Forms (MessageWindow, Message), a Windows CE assembly that no
 // package registry serves. Only the members RasEntry uses: a window handle that native code can post
-// messages to, and the WndProc that receives them.
+// messages to, and the WndProc that receives them. The handle is a GCHandle of the window; the
+// native stand-ins (stubs/native, coredll) hand each message posted to it to the window procedure
+// registered here, on their own thread.
 using System;
+using System.Runtime.InteropServices;
 
 namespace Microsoft.WindowsCE.Forms
 {
@@ -16,11 +19,33 @@ namespace Microsoft.WindowsCE.Forms
 
     public class MessageWindow : IDisposable
     {
+        delegate void WindowProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam);
+
+        // Kept in a static field so that the native side can call it for the life of the process
+        static readonly WindowProc _windowProc = Dispatch;
+
+        [DllImport("coredll")]
+        static extern void MessageWindowRegister(WindowProc proc);
+
+        static MessageWindow()
+        {
+            MessageWindowRegister(_windowProc);
+        }
+
+        static void Dispatch(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
+        {
+            MessageWindow window = GCHandle.FromIntPtr(hwnd).Target as MessageWindow;
+            if (window == null)
+                return;
+            Message m = new Message { HWnd = hwnd, Msg = msg, WParam = wParam, LParam = lParam };
+            window.WndProc(ref m);
+        }
+
         public IntPtr Hwnd { get; private set; }
 
         public MessageWindow()
         {
-            Hwnd = (IntPtr)System.Runtime.InteropServices.GCHandle.Alloc(this, System.Runtime.InteropServices.GCHandleType.Weak);
+            Hwnd = (IntPtr)GCHandle.Alloc(this, GCHandleType.Weak);
         }
 
         protected virtual void WndProc(ref Message m)
@@ -30,7 +55,7 @@ namespace Microsoft.WindowsCE.Forms
         public void Dispose()
         {
             if (Hwnd != IntPtr.Zero)
-                System.Runtime.InteropServices.GCHandle.FromIntPtr(Hwnd).Free();
+                GCHandle.FromIntPtr(Hwnd).Free();
             Hwnd = IntPtr.Zero;
         }
     }
