@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Threading;
 using CommonUtilities.RAS;
 using Xunit;
+using ZTUtilities.Queues;
 using ZTUtilities.Utility;
 using ZTUtilities.VersioningControl;
 
@@ -82,6 +83,43 @@ namespace ZTApps.Tests
                 gprsEntry.SetValue(null, null);
                 WaitFor(() => entry.Hangup() == RasResult.Success);
             }
+        }
+
+        [Fact]
+        public void MessageQueuePassesMessagesBetweenAWriterAndAReader()
+        {
+            TestEnvironment.Init();
+            AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
+            MessageQueue writer = new MessageQueue("CNS_QUEUE", MessageQueueAccess.Write);
+            MessageQueue reader = new MessageQueue("CNS_QUEUE", MessageQueueAccess.Read);
+            Assert.True(writer.Create(4, 16));
+            Assert.True(reader.Create(4, 16));
+            try
+            {
+                Assert.True(writer.Write(0, "IN 0042"));
+                Assert.True(writer.Write(0, "OUT 0042"));
+                Assert.Equal(2, reader.CurrentMessages);
+                Assert.Equal(1, reader.NumWriters);
+                string message;
+                Assert.True(reader.Read(0, out message));
+                Assert.Equal("IN 0042", message);
+                Assert.True(reader.Read(0, out message));
+                Assert.Equal("OUT 0042", message);
+
+                // Empty: the read waits out its timeout and gives nothing
+                Assert.False(reader.Read(100, out message));
+                Assert.Equal(string.Empty, message);
+                // Longer than the queue's maximum, and the wrong way
+                Assert.False(writer.Write(0, "a message longer than sixteen"));
+                Assert.False(reader.Write(0, "IN 0043"));
+                Assert.Equal(0, reader.CurrentMessages);
+            }
+            finally
+            {
+                Assert.True(reader.Close());
+                Assert.True(writer.Close());
+            }
+            Assert.False(writer.Close());
         }
     }
 }

@@ -28,6 +28,7 @@ namespace ZTUtilities.Queues
         /// This is a class rather than a struct, so it is passed to the native calls by reference,
         /// as a pointer to the options block; dwSize must match the native layout.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
         private class MsgQueueOptions
         {
             private const int MSGQUEUE_ALLOW_BROKEN = 0x00000002;
