@@ -1,8 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
+using CommonUtilities.BSP;
+using CommonUtilities.OS;
 using CommonUtilities.RAS;
+using Microsoft.Win32;
 using Xunit;
 using ZTUtilities.Queues;
 using ZTUtilities.Utility;
@@ -16,6 +21,17 @@ namespace ZTApps.Tests
     /// </summary>
     public class SystemServicesTests
     {
+        // The device's registry is Mono's, kept in the test's own folder
+        static SystemServicesTests()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(TestEnvironment.Folder, "registry"));
+        }
+
+        static string LastRecord(string stub)
+        {
+            return File.ReadAllLines(StubFile(stub + ".log")).Last();
+        }
+
         static string StubFile(string name)
         {
             string dir = Environment.GetEnvironmentVariable("ZT_STUB_DIR");
@@ -120,6 +136,63 @@ namespace ZTApps.Tests
                 Assert.True(writer.Close());
             }
             Assert.False(writer.Close());
+        }
+
+        [Fact]
+        public void PowerAndSoundSettingsReachTheDevice()
+        {
+            TestEnvironment.Init();
+            PowerManagement.ChangePowerState(false);
+            StringBuilder state = new StringBuilder(32);
+            uint flags;
+            PowerManagement.GetSystemPowerState(state, 32, out flags);
+            Assert.Equal("useridle", state.ToString());
+            Assert.Equal(0x01000000u, flags);
+
+            Registry.LocalMachine.CreateSubKey(@"Drivers\BuiltIn\Backlight").Close();
+            Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Control\Power\Timeouts").Close();
+            PowerManagement.SetBrightnessLevels(10, 2);
+            Assert.Equal(new[] { "320", "96", "0", "0", "0" }, Registry.LocalMachine.OpenSubKey(@"Drivers\BuiltIn\Backlight").GetValue("DutyCycles"));
+            PowerManagement.SetUserIdleTimeouts(120, 30);
+            RegistryKey timeouts = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Power\Timeouts");
+            Assert.Equal(120, timeouts.GetValue("ACUserIdle"));
+            Assert.Equal(30, timeouts.GetValue("BattUserIdle"));
+
+            // Out of range levels are brought into 0..11 and 0..9
+            BspPowerManagement.SetCurrentPowerOnBrightness(15);
+            Assert.EndsWith("SetBrightnessEx level=11", LastRecord("power"));
+            Volume.SetVolume(12);
+            Assert.EndsWith("waveOutSetVolume left=65535 right=65535", LastRecord("power"));
+            Volume.SetVolume(1);
+            Assert.EndsWith("waveOutSetVolume left=48063 right=48063", LastRecord("power"));
+            Sounds.SystemBeep(BeepType.HandScannerKeyDown);
+            Assert.EndsWith("MessageBeep 0x0300", LastRecord("ui"));
+
+            string[] memory = MemoryStatus.GetMemory().Split('\n');
+            Assert.Matches(@"^Total \d+\.\d\d MB$", memory[0]);
+            Assert.Matches(@"^Avail \d+\.\d\d MB$", memory[1]);
+        }
+
+        [Fact]
+        public void FontsAreAddedFromTheResourcesFolder()
+        {
+            string fonts = Path.Combine(TestEnvironment.Folder, "Fonts");
+            Directory.CreateDirectory(fonts);
+            string name = "ZTTest" + Guid.NewGuid().ToString("N") + ".ttf";
+            bool hadTemp = Directory.Exists(@"\Temp");
+            File.Copy(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First(), Path.Combine(fonts, name));
+            try
+            {
+                FontsManager.AddResourcesStoredFonts(fonts);
+                Assert.True(File.Exists(@"\Temp\Fonts\" + name));
+                Assert.EndsWith("/Temp/Fonts/" + name + ": 1 font added", LastRecord("fonts"));
+            }
+            finally
+            {
+                File.Delete(@"\Temp\Fonts\" + name);
+                if (!hadTemp)
+                    Directory.Delete(@"\Temp", true);
+            }
         }
     }
 }
