@@ -1,9 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using CommonUtilities;
 using CommonUtilities.BSP;
 using CommonUtilities.OS;
 using CommonUtilities.RAS;
@@ -192,6 +194,33 @@ namespace ZTApps.Tests
                 File.Delete(@"\Temp\Fonts\" + name);
                 if (!hadTemp)
                     Directory.Delete(@"\Temp", true);
+            }
+        }
+
+        [Fact]
+        public void ProcessesAreListedAndEndedByName()
+        {
+            // A process of the test's own, under a name no other has
+            string name = "ztsleep-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string program = Path.Combine(TestEnvironment.Folder, name);
+            Directory.CreateDirectory(TestEnvironment.Folder);
+            File.Copy("/bin/sleep", program);
+            Process sleeper = Process.Start(program, "30");
+            try
+            {
+                WaitFor(() => ProcessManager.IsProcessRunning(name.ToUpper()));
+                Assert.Equal(sleeper.Id, ProcessManager.GetIdProcessByName(name));
+                ProcessManager.KillProcessByName(name);
+                Assert.True(sleeper.WaitForExit(2000));
+                Assert.False(ProcessManager.IsProcessRunning(name));
+                // Nothing by that name runs now: nothing is ended, and there is no id
+                ProcessManager.KillProcessByName(name);
+                Assert.Throws<NullReferenceException>(() => ProcessManager.GetIdProcessByName(name));
+            }
+            finally
+            {
+                if (!sleeper.HasExited)
+                    sleeper.Kill();
             }
         }
     }
