@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -222,6 +224,33 @@ namespace ZTApps.Tests
                 if (!sleeper.HasExited)
                     sleeper.Kill();
             }
+        }
+
+        [Fact]
+        public void LanSettingsAreReadChangedAndTheAddressRenewed()
+        {
+            // The terminal's adapter key, as the device has it
+            Registry.LocalMachine.CreateSubKey(@"Comm\EMAC1\Parms\TcpIp").Close();
+            Assert.True(NetworkInterfacesInfo.DhcpEnabled);
+            Assert.Equal("255.255.255.0", NetworkInterfacesInfo.SubnetMask);
+            NetworkInterfacesInfo.DhcpEnabled = false;
+            NetworkInterfacesInfo.IpAddress = "10.0.0.20";
+            NetworkInterfacesInfo.SubnetMask = "255.255.0.0";
+            NetworkInterfacesInfo.DefaultGateway = "10.0.0.1";
+            NetworkInterfacesInfo.PrimaryDns = "10.0.0.2";
+            NetworkInterfacesInfo.SecondaryDns = "10.0.0.3";
+            NetworkInterfacesInfo.PrimaryDomain = "kiosk.lan";
+
+            Assert.False(NetworkInterfacesInfo.DhcpEnabled);
+            Assert.Equal("10.0.0.20", NetworkInterfacesInfo.IpAddress);
+            Assert.Equal("255.255.0.0", NetworkInterfacesInfo.SubnetMask);
+            Assert.Equal("10.0.0.1", NetworkInterfacesInfo.DefaultGateway);
+            Assert.Equal(new[] { "10.0.0.2", "10.0.0.3" }, Registry.LocalMachine.OpenSubKey(@"Comm\EMAC1\Parms\TcpIp").GetValue("DNS"));
+            Assert.Equal("kiosk.lan", NetworkInterfacesInfo.PrimaryDomain);
+
+            Assert.True(NetworkInterfacesInfo.IpRenew());
+            Assert.Contains("IpRenewAddress EMAC1 (", LastRecord("iphlpapi"));
+            Assert.Equal(AddressFamily.InterNetwork, IPAddress.Parse(NetworkInterfacesInfo.GetIpAddress()).AddressFamily);
         }
     }
 }
