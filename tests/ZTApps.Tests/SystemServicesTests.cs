@@ -252,5 +252,46 @@ namespace ZTApps.Tests
             Assert.Contains("IpRenewAddress EMAC1 (", LastRecord("iphlpapi"));
             Assert.Equal(AddressFamily.InterNetwork, IPAddress.Parse(NetworkInterfacesInfo.GetIpAddress()).AddressFamily);
         }
+
+        // A zone as the device's registry lists it: its bias and daylight bias in minutes (TZI)
+        static void AddTimeZone(string display, string standardName, int bias)
+        {
+            RegistryKey zone = Registry.LocalMachine.CreateSubKey(@"Time Zones\" + standardName);
+            byte[] tzi = new byte[44];
+            BitConverter.GetBytes(bias).CopyTo(tzi, 0);
+            BitConverter.GetBytes(-60).CopyTo(tzi, 8);
+            zone.SetValue("ID", display.Length);
+            zone.SetValue("Display", display);
+            zone.SetValue("Std", standardName);
+            zone.SetValue("Dlt", standardName.Replace("Standard", "Daylight"));
+            zone.SetValue("TZI", tzi);
+            zone.Close();
+        }
+
+        [Fact]
+        public void TimeZoneAndDaylightSavingAreSetAndATimeOnlyRecorded()
+        {
+            TestEnvironment.Init();
+            AddTimeZone("(GMT+01:00) Rome", "W. Europe Standard Time", -60);
+            AddTimeZone("(GMT-05:00) Eastern Time", "Eastern Standard Time", 300);
+            Assert.Equal(new[] { "(GMT-05:00) Eastern Time", "(GMT+01:00) Rome" }, SysTime.TimeZones);
+            Assert.True(SysTime.SetTimeZone("(GMT+01:00) Rome"));
+            Assert.EndsWith("SetTimeZoneInformation bias=-60 standard=W. Europe Standard Time daylightBias=-60", LastRecord("time"));
+            Assert.Equal("(GMT+01:00) Rome", SysTime.GetCurrentTimeZone());
+
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Clock").Close();
+            SysTime.AutoDST = true;
+            Assert.True(SysTime.AutoDST);
+            SysTime.AutoDST = false;
+            Assert.False(SysTime.AutoDST);
+
+            // Three hours off: set, recorded, and this machine's clock left as it is
+            DateTime server = DateTime.Now.AddHours(3);
+            Assert.True(SysTime.UpdateSystemTime(0, server));
+            Assert.Contains("SetLocalTime " + server.ToString("yyyy-MM-dd HH:mm"), LastRecord("time"));
+            Assert.InRange(server - DateTime.Now, TimeSpan.FromHours(2.9), TimeSpan.FromHours(3));
+            // Within the five seconds' margin nothing is set
+            Assert.False(SysTime.UpdateSystemTime(0, DateTime.Now.AddSeconds(2)));
+        }
     }
 }
