@@ -53,6 +53,18 @@ static int slot(intptr_t handle)
     return i >= 0 && i < MAX_HANDLES && handles[i].queue ? i : -1;
 }
 
+/* Under the lock: the queue of HANDLE, opened for reading when READ, else for writing; NULL with
+ * the error in *ERROR when it is not */
+static queue_t *queue_for(intptr_t handle, int read, int *error)
+{
+    int i = slot(handle);
+    if (i < 0)
+        *error = ERROR_INVALID_HANDLE;
+    else if (handles[i].read != read)
+        *error = ERROR_ACCESS_DENIED;
+    return *error ? NULL : handles[i].queue;
+}
+
 /* Under the lock: a new handle on QUEUE */
 static intptr_t add_handle(queue_t *queue, int read)
 {
@@ -124,13 +136,10 @@ int32_t WriteMsgQueue(intptr_t handle, const uint8_t *buffer, int32_t size, int3
     int error = 0;
     deadline_after(timeout, &deadline);
     pthread_mutex_lock(&lock);
-    int i = slot(handle);
-    queue_t *q = i >= 0 ? handles[i].queue : NULL;
-    if (!q || handles[i].read)
-        error = q ? ERROR_ACCESS_DENIED : ERROR_INVALID_HANDLE;
-    else if (size > q->maxMessage)
+    queue_t *q = queue_for(handle, 0, &error);
+    if (!error && size > q->maxMessage)
         error = ERROR_INSUFFICIENT_BUFFER;
-    else if (!q->readers && !(q->flags & MSGQUEUE_ALLOW_BROKEN))
+    if (!error && !q->readers && !(q->flags & MSGQUEUE_ALLOW_BROKEN))
         error = ERROR_PIPE_NOT_CONNECTED;
     while (!error && q->maxMessages && q->count >= q->maxMessages)
         if (!wait_change(timeout, &deadline))
@@ -159,10 +168,7 @@ int32_t ReadMsgQueue(intptr_t handle, uint8_t *buffer, int32_t size, int32_t *re
     *read = 0;
     *flags = 0;
     pthread_mutex_lock(&lock);
-    int i = slot(handle);
-    queue_t *q = i >= 0 ? handles[i].queue : NULL;
-    if (!q || !handles[i].read)
-        error = q ? ERROR_ACCESS_DENIED : ERROR_INVALID_HANDLE;
+    queue_t *q = queue_for(handle, 1, &error);
     while (!error && !q->head)
         if (!q->writers && !(q->flags & MSGQUEUE_ALLOW_BROKEN))
             error = ERROR_PIPE_NOT_CONNECTED;

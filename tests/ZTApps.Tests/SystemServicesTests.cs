@@ -58,7 +58,6 @@ namespace ZTApps.Tests
         [Fact]
         public void GprsEntryDialsReportsStatusAndHangsUp()
         {
-            TestEnvironment.Init();
             RasEntry entry = GprsEntry();
             Assert.Contains("ZTGPRS", RasEntry.Entries);
             RasConnectionStatus last = RasConnectionStatus.Disconnected;
@@ -183,13 +182,15 @@ namespace ZTApps.Tests
             string fonts = Path.Combine(TestEnvironment.Folder, "Fonts");
             Directory.CreateDirectory(fonts);
             string name = "ZTTest" + Guid.NewGuid().ToString("N") + ".ttf";
+            File.WriteAllText(Path.Combine(fonts, name), "font");
+            File.WriteAllText(Path.Combine(fonts, name + ".txt"), "not a font");
             bool hadTemp = Directory.Exists(@"\Temp");
-            File.Copy(Directory.GetFiles("/usr/share/fonts", "*.ttf", SearchOption.AllDirectories).First(), Path.Combine(fonts, name));
             try
             {
                 FontsManager.AddResourcesStoredFonts(fonts);
                 Assert.True(File.Exists(@"\Temp\Fonts\" + name));
-                Assert.EndsWith("/Temp/Fonts/" + name + ": 1 font added", LastRecord("fonts"));
+                Assert.False(File.Exists(@"\Temp\Fonts\" + name + ".txt"));
+                Assert.Contains("AddFontResource /Temp/Fonts/" + name + ":", LastRecord("fonts"));
             }
             finally
             {

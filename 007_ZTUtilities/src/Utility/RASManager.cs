@@ -32,7 +32,7 @@ namespace ZTUtilities.Utility
             LogWriter.WriteLogEntry(gprsEntryName + " entry loaded", LogLevel.Debug);
 
 
-            // CheckTime is configured in seconds and converted to milliseconds for the thread
+            // RetryDelay is configured in seconds and converted to milliseconds for the thread
             // period.
             gprsRedialTh = new ZTThread(new Action(PPPThread), Configuration.GetValueAsInt(SectionDef.GPRS, ParamDef.RetryDelay) * 1000, ThreadPriority.BelowNormal, "GPRSController", 20005);
             gprsRedialTh.Start();
