@@ -61,6 +61,20 @@ namespace ZTApps
             _settingsLoaded = true;
         }
 
+        /// <summary>
+        /// The configured language and the fonts, layout and images of this screen.
+        /// </summary>
+        internal static void LoadLanguageAndScreen()
+        {
+            Localize.LanguageDictionaryChangedNotification += (message, isInfo) => LogWriter.WriteLogEntry(message, isInfo ? LogLevel.Info : LogLevel.Warning);
+            Localize.SetTerminalLanguage(Configuration.GetValue(SectionDef.Core, ParamDef.Language));
+            Localize.UploadDictionary();
+            BspFormFactor.UploadFormFactor();
+            FormFactor.UploadLabelsFontSize();
+            FormFactor.UploadControlsSizeAndLocations();
+            FormFactor.UploadImages();
+        }
+
         internal static void Start()
         {
             // PARAMSDELTA.TXT is applied after the stored settings and deleted
@@ -72,13 +86,7 @@ namespace ZTApps
             AssemblyInformation.SetMainAssemblyInformation(Assembly.GetExecutingAssembly());
             LogWriter.WriteLogEntry(AssemblyInformation.MainApplicationDisplayNameVersion + " starting" + (imported ? ", " + Cvd.PARAMS_DELTA_FILE_NAME + " imported" : string.Empty), LogLevel.Forced, true);
 
-            Localize.LanguageDictionaryChangedNotification += (message, isInfo) => LogWriter.WriteLogEntry(message, isInfo ? LogLevel.Info : LogLevel.Warning);
-            Localize.SetTerminalLanguage(Configuration.GetValue(SectionDef.Core, ParamDef.Language));
-            Localize.UploadDictionary();
-            BspFormFactor.UploadFormFactor();
-            FormFactor.UploadLabelsFontSize();
-            FormFactor.UploadControlsSizeAndLocations();
-            FormFactor.UploadImages();
+            LoadLanguageAndScreen();
             X509CertificatePolicy.SetValidationCertificate(!Configuration.GetValueAsBool(SectionDef.System, ParamDef.BypassCertificateCheck));
 
             ApplicationInfoDictionary.CreateTable();

@@ -26,13 +26,7 @@ namespace ZTGraphicLibExample
         {
             // Settings, language and the resources of this screen, as the program's start loads them
             ZTApps.Program.LoadSettings();
-            Localize.LanguageDictionaryChangedNotification += (message, isInfo) => { };
-            Localize.SetTerminalLanguage(Configuration.GetValue(SectionDef.Core, ParamDef.Language));
-            Localize.UploadDictionary();
-            BspFormFactor.UploadFormFactor();
-            FormFactor.UploadLabelsFontSize();
-            FormFactor.UploadControlsSizeAndLocations();
-            FormFactor.UploadImages();
+            ZTApps.Program.LoadLanguageAndScreen();
 
             ZTFormBase form = new ZTFormBase();
             ZTWindowBase window = new ZTWindowBase();
