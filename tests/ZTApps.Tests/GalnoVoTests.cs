@@ -13,7 +13,6 @@ using ZTTransactions.Classes;
 using ZTTransactions.GalnoVo;
 using ZTUtilities;
 using ZTUtilities.ThreadManager;
-using ZTUtilities.VersioningControl;
 
 namespace ZTApps.Tests
 {
@@ -32,7 +31,6 @@ namespace ZTApps.Tests
         public static void Init()
         {
             TestEnvironment.Init();
-            AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
             Localize.UploadDictionary("do-not-localize");
         }
 
@@ -41,13 +39,13 @@ namespace ZTApps.Tests
             Init();
             Server = new GalnoVoServer(Folder, Key);
             Server.Start(0);
-            Set(SectionDef.GalnoVo, ParamDef.ProtocolEnabled, "True");
-            Set(SectionDef.GalnoVo, ParamDef.MasterUrl, "http://127.0.0.1:" + Server.Port);
-            Set(SectionDef.GalnoVo, ParamDef.SharedKey, Key);
-            Set(SectionDef.GalnoVo, ParamDef.KeepAliveBlocksPeriod, "5");
-            Set(SectionDef.GalnoVo, ParamDef.KeepAliveMaxCallsAttempts, "1");
-            Set(SectionDef.GalnoVo, ParamDef.KeepAliveCallsAttemptsBlocksPeriod, "100");
-            Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.ProtocolEnabled, "True");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.MasterUrl, "http://127.0.0.1:" + Server.Port);
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.SharedKey, Key);
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.KeepAliveBlocksPeriod, "5");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.KeepAliveMaxCallsAttempts, "1");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.KeepAliveCallsAttemptsBlocksPeriod, "100");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
             ZTTransactionsManager.AsyncDataReceivedFromServer += OnReceived;
             ZTTransactionsManager.Start();
         }
@@ -64,16 +62,11 @@ namespace ZTApps.Tests
             return list == null ? null : list.ToList();
         }
 
-        public static void Set(SectionDef section, ParamDef key, string value)
-        {
-            Configuration.SetParameterValue(section, key, value, Configuration.EditSources.System);
-        }
-
         public void Dispose()
         {
             ZTTransactionsManager.Stop();
             ZTTransactionsManager.AsyncDataReceivedFromServer -= OnReceived;
-            Set(SectionDef.GalnoVo, ParamDef.ProtocolEnabled, "False");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.ProtocolEnabled, "False");
             Server.Stop();
         }
 
@@ -195,7 +188,7 @@ namespace ZTApps.Tests
         [Fact]
         public void CommandsRunAndAreAcknowledged()
         {
-            GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
             ZTTransactionsManager.Start();
             lock (gv.Received)
                 gv.Received.Clear();
@@ -227,8 +220,8 @@ namespace ZTApps.Tests
         [Fact]
         public void StoredClockingWaitsForTheBatchAndNeedsTheRightHash()
         {
-            GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
-            GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.SharedKey, "wrong");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.SharedKey, "wrong");
             ZTTransactionsManager.Start();
             long id = ZTTransactionsManager.SendTransaction("7401", "01", Direction.Entry, DateTime.Now);
             Assert.False(GalnoVoFixture.Sent(id));
@@ -238,7 +231,7 @@ namespace ZTApps.Tests
             Assert.Contains("hash WRONG", gv.Clockings.Last(c => c.Contains(",7401,")));
             Assert.False(GalnoVoFixture.Sent(id));
 
-            GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.SharedKey, GalnoVoFixture.Key);
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.SharedKey, GalnoVoFixture.Key);
             GalnoVoFixture.WaitFor(() => GalnoVoFixture.Sent(id));
             Assert.Contains("hash ok", gv.Clockings.Last(c => c.Contains(",7401,")));
         }
@@ -246,7 +239,7 @@ namespace ZTApps.Tests
         [Fact]
         public void OnlineClockingIsSentAtOnceOrWhenTheServerIsBack()
         {
-            GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Online");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Online");
             ZTTransactionsManager.Start();
             long id = ZTTransactionsManager.SendTransaction("7501", "00", Direction.Entry, DateTime.Now);
             Assert.True(GalnoVoFixture.Sent(id));
@@ -268,7 +261,7 @@ namespace ZTApps.Tests
             {
                 gv.Server.Stop();
                 gv.Server.Start(gv.Server.Port);
-                GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
+                TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
                 ZTTransactionsManager.Start();
             }
         }
@@ -276,14 +269,14 @@ namespace ZTApps.Tests
         [Fact]
         public void SentClockingsOlderThanThePersistenceAreCleaned()
         {
-            GalnoVoFixture.Set(SectionDef.TransactionsManager, ParamDef.TransactionsPersistence, "5");
-            GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Online");
+            TestEnvironment.Set(SectionDef.TransactionsManager, ParamDef.TransactionsPersistence, "5");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Online");
             ZTTransactionsManager.Start();
             try
             {
                 long oldSent = ZTTransactionsManager.SendTransaction("7601", "00", Direction.Entry, DateTime.Now.AddDays(-6));
                 long recentSent = ZTTransactionsManager.SendTransaction("7602", "00", Direction.Entry, DateTime.Now.AddDays(-4));
-                GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.SharedKey, "wrong");
+                TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.SharedKey, "wrong");
                 long oldUnsent = ZTTransactionsManager.SendTransaction("7603", "00", Direction.Entry, DateTime.Now.AddDays(-6));
                 Assert.True(GalnoVoFixture.Sent(oldSent));
 
@@ -295,8 +288,8 @@ namespace ZTApps.Tests
             }
             finally
             {
-                GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.SharedKey, GalnoVoFixture.Key);
-                GalnoVoFixture.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
+                TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.SharedKey, GalnoVoFixture.Key);
+                TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
                 ZTTransactionsManager.Start();
             }
         }

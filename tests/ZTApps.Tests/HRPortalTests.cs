@@ -50,13 +50,13 @@ namespace ZTApps.Tests
             Directory.CreateDirectory(Path.Combine(Folder, "www/HRPortal/images"));
             Write("www/HRPortal/images/logo.png", "LOGO");
 
-            Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, true);
-            Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + Port + "/HRPortal");
-            Set(SectionDef.HRPortal, ParamDef.KeepAliveBlocksPeriod, 5);
-            Set(SectionDef.HRPortal, ParamDef.KeepAliveMaxCallsAttempts, 1);
-            Set(SectionDef.HRPortal, ParamDef.PushTransactionsBlocksPeriod, 15);
-            Set(SectionDef.HRPortal, ParamDef.TransactionsThreadTimingIntervalSecIco, 15);
-            Set(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorBlocksPeriod, 5);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, true);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + Port + "/HRPortal");
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.KeepAliveBlocksPeriod, 5);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.KeepAliveMaxCallsAttempts, 1);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.PushTransactionsBlocksPeriod, 15);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.TransactionsThreadTimingIntervalSecIco, 15);
+            TestEnvironment.Set(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorBlocksPeriod, 5);
             Assert.True(ZTTransactionsManager.Start());
         }
 
@@ -64,16 +64,10 @@ namespace ZTApps.Tests
         public static void Prepare()
         {
             TestEnvironment.Init();
-            AssemblyInformation.SetMainAssemblyInformation(typeof(ZTTransactionsManager).Assembly);
             Localize.LanguageDictionaryChangedNotification += (message, isInfo) => { };
             Localize.UploadDictionary();
             ApplicationInfoDictionary.CreateTable();
             ApplicationInfoDictionary.LoadDictionaryFromDB();
-        }
-
-        public static void Set(SectionDef section, ParamDef key, object value)
-        {
-            Configuration.SetParameterValue(section, key, value, Configuration.EditSources.System);
         }
 
         public void Write(string name, params string[] lines)
@@ -90,7 +84,7 @@ namespace ZTApps.Tests
         {
             ZTTransactionsManager.Stop();
             Server.Stop();
-            Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, false);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, false);
             GarriRexConnectionStatus.SetNewStatus(ConnectionStatus.Offline);
         }
 
@@ -227,7 +221,7 @@ namespace ZTApps.Tests
                 MessagesEventNotifiers.NotifyChanged -= onNotify;
                 WinCE.ApplicationExit();
                 for (int i = 0; i < keys.Length; i++)
-                    PortalFixture.Set(sections[i], keys[i], before[i]);
+                    TestEnvironment.Set(sections[i], keys[i], before[i]);
             }
         }
 
@@ -297,7 +291,7 @@ namespace ZTApps.Tests
             string response;
             try
             {
-                PortalFixture.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + port + "/HRPortal");
+                TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + port + "/HRPortal");
                 Assert.True(ZTTransactionsManager.HRPortalTestConnection(out response));
                 Assert.Equal("Connection test succeeded!", response);
                 Assert.Contains("pStatusInfo=ZTApps [", File.ReadAllText(Path.Combine(folder, "calls.log")));
@@ -307,7 +301,7 @@ namespace ZTApps.Tests
                 server.Stop();
             }
 
-            PortalFixture.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + PortalFixture.DeadPort() + "/HRPortal");
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + PortalFixture.DeadPort() + "/HRPortal");
             Assert.False(ZTTransactionsManager.HRPortalTestConnection(out response));
             Assert.StartsWith("EX_PROTOCOL: ", response);
         }
@@ -319,7 +313,7 @@ namespace ZTApps.Tests
             string folder = Path.Combine(TestEnvironment.Folder, "portal-" + Guid.NewGuid().ToString("N"));
             HRPortalServer server = new HRPortalServer(folder);
             File.WriteAllText(Path.Combine(folder, "htws_fgetconfiguration.txt"), "SHIFT|A|06:00\nSHIFT|B|14:00");
-            PortalFixture.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + server.Start(0) + "/HRPortal");
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + server.Start(0) + "/HRPortal");
             try
             {
                 ZTWBSResponse<string> reply = new AnyService("GTLTotem", "htws_fgetconfiguration").Run("MAC", "01", "ENG");
@@ -357,12 +351,12 @@ namespace ZTApps.Tests
         {
             PortalFixture.Prepare();
             // A root that is not a URL leaves the client unstarted, in HRPortal mode
-            PortalFixture.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, true);
-            PortalFixture.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "nowhere");
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, true);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "nowhere");
             Assert.False(ZTTransactionsManager.Start());
             MessagesTable.CreateTable();
-            PortalFixture.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + PortalFixture.DeadPort() + "/HRPortal");
-            PortalFixture.Set(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorMaxRetries, 3);
+            TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + PortalFixture.DeadPort() + "/HRPortal");
+            TestEnvironment.Set(SectionDef.TransactionsManager, ParamDef.PushMessagesProcessorMaxRetries, 3);
             if (Directory.Exists(Cvd.DIR_APP_TEMP))
                 Directory.Delete(Cvd.DIR_APP_TEMP, true);
             MethodInfo run = typeof(MessagesProcessor).GetMethod("ProcessMessagesExecutor", BindingFlags.NonPublic | BindingFlags.Static);
@@ -380,7 +374,7 @@ namespace ZTApps.Tests
             finally
             {
                 SQLiteDatabase.ExecuteNonQuery("DELETE FROM PUSHMESSAGES WHERE CPROWNUM IN (9001,9002)");
-                PortalFixture.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, false);
+                TestEnvironment.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, false);
             }
         }
 

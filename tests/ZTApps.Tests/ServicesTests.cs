@@ -16,7 +16,6 @@ using ZTExtWebServiceClient.Veltalix;
 using ZTUtilities;
 using ZTUtilities.Crontab;
 using ZTUtilities.Utility;
-using ZTUtilities.VersioningControl;
 using Xunit;
 
 namespace ZTApps.Tests
@@ -27,21 +26,14 @@ namespace ZTApps.Tests
     /// </summary>
     public class ServicesTests
     {
-        // The log lines read the program's name and version, as after the start
-        static void Init()
-        {
-            TestEnvironment.Init();
-            AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
-        }
-
         /// <summary>
         /// Sets a setting for one test and puts the value it had back afterwards.
         /// </summary>
         static IDisposable Setting(SectionDef section, ParamDef key, object value)
         {
             string old = Configuration.GetValue(section, key);
-            Configuration.SetParameterValue(section, key, value, Configuration.EditSources.System);
-            return new Restore(() => Configuration.SetParameterValue(section, key, old, Configuration.EditSources.System));
+            TestEnvironment.Set(section, key, value);
+            return new Restore(() => TestEnvironment.Set(section, key, old));
         }
 
         class Restore : IDisposable
@@ -60,7 +52,7 @@ namespace ZTApps.Tests
         [Fact]
         public void MaintenancePasswordChangedSavedAndLevelFound()
         {
-            Init();
+            TestEnvironment.Init();
             MaintenanceUsers.CreateTable();
             MaintenanceUsers.ResetAllToDefault();
 
@@ -124,7 +116,7 @@ namespace ZTApps.Tests
         [Fact]
         public void ReceiptTemplateFilledAndPrintedOnSerialPort()
         {
-            Init();
+            TestEnvironment.Init();
             string printed;
             using (Setting(SectionDef.Devices, ParamDef.SerialPrinterPort, Port.COM1))
             using (Setting(SectionDef.TransactionsManager, ParamDef.TerminalName, "Gate-3"))
@@ -138,7 +130,7 @@ namespace ZTApps.Tests
         [Fact]
         public void MissingTemplatePrintsNothing()
         {
-            Init();
+            TestEnvironment.Init();
             Assert.False(File.Exists(Path.Combine(Cvd.DIR_DEV_TEMPLATES, "NoSuch.txt")));
 
             using (Setting(SectionDef.Devices, ParamDef.SerialPrinterPort, Port.COM1))
@@ -148,7 +140,7 @@ namespace ZTApps.Tests
         [Fact]
         public void VoucherOperationAnsweredByServiceAtConfiguredUrl()
         {
-            Init();
+            TestEnvironment.Init();
             using (var server = new VeltalixVoucherServer(0))
             using (Setting(SectionDef.VELTALIX, ParamDef.Url, server.Url))
             {
@@ -166,7 +158,7 @@ namespace ZTApps.Tests
         [Fact]
         public void SchedulerRunsDueJobsAndDropsRemovedOnes()
         {
-            Init();
+            TestEnvironment.Init();
             Cronjob.LoadHolidays(new List<DateTime>());
             var ran = new List<string>();
             string notNow = ((DateTime.Now.Minute + 30) % 60).ToString();
@@ -199,7 +191,7 @@ namespace ZTApps.Tests
         [InlineData("x", "8", "*", "*", "*", "2026-03-09 08:00", false)]
         public void CronFieldsWithListsRangesAndSteps(string minutes, string hours, string monthDays, string months, string weekDays, string at, bool due)
         {
-            Init();
+            TestEnvironment.Init();
             Cronjob.LoadHolidays(new List<DateTime>());
             Assert.Equal(due, new Cronjob(minutes, hours, monthDays, months, weekDays).CheckExecutionTime(DateTime.ParseExact(at, "yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture)));
         }
@@ -210,7 +202,7 @@ namespace ZTApps.Tests
         [InlineData("*", true)]
         public void HolidaySkippedUnlessWeekdaysHold7(string weekDays, bool due)
         {
-            Init();
+            TestEnvironment.Init();
             Cronjob.LoadHolidays(new List<DateTime> { new DateTime(2026, 3, 9) });
             Assert.Equal(due, new Cronjob("0", "8", "*", "*", weekDays).CheckExecutionTime(new DateTime(2026, 3, 9, 8, 0, 0)));
             Assert.True(new Cronjob("0", "8", "*", "*", weekDays).CheckExecutionTime(new DateTime(2026, 3, 10, 8, 0, 0)));
@@ -250,7 +242,7 @@ namespace ZTApps.Tests
         [Fact]
         public void DownloadReplacesFileAndRefusesOneOverSizeLimitOrTimeout()
         {
-            Init();
+            TestEnvironment.Init();
             string dest = Path.Combine(TestEnvironment.Folder, "logo.png");
             File.WriteAllText(dest, "an older and longer logo");
             string url;
@@ -270,7 +262,7 @@ namespace ZTApps.Tests
         [Fact]
         public void LiteIniFileRead()
         {
-            Init();
+            TestEnvironment.Init();
             string ini = Path.Combine(TestEnvironment.Folder, "Lite.ini");
             File.WriteAllLines(ini, new[] { "# Lite engine", "[System]", "Firmware=LITE_2.4.1", "RunAsService=0", "[Reader1]", "Direction=2", "CardDecode=43", "#Direction=1", "[Biometric]", "Enabled=1" });
             var lite = new LiteConfiguration();

@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using Xunit;
 using ZTUtilities.Queues;
 using ZTUtilities.Utility;
-using ZTUtilities.VersioningControl;
 
 namespace ZTApps.Tests
 {
@@ -80,7 +79,6 @@ namespace ZTApps.Tests
         public void GprsManagerRedialsADroppedLink()
         {
             TestEnvironment.Init();
-            AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
             RasEntry entry = GprsEntry();
             FieldInfo gprsEntry = typeof(RASManager).GetField("gprsEntry", BindingFlags.NonPublic | BindingFlags.Static);
             MethodInfo check = typeof(RASManager).GetMethod("PPPThread", BindingFlags.NonPublic | BindingFlags.Static);
@@ -108,7 +106,6 @@ namespace ZTApps.Tests
         public void MessageQueuePassesMessagesBetweenAWriterAndAReader()
         {
             TestEnvironment.Init();
-            AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
             MessageQueue writer = new MessageQueue("CNS_QUEUE", MessageQueueAccess.Write);
             MessageQueue reader = new MessageQueue("CNS_QUEUE", MessageQueueAccess.Read);
             Assert.True(writer.Create(4, 16));

@@ -1,13 +1,15 @@
 using System;
 using System.IO;
+using BravoNor;
 using CommonUtilities.ConstantValues;
 using SQLiteDBManager;
+using ZTUtilities.VersioningControl;
 
 namespace ZTApps.Tests
 {
     /// <summary>
-    /// Points the program's database at a fresh file in a temp folder and loads the settings
-    /// catalogue into it, once per test run.
+    /// Points the program's database at a fresh file in a temp folder, loads the settings
+    /// catalogue into it and sets the main assembly, once per test run.
     /// </summary>
     static class TestEnvironment
     {
@@ -23,8 +25,15 @@ namespace ZTApps.Tests
                 Directory.CreateDirectory(Cvd.DIR_DEV_LIBRARY);
                 File.WriteAllText(Cvd.DATABASE_INFO_FILE_NAME, Path.Combine(Folder, "test.db"));
                 Program.LoadSettings();
+                // Every log line reads the program's name and version, as after the start
+                AssemblyInformation.SetMainAssemblyInformation(typeof(Program).Assembly);
                 _done = true;
             }
+        }
+
+        public static void Set(SectionDef section, ParamDef key, object value)
+        {
+            Configuration.SetParameterValue(section, key, value, Configuration.EditSources.System);
         }
     }
 }
