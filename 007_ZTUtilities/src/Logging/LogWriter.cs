@@ -29,7 +29,7 @@ namespace ZTUtilities.Logging
         static String logDir = String.Empty;
         static String logFileName = String.Empty;
 
-        static LogLevel _logLevel = LogLevel.Admin;
+        static LogLevel _logLevel = LogLevel.Debug;
 
         static int numOfFiles = 5;
         static int logFileSizeKB = 512;
@@ -269,9 +269,9 @@ namespace ZTUtilities.Logging
 
         public static void WriteLogEntryUnexpectedException(Exception ex, String friendlyMessage)
         {
-            // Below TrackMethods only the messages are logged; at TrackMethods or higher the full
+            // Below Debug only the messages are logged; at Debug or higher the full
             // exception with stack trace is logged.
-            if (_logLevel < LogLevel.Admin)
+            if (_logLevel < LogLevel.Debug)
             {
                 if (friendlyMessage == ex.Message)
                     WriteLogEntry("Unexpected Exception: " + ex.Message, LogLevel.Error);
@@ -359,7 +359,7 @@ namespace ZTUtilities.Logging
 
             String response = String.Empty;
 
-            if (_logLevel >= LogLevel.Admin)
+            if (_logLevel >= LogLevel.Debug)
                 response = debugResponse;
             else
                 response = normalResponse;

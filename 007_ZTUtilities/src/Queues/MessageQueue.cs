@@ -210,7 +210,7 @@ namespace ZTUtilities.Queues
                 LogWriter.WriteLogEntry(
                         String.Format("Created queue {0} with access {1}. Queue handler {2}",
                         _name, _accessRights.ToString(), _queueHandler.ToString()),
-                        LogLevel.Admin
+                        LogLevel.Debug
                 );
 
                 return true;
@@ -241,7 +241,7 @@ namespace ZTUtilities.Queues
                 LogWriter.WriteLogEntry(
                         String.Format("Closed  queue {0}. Queue handler {1}",
                         _name, _queueHandler),
-                        LogLevel.Admin
+                        LogLevel.Debug
                 );
 
                 return true;
@@ -284,7 +284,7 @@ namespace ZTUtilities.Queues
                 message = Encoding.ASCII.GetString(buffer, 0, messageSize).TrimEnd('\0');
 
                 String log = String.Format("Q<{0}>R<{1}>", _name, message);
-                LogWriter.WriteLogEntry(log, LogLevel.Admin);
+                LogWriter.WriteLogEntry(log, LogLevel.Debug);
 
                 return true;
             }
@@ -317,7 +317,7 @@ namespace ZTUtilities.Queues
                     throw new Win32Exception(Marshal.GetLastWin32Error());
                 }
 
-                LogWriter.WriteLogEntry(String.Format("Q: {0} :W: {1}", _name, message), LogLevel.Admin);
+                LogWriter.WriteLogEntry(String.Format("Q: {0} :W: {1}", _name, message), LogLevel.Debug);
 
                 return true;
             }

@@ -58,7 +58,7 @@ namespace ZTUtilities.Utility
                 RasConnectionStatus status = gprsEntry.Connection.CurrentStatus;
 
 
-                LogWriter.WriteLogEntry("GPRS connection status: " + status.ToString(), status == RasConnectionStatus.Connected ? LogLevel.Admin : LogLevel.Warning);
+                LogWriter.WriteLogEntry("GPRS connection status: " + status.ToString(), status == RasConnectionStatus.Connected ? LogLevel.Debug : LogLevel.Warning);
 
                 //Connected and GarriRex is offline
                 if (status == RasConnectionStatus.Connected)
@@ -98,7 +98,7 @@ namespace ZTUtilities.Utility
             if (result != RasResult.Success)
                 logStr += ", result: " + result.ToString();
 
-            LogWriter.WriteLogEntry(logStr, LogLevel.Admin);
+            LogWriter.WriteLogEntry(logStr, LogLevel.Debug);
 
         }
     }
