@@ -1,9 +1,13 @@
 /* Stand-in for the user-interface calls of the Windows CE coredll.dll: MessageBeep, the
  * software input panel (SipGetInfo, SipSetInfo, SipShowIM, SipGetCurrentIM, SipSetCurrentIM) and
  * SendMessage. Beeps and panel changes are recorded in ui.log; the panel's state is kept so that
- * it reads back what was set. SendMessage reaches no window here: it is recorded and returns 0. */
+ * it reads back what was set. SendMessage is recorded and returns 0; a press (WM_LBUTTONDOWN) is
+ * passed on as an X button press to the window of the handle, which under Mono's Windows Forms is
+ * the control's own X window. The button's release then follows it there, as on the device; a
+ * button already released is passed on as a release too. */
 #include "zt_stub.h"
 #include <string.h>
+#include <X11/Xlib.h>
 
 typedef struct { int32_t left, top, right, bottom; } RECT;
 typedef struct { int32_t cbSize, fdwFlags; RECT rcSipRect; int32_t dwImDataSize, pvImData; RECT rcVisibleDesktop; } SIPINFO;
@@ -41,6 +45,30 @@ int SipSetCurrentIM(const GUID *id)
 
 int32_t SendMessage(void *hwnd, int32_t msg, int32_t wparam, int32_t lparam)
 {
+    static Display *display;
     zt_record("ui", "SendMessage hwnd=%p msg=0x%x wparam=%d lparam=%d", hwnd, msg, wparam, lparam);
+    if (msg == 0x201 && (display || (display = XOpenDisplay(NULL))))
+    {
+        XEvent press;
+        memset(&press, 0, sizeof press);
+        press.xbutton.type = ButtonPress;
+        press.xbutton.window = (Window)hwnd;
+        press.xbutton.root = DefaultRootWindow(display);
+        press.xbutton.x = (int16_t)(lparam & 0xffff);
+        press.xbutton.y = (int16_t)(lparam >> 16);
+        press.xbutton.button = Button1;
+        press.xbutton.same_screen = True;
+        XSendEvent(display, (Window)hwnd, True, ButtonPressMask, &press);
+        Window root, child;
+        int root_x, root_y, x, y;
+        unsigned int buttons;
+        if (XQueryPointer(display, press.xbutton.root, &root, &child, &root_x, &root_y, &x, &y, &buttons)
+            && !(buttons & Button1Mask))
+        {
+            press.xbutton.type = ButtonRelease;
+            XSendEvent(display, (Window)hwnd, True, ButtonReleaseMask, &press);
+        }
+        XFlush(display);
+    }
     return 0;
 }

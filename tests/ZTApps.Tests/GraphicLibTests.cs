@@ -4,6 +4,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using CommonUtilities.BSP;
 using ZTGraphicLib.BaseControls.Containers;
@@ -63,6 +65,35 @@ namespace ZTApps.Tests
         {
             Raise(control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             Raise(control, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+        }
+
+        [DllImport("libX11.so.6")]
+        static extern IntPtr XOpenDisplay(string name);
+        [DllImport("libX11.so.6")]
+        static extern int XFlush(IntPtr display);
+        [DllImport("libXtst.so.6")]
+        static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+        [DllImport("libXtst.so.6")]
+        static extern int XTestFakeButtonEvent(IntPtr display, uint button, int isPress, ulong delay);
+        static IntPtr _display;
+
+        /// <summary>
+        /// A press and release at a point of the control made by the X server (XTEST), as a finger
+        /// on the screen makes them, each followed by the events it brings.
+        /// </summary>
+        static void Tap(Control control, Point point)
+        {
+            if (_display == IntPtr.Zero)
+                _display = XOpenDisplay(null);
+            Point screen = control.PointToScreen(point);
+            XTestFakeMotionEvent(_display, -1, screen.X, screen.Y, 0);
+            foreach (int press in new[] { 1, 0 })
+            {
+                XTestFakeButtonEvent(_display, 1, press, 0);
+                XFlush(_display);
+                for (DateTime end = DateTime.Now.AddMilliseconds(300); DateTime.Now < end; Thread.Sleep(10))
+                    Application.DoEvents();
+            }
         }
 
         static T Child<T>(Control parent, string name) where T : Control
@@ -195,6 +226,41 @@ namespace ZTApps.Tests
             }
         }
 
+        [Fact]
+        public void ComboPopupTakesARealPressOnARowOrOutside()
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            ZTCustomComboBox combo = new ZTCustomComboBox();
+            combo.Items = new List<object> { "x", "yy" };
+            combo.Location = new Point(0, 300);
+            window.Controls.Add(combo);
+            try
+            {
+                Show(form);
+                ZTControl arrow = Child<ZTControl>(combo, "controlImage");
+                Tap(arrow, new Point(arrow.Width / 2, arrow.Height / 2));
+                ZTCustomComboBoxPopup popup = Child<ZTCustomComboBoxPopup>(window, "ZTCustomComboBoxPopup");
+                Control row = popup.ztComboBoxListItems.Controls.OfType<ZTCustomComboBoxItem>().Where(c => c.Visible).OrderBy(c => c.Top).First();
+                Tap(row, new Point(row.Width / 2, row.Height / 2));
+
+                Assert.Equal("x", combo.SelectedItem);
+                Assert.False(window.Controls.Contains(popup));
+
+                Tap(arrow, new Point(arrow.Width / 2, arrow.Height / 2));
+                popup = Child<ZTCustomComboBoxPopup>(window, "ZTCustomComboBoxPopup");
+                // The window's bottom right corner holds no control
+                Tap(window, new Point(window.Width - 5, window.Height - 5));
+
+                Assert.False(window.Controls.Contains(popup));
+                Assert.Equal("x", combo.SelectedItem);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
         [Theory]
         [InlineData(true, 23, "up", 0)]
         [InlineData(true, 0, "down", 23)]
@@ -216,6 +282,59 @@ namespace ZTApps.Tests
 
                 Assert.Equal(expected, upDown.Value);
                 Assert.Equal(expected.ToString("00"), Child<ZTValidationTextBox>(upDown, "lblValue").Text);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData("99", 22)]
+        [InlineData("15", 15)]
+        public void UpDownShowsTheKeptValueWhenTypingEnds(string typed, int kept)
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            ZTNumericUpDown upDown = new ZTNumericUpDown();
+            upDown.MaxValue = 23;
+            window.Controls.Add(upDown);
+            try
+            {
+                Show(form);
+                upDown.Value = 22;
+                ZTValidationTextBox box = Child<ZTValidationTextBox>(upDown, "lblValue");
+                Raise(box, "OnGotFocus", EventArgs.Empty);
+                box.Text = typed;
+                Raise(box, "OnLostFocus", EventArgs.Empty);
+
+                Assert.Equal(kept, upDown.Value);
+                Assert.Equal(kept.ToString("00"), box.Text);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData("up", "Mon")]
+        [InlineData("down", "Tue")]
+        public void StringsUpDownStepsFromTheValueSet(string button, string expected)
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            ZTStringsUpDown upDown = new ZTStringsUpDown();
+            upDown.ScrollableValues = new[] { "Mon", "Tue", "Wed" };
+            window.Controls.Add(upDown);
+            try
+            {
+                Show(form);
+                upDown.Value = "Wed";
+                Raise(Child<ZTControlText>(upDown, button), "OnClick", EventArgs.Empty);
+
+                Assert.Equal(expected, upDown.Value);
+                Assert.Equal(expected, Child<ZTControlText>(upDown, "lblValue").Text);
             }
             finally
             {

@@ -251,9 +251,9 @@ namespace ZTGraphicLib.Controls
         }
         private void lblValue_LostFocus(object sender, EventArgs e)
         {
-            // Restores the formatted text, for example "07", because typing may leave it shorter
-            // or unpadded.
-            this.lblValue.Text = workingValue.ToString(_format);
+            // Shows the kept value formatted, for example "07", because typing may leave the text
+            // shorter, unpadded or out of range.
+            this.lblValue.Text = _value.ToString(_format);
         }
         private void lblValue_GotFocus(object sender, EventArgs e)
         {

@@ -134,6 +134,7 @@ namespace ZTGraphicLib.Controls
 				if (_scrollValues != null && _scrollValues.Contains(value))
 				{
 					_value = value;
+					this.currentIndex = Array.IndexOf(_scrollValues, value);
 					this.lblValue.Text = _value;
 				}
 			}

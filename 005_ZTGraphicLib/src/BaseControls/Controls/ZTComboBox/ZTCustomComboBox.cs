@@ -231,7 +231,9 @@ namespace ZTGraphicLib.BaseControls.Controls.ZTComboBox
                 popupList.Parent = parentForm;
                 popupList.BringToFront();
                 // Mouse capture sends clicks outside the popup to popup_MouseDown, which is how an
-                // outside click closes it.
+                // outside click closes it. The pressed part lets go of its own capture first, as
+                // under Mono the end of its click would otherwise release the popup's too.
+                controlText.Capture = controlImage.Capture = false;
                 popupList.Capture = true;
                 isPopupVisible = true;
             }
