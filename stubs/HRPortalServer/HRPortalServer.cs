@@ -44,7 +44,7 @@ public class HRPortalServer
     {
         _folder = folder;
         Directory.CreateDirectory(folder);
-        // Service name -> namespaces and parameter style, from each proxy's <service>_Run method
+        // Service name -> namespaces, from each proxy's <service>_Run method
         foreach (Type t in typeof(ERMTotem.usws_fwbkeepaliveWSService).Assembly.GetTypes())
         {
             if (!t.Name.EndsWith("WSService"))
@@ -138,10 +138,9 @@ public class HRPortalServer
         XmlDocument request = new XmlDocument();
         request.Load(ctx.Request.InputStream);
         XmlNode body = request.GetElementsByTagName("Body", SOAP_NS).Item(0);
-        // Wrapped: the arguments are inside a <service>_Run element; bare: straight in the body
-        bool bare = soap.ParameterStyle == SoapParameterStyle.Bare;
-        XmlElement call = body == null || bare ? (XmlElement)body : body.ChildNodes.OfType<XmlElement>().FirstOrDefault();
-        if (call == null || !bare && call.LocalName != service + "_Run")
+        // Wrapped document/literal: the arguments are inside a <service>_Run element of the request namespace
+        XmlElement call = body == null ? null : body.ChildNodes.OfType<XmlElement>().FirstOrDefault();
+        if (call == null || call.LocalName != service + "_Run" || call.NamespaceURI != soap.RequestNamespace)
         {
             Reply(ctx, 500, Fault("soap:Client", "expected " + service + "_Run"));
             return;
@@ -156,8 +155,7 @@ public class HRPortalServer
         {
             w.WriteStartElement("soap", "Envelope", SOAP_NS);
             w.WriteStartElement("soap", "Body", SOAP_NS);
-            if (!bare)
-                w.WriteStartElement(service + "_RunResponse", soap.ResponseNamespace);
+            w.WriteStartElement(service + "_RunResponse", soap.ResponseNamespace);
             w.WriteElementString("return", soap.ResponseNamespace, answer);
             w.WriteEndDocument();
         }

@@ -306,20 +306,35 @@ namespace ZTApps.Tests
             Assert.StartsWith("EX_PROTOCOL: ", response);
         }
 
-        [Fact]
-        public void AnyServiceIsReachedByNamespaceAndName()
+        // The stand-in reads the arguments only inside the <service>_Run element, as the wrapped service does
+        [Theory]
+        [InlineData("GTLTotem", "htws_fgetconfiguration", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG")]
+        [InlineData("GTLTotem", "htws_fgetentityrelations", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG pDATE=05/03/2024")]
+        [InlineData("GTLTotem", "htws_fgetentityonline", "pANMACTER=MAC pIDSYSTEM=01 pIDCOMPANY=1 pIDEMPLOY=42 pDATE=05/03/2024 pLANG=ENG pENTCURR=A pIDJOBORDER=B pIDACTIVITY=C pIDCOSTCENTER=D pIDUNIT=E pIDDEPENDEN=F pIDTEAM=G pIDARTICOLO=H pIDENTK4=I pIDENTK5=J pIDCLIENT=K pFLBARCODE=N pFILTRO=L")]
+        [InlineData("ERMMobile", "usws_bchangepin", "pOLDPIN=1234 pNEWPIN=5678")]
+        [InlineData("HRWMobile", "hfws_fgetanomalies", "pMonthStart=01/2024 pMonthEnd=03/2024")]
+        [InlineData("HRWMobile", "hfws_fviewpersonalreq", "pDateStart=01/03/2024 pDateEnd=31/03/2024 pTipologia=F")]
+        [InlineData("HRWMobile", "hfws_fjustifications", "")]
+        [InlineData("HM3Totem", "hptm_fwsconsume", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG pGmnCode=G1 IdPrenotaz=7 pChkType=1 pIDSUBCOMP=000001 pIDSUBJECT=0000000042 pCourseList=1;2")]
+        [InlineData("HM3Totem", "hptm_fwsdelreserve", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG IdPrenotaz=7")]
+        [InlineData("HM3Totem", "hptm_fwsgetmenulist", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG pGmnCode=G1 pChkType=1 pIDSUBCOMP=000001 pIDSUBJECT=0000000042 pDate=05/03/2024")]
+        [InlineData("HM3Totem", "hptm_fwsgetrules", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG pGmnCode=G1 pMnuCode=M1 pChkType=1 pIDSUBCOMP=000001 pIDSUBJECT=0000000042 pDate=05/03/2024")]
+        [InlineData("HM3Totem", "hptm_fwsgetreserve_d", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG pGmnCode=G1")]
+        [InlineData("HM3Totem", "hptm_fwsgettotalvox", "pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG pGmnCode=G1 pChkType=1 pIDSUBCOMP=000001 pIDSUBJECT=0000000042 pDate=05/03/2024")]
+        public void AnyServiceIsReachedByNamespaceAndName(string wbsNamespace, string service, string arguments)
         {
             PortalFixture.Prepare();
             string folder = Path.Combine(TestEnvironment.Folder, "portal-" + Guid.NewGuid().ToString("N"));
             HRPortalServer server = new HRPortalServer(folder);
-            File.WriteAllText(Path.Combine(folder, "htws_fgetconfiguration.txt"), "SHIFT|A|06:00\nSHIFT|B|14:00");
+            File.WriteAllText(Path.Combine(folder, service + ".txt"), "SHIFT|A|06:00\nSHIFT|B|14:00");
             TestEnvironment.Set(SectionDef.HRPortal, ParamDef.MasterUrl, "http://127.0.0.1:" + server.Start(0) + "/HRPortal");
             try
             {
-                ZTWBSResponse<string> reply = new AnyService("GTLTotem", "htws_fgetconfiguration").Run("MAC", "01", "ENG");
+                object[] values = arguments.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(a => (object)a.Substring(a.IndexOf('=') + 1)).ToArray();
+                ZTWBSResponse<string> reply = new AnyService(wbsNamespace, service).Run(values);
                 Assert.Equal(StatusValues.OK, reply.Status);
-                Assert.Equal("true|htws_fgetconfiguration\nSHIFT|A|06:00\nSHIFT|B|14:00", reply.DataContent);
-                Assert.Contains("htws_fgetconfiguration m_UserName=HRTERMINALS m_Password=* m_Company=001 pANMACTER=MAC pIDSYSTEM=01 pLANG=ENG", File.ReadAllText(Path.Combine(folder, "calls.log")));
+                Assert.Equal("true|" + service + "\nSHIFT|A|06:00\nSHIFT|B|14:00", reply.DataContent);
+                Assert.Contains((service + " m_UserName=HRTERMINALS m_Password=* m_Company=001 " + arguments).Trim() + Environment.NewLine, File.ReadAllText(Path.Combine(folder, "calls.log")));
             }
             finally
             {

@@ -18,10 +18,10 @@ namespace ERMMobile {
     public class usws_bchangepinWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <summary>
-        /// Each parameter becomes a body element named after it, so pOLDPIN and pNEWPIN must keep
-        /// these names.
+        /// Each parameter becomes an element named after it inside the operation element, so
+        /// pOLDPIN and pNEWPIN must keep these names.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://usws_bchangepin.ws.localhost/", ResponseNamespace="http://usws_bchangepin.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://usws_bchangepin.ws.localhost/", ResponseNamespace="http://usws_bchangepin.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string usws_bchangepin_Run(string m_UserName, string m_Password, string m_Company, string pOLDPIN, string pNEWPIN) {
             // The old PIN comes before the new one in the array, matching the signature. Swapping

@@ -18,10 +18,10 @@ namespace ERMTotem {
     public class usws_fwbregisterterminalWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <summary>
-        /// Bare literal style names each body element after its parameter, so renaming
-        /// pRegisterInfo or pTPDEVICE changes the request sent.
+        /// Wrapped literal style names each element inside the operation element after its
+        /// parameter, so renaming pRegisterInfo or pTPDEVICE changes the request sent.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://usws_fwbregisterterminal.ws.localhost/", ResponseNamespace="http://usws_fwbregisterterminal.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://usws_fwbregisterterminal.ws.localhost/", ResponseNamespace="http://usws_fwbregisterterminal.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string usws_fwbregisterterminal_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pRegisterInfo, string pTPDEVICE) {
             // The array follows the declaration order: credentials, company, pANMACTER, pIDSYSTEM,

@@ -17,7 +17,7 @@ namespace GTLTotem {
     [System.Web.Services.WebServiceBindingAttribute(Name="htws_fgetentityrelationsWSPortBinding", Namespace="http://htws_fgetentityrelations.ws.localhost/")]
     public class htws_fgetentityrelationsWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://htws_fgetentityrelations.ws.localhost/", ResponseNamespace="http://htws_fgetentityrelations.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://htws_fgetentityrelations.ws.localhost/", ResponseNamespace="http://htws_fgetentityrelations.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string htws_fgetentityrelations_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string pDATE) {
             // The array must follow declaration order, with pLANG before pDATE.
@@ -59,10 +59,10 @@ namespace GTLTotem {
     public class htws_fgetentityonlineWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <summary>
-        /// Bare literal style names each of the twenty-two body elements after its parameter, so
-        /// any rename changes the request sent.
+        /// Wrapped literal style names each of the twenty-two elements inside the operation element
+        /// after its parameter, so any rename changes the request sent.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://htws_fgetentityonline.ws.localhost/", ResponseNamespace="http://htws_fgetentityonline.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://htws_fgetentityonline.ws.localhost/", ResponseNamespace="http://htws_fgetentityonline.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string htws_fgetentityonline_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pIDCOMPANY, string pIDEMPLOY, string pDATE, string pLANG, string pENTCURR, string pIDJOBORDER, string pIDACTIVITY, string pIDCOSTCENTER, string pIDUNIT, string pIDDEPENDEN, string pIDTEAM, string pIDARTICOLO, string pIDENTK4, string pIDENTK5, string pIDCLIENT, string pFLBARCODE, string pFILTRO) {
             // This array must list all twenty-two values in declaration order. Here pLANG is

@@ -19,11 +19,11 @@ namespace HM3Totem {
     public class hptm_fwsconsumeWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <summary>
-        /// Literal bare style sends each parameter as its own body element named after the
-        /// parameter, so renaming a parameter changes the request the service receives. The empty
-        /// first argument sends an empty SOAPAction.
+        /// Literal wrapped style sends each parameter as an element named after the parameter
+        /// inside the operation element, so renaming a parameter changes the request the service
+        /// receives. The empty first argument sends an empty SOAPAction.
         /// </summary>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsconsume.ws.localhost/", ResponseNamespace="http://hptm_fwsconsume.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsconsume.ws.localhost/", ResponseNamespace="http://hptm_fwsconsume.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hptm_fwsconsume_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string pGmnCode, string IdPrenotaz, string pChkType, string pIDSUBCOMP, string pIDSUBJECT, string pCourseList) {
             // Invoke looks this method up by the name given here and serializes the array in the
@@ -77,15 +77,15 @@ namespace HM3Totem {
     }
     
     /// <summary>
-    /// Proxy for hptm_fwsdelreserve, with the same contract as the other proxies here: bare literal
-    /// elements named after the parameters, and the endpoint taken from Url.
+    /// Proxy for hptm_fwsdelreserve, with the same contract as the other proxies here: wrapped
+    /// literal elements named after the parameters, and the endpoint taken from Url.
     /// </summary>
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="hptm_fwsdelreserveWSPortBinding", Namespace="http://hptm_fwsdelreserve.ws.localhost/")]
     public class hptm_fwsdelreserveWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsdelreserve.ws.localhost/", ResponseNamespace="http://hptm_fwsdelreserve.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsdelreserve.ws.localhost/", ResponseNamespace="http://hptm_fwsdelreserve.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hptm_fwsdelreserve_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string IdPrenotaz) {
             // The array order must follow the parameter list. IdPrenotaz is the seventh and last
@@ -128,7 +128,7 @@ namespace HM3Totem {
     [System.Web.Services.WebServiceBindingAttribute(Name="hptm_fwsgetmenulistWSPortBinding", Namespace="http://hptm_fwsgetmenulist.ws.localhost/")]
     public class hptm_fwsgetmenulistWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgetmenulist.ws.localhost/", ResponseNamespace="http://hptm_fwsgetmenulist.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgetmenulist.ws.localhost/", ResponseNamespace="http://hptm_fwsgetmenulist.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hptm_fwsgetmenulist_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string pGmnCode, string pChkType, string pIDSUBCOMP, string pIDSUBJECT, string pDate) {
             // Eleven elements in declaration order. pDate is last, and pChkType comes before
@@ -178,7 +178,7 @@ namespace HM3Totem {
     [System.Web.Services.WebServiceBindingAttribute(Name="hptm_fwsgetrulesWSPortBinding", Namespace="http://hptm_fwsgetrules.ws.localhost/")]
     public class hptm_fwsgetrulesWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgetrules.ws.localhost/", ResponseNamespace="http://hptm_fwsgetrules.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgetrules.ws.localhost/", ResponseNamespace="http://hptm_fwsgetrules.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hptm_fwsgetrules_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string pGmnCode, string pMnuCode, string pChkType, string pIDSUBCOMP, string pIDSUBJECT, string pDate) {
             // pMnuCode sits eighth, between pGmnCode and pChkType. Keep that slot if parameters
@@ -230,7 +230,7 @@ namespace HM3Totem {
     [System.Web.Services.WebServiceBindingAttribute(Name="hptm_fwsgetreserve_dWSPortBinding", Namespace="http://hptm_fwsgetreserve_d.ws.localhost/")]
     public class hptm_fwsgetreserve_dWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgetreserve_d.ws.localhost/", ResponseNamespace="http://hptm_fwsgetreserve_d.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgetreserve_d.ws.localhost/", ResponseNamespace="http://hptm_fwsgetreserve_d.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hptm_fwsgetreserve_d_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string pGmnCode) {
             object[] results = this.Invoke("hptm_fwsgetreserve_d_Run", new object[] {
@@ -270,7 +270,7 @@ namespace HM3Totem {
     [System.Web.Services.WebServiceBindingAttribute(Name="hptm_fwsgettotalvoxWSPortBinding", Namespace="http://hptm_fwsgettotalvox.ws.localhost/")]
     public class hptm_fwsgettotalvoxWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgettotalvox.ws.localhost/", ResponseNamespace="http://hptm_fwsgettotalvox.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hptm_fwsgettotalvox.ws.localhost/", ResponseNamespace="http://hptm_fwsgettotalvox.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hptm_fwsgettotalvox_Run(string m_UserName, string m_Password, string m_Company, string pANMACTER, string pIDSYSTEM, string pLANG, string pGmnCode, string pChkType, string pIDSUBCOMP, string pIDSUBJECT, string pDate) {
             // Eleven elements, with pDate last. This order must match the signature above.

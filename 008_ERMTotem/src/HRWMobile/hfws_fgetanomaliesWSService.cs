@@ -17,7 +17,7 @@ namespace HRWMobile {
     [System.Web.Services.WebServiceBindingAttribute(Name="hfws_fgetanomaliesWSPortBinding", Namespace="http://hfws_fgetanomalies.ws.localhost/")]
     public class hfws_fgetanomaliesWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hfws_fgetanomalies.ws.localhost/", ResponseNamespace="http://hfws_fgetanomalies.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hfws_fgetanomalies.ws.localhost/", ResponseNamespace="http://hfws_fgetanomalies.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hfws_fgetanomalies_Run(string m_UserName, string m_Password, string m_Company, string pMonthStart, string pMonthEnd) {
             // Start month before end month in the array, matching the signature. Swapping them

@@ -17,7 +17,7 @@ namespace HRWMobile {
     [System.Web.Services.WebServiceBindingAttribute(Name="hfws_fjustificationsWSPortBinding", Namespace="http://hfws_fjustifications.ws.localhost/")]
     public class hfws_fjustificationsWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hfws_fjustifications.ws.localhost/", ResponseNamespace="http://hfws_fjustifications.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hfws_fjustifications.ws.localhost/", ResponseNamespace="http://hfws_fjustifications.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hfws_fjustifications_Run(string m_UserName, string m_Password, string m_Company) {
             // The three-element array follows the declaration order, and the operation name must

@@ -17,7 +17,7 @@ namespace HRWMobile {
     [System.Web.Services.WebServiceBindingAttribute(Name="hfws_fviewpersonalreqWSPortBinding", Namespace="http://hfws_fviewpersonalreq.ws.localhost/")]
     public class hfws_fviewpersonalreqWSService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hfws_fviewpersonalreq.ws.localhost/", ResponseNamespace="http://hfws_fviewpersonalreq.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://hfws_fviewpersonalreq.ws.localhost/", ResponseNamespace="http://hfws_fviewpersonalreq.ws.localhost/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlElementAttribute("return")]
         public string hfws_fviewpersonalreq_Run(string m_UserName, string m_Password, string m_Company, string pDateStart, string pDateEnd, string pTipologia) {
             // pDateStart, pDateEnd and pTipologia follow the credentials in declaration order. The
