@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace SQLiteDBManager
 {
@@ -84,7 +85,7 @@ namespace SQLiteDBManager
                         // The default must already be a DateTime for these types, or the cast
                         // throws.
                         DateTime date = (DateTime) DefaultValue;
-                        defaultValue = "DEFAULT '" + date.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                        defaultValue = "DEFAULT '" + date.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'";
                         break;
 
                     case SQLiteDBType.Char:
@@ -103,7 +104,7 @@ namespace SQLiteDBManager
                         break;
 
                     default:
-                        defaultValue = "DEFAULT " + this.DefaultValue;
+                        defaultValue = "DEFAULT " + Convert.ToString(this.DefaultValue, CultureInfo.InvariantCulture);
                         break;
 
                 }
