@@ -81,9 +81,13 @@ namespace SQLiteDBManager
                     return "NULL";
             });
 
-            // A null in a quoted slot would give 'NULL'; removing the quotes turns it back into a
-            // real SQL NULL.
-            return string.Format(CultureInfo.InvariantCulture, statement, valuesFixed.ToArray()).Replace("'NULL'", "NULL");
+            // A null in a quoted slot would give 'NULL'; removing the quotes around its slot turns
+            // it back into a real SQL NULL, while a text value NULL stays quoted.
+            for (int i = 0; i < fieldsValues.Length; i++)
+                if (fieldsValues[i] == null)
+                    statement = Regex.Replace(statement, @"'\{" + i + @"(:[^}]*)?\}'", "{" + i + "}");
+
+            return string.Format(CultureInfo.InvariantCulture, statement, valuesFixed.ToArray());
         }
     }
 

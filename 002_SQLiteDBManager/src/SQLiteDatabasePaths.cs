@@ -22,7 +22,7 @@ namespace SQLiteDBManager
 
         public static string GetDBPath()
         {
-            if (_db_path != null)
+            if (!string.IsNullOrEmpty(_db_path))
                 return _db_path;
 
             using (StreamReader sr = new StreamReader(Cvd.DATABASE_INFO_FILE_NAME))
@@ -45,7 +45,7 @@ namespace SQLiteDBManager
 
             // Dots are stripped from the version, so "1.2.3" for a database "app.db" gives a name
             // like "app_123_<timestamp>.db".
-            var backupFile = Path.ChangeExtension(string.Format("{0}_{1}_{2:yyyyMMddHHmmdd}",    
+            var backupFile = Path.ChangeExtension(string.Format("{0}_{1}_{2:yyyyMMddHHmmss}",    
                                                                         Path.GetFileNameWithoutExtension(GetDBPath()),
                                                                         version.Replace(".", string.Empty),
                                                                         DateTime.Now),
