@@ -336,36 +336,38 @@ namespace BravoNor
 
                 # region Read parameters from the db CONFIGURATION table
 
-                var reader = (SQLiteDatabase.ExecuteReader("SELECT * FROM " + CONFIG_TABLE_NAME));
-                while (reader.Read())
+                using (var reader = (SQLiteDatabase.ExecuteReader("SELECT * FROM " + CONFIG_TABLE_NAME)))
                 {
-                    Enum section = EnumHelper.GetEnumFromString(typeof(SectionDef), reader["SECTION"].ToString());
-
-                    Enum key = EnumHelper.GetEnumFromString(typeof(ParamDef), reader["KEY"].ToString());
-
-                    // Rows whose section or key no longer match an enum member are skipped rather
-                    // than failing the whole load.
-                    if (section != null && key != null)
+                    while (reader.Read())
                     {
-                        // Type comes from the Parameter built from section and key, not from the
-                        // stored row.
-                        par = new Parameter((SectionDef)section, (ParamDef)key); 
+                        Enum section = EnumHelper.GetEnumFromString(typeof(SectionDef), reader["SECTION"].ToString());
 
-                        if (par.Type == ParameterType.CryptedString)
+                        Enum key = EnumHelper.GetEnumFromString(typeof(ParamDef), reader["KEY"].ToString());
+
+                        // Rows whose section or key no longer match an enum member are skipped rather
+                        // than failing the whole load.
+                        if (section != null && key != null)
                         {
-                            par.Value = PasswordEncryptor.Decrypt(reader["VALUE"].ToString());
-                        }
-                        else
-                        {
-                            par.Value = reader["VALUE"].ToString();
+                            // Type comes from the Parameter built from section and key, not from the
+                            // stored row.
+                            par = new Parameter((SectionDef)section, (ParamDef)key); 
+
+                            if (par.Type == ParameterType.CryptedString)
+                            {
+                                par.Value = PasswordEncryptor.Decrypt(reader["VALUE"].ToString());
+                            }
+                            else
+                            {
+                                par.Value = reader["VALUE"].ToString();
+                            }
+
+                            par.EditSource = (EditSources)EnumHelper.GetEnumFromString(typeof(EditSources), reader["EDITSOURCE"].ToString());
+
+                            _parameters.Add(par.Section, par.Key, par);
                         }
 
-                        par.EditSource = (EditSources)EnumHelper.GetEnumFromString(typeof(EditSources), reader["EDITSOURCE"].ToString());
-
-                        _parameters.Add(par.Section, par.Key, par);
+                        # endregion
                     }
-
-                    # endregion
                 }
             }
             catch (Exception ex)
