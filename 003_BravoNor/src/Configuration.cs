@@ -336,38 +336,37 @@ namespace BravoNor
 
                 # region Read parameters from the db CONFIGURATION table
 
-                using (var reader = (SQLiteDatabase.ExecuteReader("SELECT * FROM " + CONFIG_TABLE_NAME)))
+                var reader = (SQLiteDatabase.ExecuteReader("SELECT * FROM " + CONFIG_TABLE_NAME));
+                using (reader)
+                while (reader.Read())
                 {
-                    while (reader.Read())
+                    Enum section = EnumHelper.GetEnumFromString(typeof(SectionDef), reader["SECTION"].ToString());
+
+                    Enum key = EnumHelper.GetEnumFromString(typeof(ParamDef), reader["KEY"].ToString());
+
+                    // Rows whose section or key no longer match an enum member are skipped rather
+                    // than failing the whole load.
+                    if (section != null && key != null)
                     {
-                        Enum section = EnumHelper.GetEnumFromString(typeof(SectionDef), reader["SECTION"].ToString());
+                        // Type comes from the Parameter built from section and key, not from the
+                        // stored row.
+                        par = new Parameter((SectionDef)section, (ParamDef)key); 
 
-                        Enum key = EnumHelper.GetEnumFromString(typeof(ParamDef), reader["KEY"].ToString());
-
-                        // Rows whose section or key no longer match an enum member are skipped rather
-                        // than failing the whole load.
-                        if (section != null && key != null)
+                        if (par.Type == ParameterType.CryptedString)
                         {
-                            // Type comes from the Parameter built from section and key, not from the
-                            // stored row.
-                            par = new Parameter((SectionDef)section, (ParamDef)key); 
-
-                            if (par.Type == ParameterType.CryptedString)
-                            {
-                                par.Value = PasswordEncryptor.Decrypt(reader["VALUE"].ToString());
-                            }
-                            else
-                            {
-                                par.Value = reader["VALUE"].ToString();
-                            }
-
-                            par.EditSource = (EditSources)EnumHelper.GetEnumFromString(typeof(EditSources), reader["EDITSOURCE"].ToString());
-
-                            _parameters.Add(par.Section, par.Key, par);
+                            par.Value = PasswordEncryptor.Decrypt(reader["VALUE"].ToString());
+                        }
+                        else
+                        {
+                            par.Value = reader["VALUE"].ToString();
                         }
 
-                        # endregion
+                        par.EditSource = (EditSources)EnumHelper.GetEnumFromString(typeof(EditSources), reader["EDITSOURCE"].ToString());
+
+                        _parameters.Add(par.Section, par.Key, par);
                     }
+
+                    # endregion
                 }
             }
             catch (Exception ex)
