@@ -49,16 +49,19 @@ namespace ZTUtilities {
             }
         }
         /// <summary>
-        /// Only an actual change is stored and logged. The check and the write happen under
-        /// separate locks.
+        /// Only an actual change is stored and logged. The check and the write happen under one
+        /// lock, so each change is stored and logged once.
         /// </summary>
         internal static void SetNewStatus(ConnectionStatus status)
         {
-            if (Status == status)
+            lock (locker)
             {
-                return;
+                if (Status == status)
+                {
+                    return;
+                }
+                Status = status;
             }
-            Status = status;
             LogWriter.WriteLogEntry("Online status has changed to " + status.ToString().ToUpper(), LogLevel.Info);            
         }
         

@@ -259,6 +259,35 @@ namespace ZTApps.Tests
             }
         }
 
+        [Theory]
+        [InlineData("images/logo.png", "http://127.0.0.1:8080/HRPortal/images/logo.png")]
+        [InlineData("/HRPortal/images/logo.png", "http://127.0.0.1:8080/HRPortal/images/logo.png")]
+        [InlineData("127.0.0.2:8080/logo.png", "http://127.0.0.2:8080/logo.png")]
+        [InlineData("http://127.0.0.2/logo.png", "http://127.0.0.2/logo.png")]
+        public void PortalPathResolvedAgainstServicesRoot(string path, string uri)
+        {
+            Assert.Equal(uri, ParseUri.GetUri("http://127.0.0.1:8080/HRPortal", path));
+        }
+
+        [Theory]
+        [InlineData("ERM|/ERM|EduRMast|5.1.0|2", "510-2")]
+        [InlineData("HM3|/HM3|HR Mobile 3|3.0.1|", "301")]
+        [InlineData("HM3|/HM3", "")]
+        public void ApplicationRowGivesNormalizedVersion(string row, string version)
+        {
+            TestEnvironment.Init();
+            var app = new ZTUtilities.VersioningControl.ApplicationInfo();
+            Assert.True(app.FillFromHRPortalRow(row));
+            Assert.Equal(version, app.NormalizedVersion);
+        }
+
+        [Fact]
+        public void MainAssemblyCreationTimeReadFromItsFile()
+        {
+            TestEnvironment.Init();
+            Assert.Equal(File.GetCreationTime(typeof(Program).Assembly.Location), ZTUtilities.VersioningControl.AssemblyInformation.MainAssemblyCreationTime);
+        }
+
         [Fact]
         public void LiteIniFileRead()
         {

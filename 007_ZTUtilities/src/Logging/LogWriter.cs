@@ -189,7 +189,7 @@ namespace ZTUtilities.Logging
 
         /// <summary>
         /// Settings are read and the writer thread is started on first use. When anything throws,
-        /// initialized stays false and the next log call tries again.
+        /// initialized stays false, entries are not kept, and the next log call tries again.
         /// </summary>
         static void InitializeLocal()
         {
@@ -238,10 +238,12 @@ namespace ZTUtilities.Logging
 
         public static void WriteLogEntry(String messageLog, LogLevel levelMessage, bool forced)
         {
-            InitializeLocal();
+            // One caller at a time, so only one writer thread is started.
+            lock (bufferSyncObject)
+                InitializeLocal();
             // Lower enum values are more important; an entry is kept when its level is at or below
-            // the configured level.
-            if (levelMessage <= _logLevel)
+            // the configured level, once the settings are read and the writer thread runs.
+            if (initialized && levelMessage <= _logLevel)
             {
                 String threadName = Thread.CurrentThread.Name;
                 String formattedMessage = FormatLogEntry(logEntryFormat, levelMessage, DateTime.Now, threadName, messageLog);

@@ -22,10 +22,17 @@ namespace ZTUtilities.Utility
                 request.Timeout = Configuration.GetValueAsInt(SectionDef.System, ParamDef.SoapHttpTimeout);
                 // Tries obtaining the WebResponse data
                 IAsyncResult iRes = request.BeginGetResponse(null, null);
+                int started = Environment.TickCount;
                 // Busy-waits while pumping UI messages so the window keeps responding during the
-                // request.
+                // request. Timeout does not hold for BeginGetResponse, so the request is aborted
+                // here once it has passed, and EndGetResponse throws.
                 while (!iRes.IsCompleted)
                 {
+                    if (Environment.TickCount - started > request.Timeout)
+                    {
+                        request.Abort();
+                        break;
+                    }
                     System.Windows.Forms.Application.DoEvents();
                 }
                 WebResponse remote = request.EndGetResponse(iRes);

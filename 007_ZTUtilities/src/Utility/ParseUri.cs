@@ -75,8 +75,9 @@ namespace ZTUtilities.Utility
             if (Uri.IsWellFormedUriString(relativePath, UriKind.Absolute) && !relativePath.StartsWith(PATH_DELIMITER))
                 return relativePath;
 
-            //is uri without uri scheme http
-            if (!relativePath.StartsWith(Uri.UriSchemeHttp) && Uri.IsWellFormedUriString(Uri.UriSchemeHttp + Uri.SchemeDelimiter + relativePath, UriKind.Absolute))
+            //is uri without uri scheme http: only when the first segment names a host by a dotted
+            //name or a port, so "images/logo.png" stays a path under the root
+            if (!relativePath.StartsWith(Uri.UriSchemeHttp) && relativePath.Split('/', '?')[0].IndexOfAny(new[] { '.', ':' }) > 0 && Uri.IsWellFormedUriString(Uri.UriSchemeHttp + Uri.SchemeDelimiter + relativePath, UriKind.Absolute))
                 return (Uri.UriSchemeHttp + Uri.SchemeDelimiter + relativePath);
 
             // completes relative uri with '../'-if-necessary-and-service-hierarchy

@@ -13,8 +13,8 @@ namespace ZTUtilities.VersioningControl
     class ApplicationInfo : IEquatable<ApplicationInfo>
     {
         WebApp _webApp;
-        String _versionRelease;
-        String _versionUpdate;
+        String _versionRelease = String.Empty;
+        String _versionUpdate = String.Empty;
         String _webAppPath;
 
         public WebApp WebApp
@@ -65,7 +65,8 @@ namespace ZTUtilities.VersioningControl
         public Boolean FillFromHRPortalRow(String row)
         {
             // Field 0 is the application code and field 1 the path. Fields 3 and 4 are read only
-            // when the row has at least five fields, and field 2 is never used.
+            // when the row has at least five fields (else the versions stay empty), and field 2 is
+            // never used.
             var fields = row.Split('|');
 
             // An unknown code is logged and the row rejected, and no field is changed.

@@ -96,12 +96,13 @@ namespace ZTUtilities.VersioningControl
         {
             _internalDictionary = new List<ApplicationInfo>();
             String sqlQuery = "SELECT * FROM APPLICATIONS";
-            SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(sqlQuery);
-
-            while (reader.Read())
+            using (SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(sqlQuery))
             {
-                ApplicationInfo appInfo = GetOneFromReader(reader);
-                _internalDictionary.Add(appInfo);
+                while (reader.Read())
+                {
+                    ApplicationInfo appInfo = GetOneFromReader(reader);
+                    _internalDictionary.Add(appInfo);
+                }
             }
         }
 

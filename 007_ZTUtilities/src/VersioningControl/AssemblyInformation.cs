@@ -40,7 +40,8 @@ namespace ZTUtilities.VersioningControl
         {
             get
             {
-                return File.GetCreationTime(_mainAssembly.GetName().CodeBase);
+                // Location is the file path; CodeBase is a file URI that the file calls do not take.
+                return File.GetCreationTime(_mainAssembly.Location);
             }
         }
 

@@ -46,8 +46,8 @@ namespace ZTUtilities.WebServiceHandling
         {
             get
             {
-                // Trimmed on every read; a null message makes this throw.
-                return _message.Trim();
+                // Trimmed on every read; a null message reads as empty.
+                return (_message ?? String.Empty).Trim();
             }
         }
 
