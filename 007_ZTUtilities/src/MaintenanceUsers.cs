@@ -112,19 +112,18 @@ namespace ZTUtilities
             try
             {
                 String sqlQuery = "SELECT * FROM MAINTENANCE_USERS";
-                using (System.Data.SQLite.SQLiteDataReader reader = SQLiteDBManager.SQLiteDatabase.ExecuteReader(sqlQuery))
+                System.Data.SQLite.SQLiteDataReader reader = SQLiteDBManager.SQLiteDatabase.ExecuteReader(sqlQuery);
+                List<CommonUtilities.OS.NTLMUser> users = new List<CommonUtilities.OS.NTLMUser>();
+                using (reader)
+                while (reader.Read())
                 {
-                    List<CommonUtilities.OS.NTLMUser> users = new List<CommonUtilities.OS.NTLMUser>();
-                    while (reader.Read())
-                    {
-                        CommonUtilities.OS.NTLMUser user = new CommonUtilities.OS.NTLMUser(
-                            reader["USERNAME"].ToString(),
-                            int.Parse(reader["LEVEL"].ToString()),
-                            reader["PASSWORD"].ToString());
-                        users.Add(user);
-                    }
-                    return users;
-                }
+                    CommonUtilities.OS.NTLMUser user = new CommonUtilities.OS.NTLMUser(
+                        reader["USERNAME"].ToString(),
+                        int.Parse(reader["LEVEL"].ToString()),
+                        reader["PASSWORD"].ToString());
+                    users.Add(user);
+                }                
+                return users;
             }catch(Exception ex)
             {
                 ExceptionManager.ManageClassException(ex);

@@ -96,13 +96,13 @@ namespace ZTUtilities.VersioningControl
         {
             _internalDictionary = new List<ApplicationInfo>();
             String sqlQuery = "SELECT * FROM APPLICATIONS";
-            using (SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(sqlQuery))
+            SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(sqlQuery);
+
+            using (reader)
+            while (reader.Read())
             {
-                while (reader.Read())
-                {
-                    ApplicationInfo appInfo = GetOneFromReader(reader);
-                    _internalDictionary.Add(appInfo);
-                }
+                ApplicationInfo appInfo = GetOneFromReader(reader);
+                _internalDictionary.Add(appInfo);
             }
         }
 
