@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using BravoNor;
+using CommonUtilities.ConstantValues;
 using CommonUtilities.Localization;
 using SQLiteDBManager;
 using Xunit;
@@ -12,13 +13,14 @@ using ZTTransactions.ClassDbWrappers;
 using ZTTransactions.Classes;
 using ZTTransactions.GalnoVo;
 using ZTUtilities;
+using ZTUtilities.Logging;
 using ZTUtilities.ThreadManager;
 
 namespace ZTApps.Tests
 {
     /// <summary>
     /// The GalnoVo stand-in on a free loopback port and ZTTransactionsManager started against it,
-    /// once for the GalnoVo job tests (its keep-alive thread cannot be started twice).
+    /// once for the GalnoVo job tests.
     /// </summary>
     public class GalnoVoFixture : IDisposable
     {
@@ -147,11 +149,15 @@ namespace ZTApps.Tests
         public void KeepAliveSetsClockPeriodAndOnline()
         {
             int timeLines = GalnoVoFixture.Lines(StubLog("time.log")).Length;
+            // The keep-alive starts again when the client is stopped and started
+            ZTTransactionsManager.Stop();
+            ZTTransactionsManager.Start();
             gv.Feed("date", "20200102");
             gv.Feed("time", "030405");
             gv.Feed("keepaliveperiod", "7");
 
-            ZTThread keepAlive = ZTThread.RunningThreads.First(t => t.ThreadName == "GalnoVoKeepAlive");
+            ZTThread keepAlive = null;
+            GalnoVoFixture.WaitFor(() => (keepAlive = ZTThread.RunningThreads.FirstOrDefault(t => t.ThreadName == "GalnoVoKeepAlive")) != null);
             GalnoVoFixture.WaitFor(() => keepAlive.SleepingTime == 7000 && GarriRexConnectionStatus.Status == ConnectionStatus.Online);
             Assert.Contains(GalnoVoFixture.Lines(StubLog("time.log")).Skip(timeLines), l => l.Contains("SetLocalTime 2020-01-02 03:04:05"));
         }
@@ -234,6 +240,34 @@ namespace ZTApps.Tests
             TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.SharedKey, GalnoVoFixture.Key);
             GalnoVoFixture.WaitFor(() => GalnoVoFixture.Sent(id));
             Assert.Contains("hash ok", gv.Clockings.Last(c => c.Contains(",7401,")));
+        }
+
+        [Fact]
+        public void ClockingTheBatchCannotFormatStaysAndIsLogged()
+        {
+            string logs = Path.Combine(Cvd.DIR_APP_LOGS, Path.GetFileNameWithoutExtension(Configuration.GetValue(SectionDef.Logging, ParamDef.FileName)));
+            string marker = "batch test " + Guid.NewGuid().ToString("N");
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.TransactionMode, "Offline");
+            ZTTransactionsManager.Start();
+            string format = Configuration.GetValue(SectionDef.GalnoVo, ParamDef.BatchMessage);
+            TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.BatchMessage, format + "&term=$term$");
+            try
+            {
+                LogWriter.WriteLogEntry(marker, LogLevel.Forced);
+                long id = ZTTransactionsManager.SendTransaction("7411", "01", Direction.Entry, DateTime.Now);
+                int polls = gv.Requests.Count(r => r.Contains("/keepalive"));
+                GalnoVoFixture.WaitFor(() => gv.Requests.Count(r => r.Contains("/keepalive")) >= polls + 2);
+                Assert.False(GalnoVoFixture.Sent(id));
+                LogWriter.WriteLogEntry(marker + " end", LogLevel.Forced, true);
+                string log = null;
+                GalnoVoFixture.WaitFor(() => (log = string.Concat(GalnoVoFixture.Lines(logs + ".1.txt").Concat(GalnoVoFixture.Lines(logs + ".txt")).ToArray())).Contains(marker + " end"));
+                Assert.Contains("Error in http get request-->", log.Substring(log.IndexOf(marker)));
+                Assert.Contains("Unknown tag", log.Substring(log.IndexOf(marker)));
+            }
+            finally
+            {
+                TestEnvironment.Set(SectionDef.GalnoVo, ParamDef.BatchMessage, format);
+            }
         }
 
         [Fact]

@@ -12,6 +12,7 @@ using CommonUtilities.Localization;
 using SQLiteDBManager;
 using Xunit;
 using ZTTransactions;
+using ZTTransactions.ClassDbWrappers;
 using ZTTransactions.Classes;
 using ZTTransactions.HRPortal;
 using ZTTransactions.Messages;
@@ -228,6 +229,9 @@ namespace ZTApps.Tests
         [Fact]
         public void ClockingsAreStoredThenPushedAndMarkedSent()
         {
+            // The push starts again when the client is stopped and started
+            ZTTransactionsManager.Stop();
+            Assert.True(ZTTransactionsManager.Start());
             DateTime when = new DateTime(2024, 3, 5, 8, 1, 0);
             long first = ZTTransactionsManager.SendTransaction("000000000001234", "01", Direction.Entry, when);
             long second = ZTTransactionsManager.SendTransaction("000000000005678", "", Direction.Exit, when.AddHours(9));
@@ -375,6 +379,31 @@ namespace ZTApps.Tests
             {
                 SQLiteDatabase.ExecuteNonQuery("DELETE FROM PUSHMESSAGES WHERE CPROWNUM IN (9001,9002)");
                 TestEnvironment.Set(SectionDef.HRPortal, ParamDef.ProtocolEnabled, false);
+            }
+        }
+
+        /// <summary>A row that fails to read leaves no reading open on the database.</summary>
+        [Theory]
+        [InlineData("TRANSACTIONS", "SENT")]
+        [InlineData("PUSHMESSAGES", "MSGPROCESSED")]
+        public void RowThatFailsToReadLeavesNoReadingOpen(string table, string pendingColumn)
+        {
+            TestEnvironment.Init();
+            TransactionDbWrapper.CreateTable();
+            MessagesTable.CreateTable();
+            SQLiteDatabase.ExecuteNonQuery("INSERT INTO " + table + " (" + pendingColumn + ") VALUES (0)");
+            object row = PortalFixture.Scalar("SELECT last_insert_rowid()");
+            try
+            {
+                if (table == "TRANSACTIONS")
+                    Assert.Throws<FormatException>(() => TransactionDbWrapper.GetAllTransactionsToSend());
+                else
+                    Assert.Throws<FormatException>(() => MessagesTable.GetAllToBeProcessed());
+                Assert.True(SQLiteDatabase.CleanDb());
+            }
+            finally
+            {
+                SQLiteDatabase.ExecuteNonQuery("DELETE FROM " + table + " WHERE rowid=" + row);
             }
         }
 

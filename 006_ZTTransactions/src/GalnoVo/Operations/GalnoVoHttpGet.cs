@@ -77,8 +77,9 @@ namespace ZTTransactions.GalnoVo.Operations
 
                 return ok;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                LogWriter.WriteLogEntryUnexpectedException(ex, "Error in http get request");
                 return false;
             }
 		}

@@ -63,6 +63,8 @@ namespace ZTTransactions.GalnoVo.Operations
 			if (thrGalnoVoKeepAlive != null)
 			{
 				thrGalnoVoKeepAlive.Stop();
+				// A stopped thread cannot run again, so the next Start builds a new one.
+				thrGalnoVoKeepAlive = null;
 			}
 		}
 

@@ -45,7 +45,7 @@ namespace ZTTransactions.HRPortal.WBSHandlingWrapper
             catch (WBSRowParseException ex)
             {
                 LogWriter.WriteLogEntryUnexpectedException(ex);
-                return new ZTWBSResponse<List<PendingNotification>>(StatusValues.WbsxClientAssemblyError, ex);
+                return new ZTWBSResponse<List<PendingNotification>>(StatusValues.WrongFileFormat, ex);
             }
         }
     }
