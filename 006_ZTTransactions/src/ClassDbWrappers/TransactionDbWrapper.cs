@@ -224,15 +224,14 @@ namespace ZTTransactions.ClassDbWrappers
 			string condition = filter == string.Empty ? string.Empty : " WHERE " + filter;
 
 			string cmdText = "SELECT * FROM TRANSACTIONS" + condition;
+			SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(cmdText);
 			// The whole result is read into a list and the reader is closed before returning, also
 			// when a row fails to read, so callers never hold the reader open.
-			using (SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(cmdText))
+			using (reader)
+			while (reader.Read())
 			{
-				while (reader.Read())
-				{
-					Transaction tran = GetOneFromReader(reader);
-					resultList.Add(tran);
-				}
+				Transaction tran = GetOneFromReader(reader);
+				resultList.Add(tran);
 			}
 
 			return resultList;

@@ -174,11 +174,11 @@ namespace ZTTransactions.Messages {
             List<Message> messageList = new List<Message>();
             string whereStatment = filter == string.Empty ? string.Empty : " WHERE " + filter;
             string sqlCommand = "SELECT * FROM PUSHMESSAGES" + whereStatment;
-            using (System.Data.SQLite.SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(sqlCommand)) {
-                while (reader.Read()) {
-                    Message msg = GetOneFromReader(reader);
-                    messageList.Add(msg);
-                }
+            System.Data.SQLite.SQLiteDataReader reader = SQLiteDatabase.ExecuteReader(sqlCommand);
+            using (reader)
+            while (reader.Read()) {
+                Message msg = GetOneFromReader(reader);
+                messageList.Add(msg);
             }
 
             return messageList;
