@@ -143,7 +143,7 @@ namespace CommonUtilities
     {
       get
       {
-        string[] dns = (string[])EMACRegKey.GetValue("DNS", new string[2]);
+        string[] dns = (string[])EMACRegKey.GetValue("DNS", new string[0]);
         if (dns.Length > 0) return dns[0];
         else return string.Empty;
       }
@@ -160,7 +160,7 @@ namespace CommonUtilities
     {
       get
       {
-        string[] dns = (string[])EMACRegKey.GetValue("DNS", new string[2]);
+        string[] dns = (string[])EMACRegKey.GetValue("DNS", new string[0]);
         if (dns.Length > 1) return dns[1];
         else return string.Empty;
       }

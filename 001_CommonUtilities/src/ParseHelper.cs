@@ -34,6 +34,10 @@ namespace CommonUtilities
             {
                 result = 0;
             }
+            catch (System.OverflowException)
+            {
+                result = 0;
+            }
 
             return parsed;
         }
@@ -59,6 +63,10 @@ namespace CommonUtilities
                 result = 0;
             }
             catch (System.InvalidCastException)
+            {
+                result = 0;
+            }
+            catch (System.OverflowException)
             {
                 result = 0;
             }
@@ -90,6 +98,10 @@ namespace CommonUtilities
             {
                 result = 0;
             }
+            catch (System.OverflowException)
+            {
+                result = 0;
+            }
 
             return parsed;
         }
@@ -115,6 +127,10 @@ namespace CommonUtilities
                 result = 0;
             }
             catch (System.InvalidCastException)
+            {
+                result = 0;
+            }
+            catch (System.OverflowException)
             {
                 result = 0;
             }
@@ -146,6 +162,10 @@ namespace CommonUtilities
             {
                 result = 0;
             }
+            catch (System.OverflowException)
+            {
+                result = 0;
+            }
 
             return parsed;
         }
@@ -171,6 +191,10 @@ namespace CommonUtilities
                 result = 0;
             }
             catch (System.InvalidCastException)
+            {
+                result = 0;
+            }
+            catch (System.OverflowException)
             {
                 result = 0;
             }
@@ -202,6 +226,10 @@ namespace CommonUtilities
             {
                 result = 0;
             }
+            catch (System.OverflowException)
+            {
+                result = 0;
+            }
 
             return parsed;
         }
@@ -219,7 +247,7 @@ namespace CommonUtilities
             bool parsed = false;
             try
             {
-                result = (sbyte)Convert.ToInt32(s);
+                result = Convert.ToSByte(s);
                 parsed = true;
             }
             catch (System.FormatException)
@@ -227,6 +255,10 @@ namespace CommonUtilities
                 result = 0;
             }
             catch (System.InvalidCastException)
+            {
+                result = 0;
+            }
+            catch (System.OverflowException)
             {
                 result = 0;
             }
@@ -247,7 +279,7 @@ namespace CommonUtilities
             bool parsed = false;
             try
             {
-                result = (uint)Convert.ToUInt64(s);
+                result = Convert.ToUInt32(s);
                 parsed = true;
             }
             catch (System.FormatException)
@@ -255,6 +287,10 @@ namespace CommonUtilities
                 result = 0;
             }
             catch (System.InvalidCastException)
+            {
+                result = 0;
+            }
+            catch (System.OverflowException)
             {
                 result = 0;
             }
@@ -286,6 +322,10 @@ namespace CommonUtilities
             {
                 result = 0;
             }
+            catch (System.OverflowException)
+            {
+                result = 0;
+            }
 
             return parsed;
         }
@@ -303,7 +343,7 @@ namespace CommonUtilities
             bool parsed = false;
             try
             {
-                result = (ushort)Convert.ToUInt64(s);
+                result = Convert.ToUInt16(s);
                 parsed = true;
             }
             catch (System.FormatException)
@@ -311,6 +351,10 @@ namespace CommonUtilities
                 result = 0;
             }
             catch (System.InvalidCastException)
+            {
+                result = 0;
+            }
+            catch (System.OverflowException)
             {
                 result = 0;
             }

@@ -104,8 +104,9 @@ namespace CommonUtilities
         {
             var plist = GetProcesses();
 
-            // Exact, case-sensitive match; with no match, Find returns null and .Id throws.
-            return plist.Find(delegate(ProcessInfo pi) { return pi.Name == applicationName; }).Id;
+            // Matched regardless of case, as IsProcessRunning does; -1 when no process matches.
+            ProcessInfo process = plist.Find(delegate(ProcessInfo pi) { return pi.Name.ToLower() == applicationName.ToLower(); });
+            return (process != null) ? process.Id : -1;
 
         }
 

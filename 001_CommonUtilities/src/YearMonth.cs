@@ -105,9 +105,9 @@ namespace CommonUtilities
 
         public override bool Equals(object obj)
         {
-            // Uses reference equality, which differs from == and from GetHashCode, which both
-            // compare by value.
-            return base.Equals(obj);
+            // Compares by value, as == and GetHashCode do.
+            YearMonth ym = obj as YearMonth;
+            return ((object)ym != null) && (this == ym);
         }
 
 

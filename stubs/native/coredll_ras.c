@@ -7,6 +7,8 @@
  *   With a notifier window each step is posted to it as WM_RASDIALEVENT (wParam the step, lParam
  *   the result) through the window procedure that the MessageWindow stand-in registers with
  *   MessageWindowRegister; without one RasDial returns once connected. The modem holds one link.
+ * - An entry without a phone number gets no carrier: its dial fails at the ConnectDevice step
+ *   (posted with the result NoConnection) and the link stays Disconnected until hung up.
  * - A tester drops the live link by creating the file ras-drop in the stand-in folder: at the
  *   next RAS call the link turns Disconnected (a dial under way posts that and ends).
  *   RasHangUp takes a live link down 200 ms later, a dropped one at once.
@@ -25,6 +27,7 @@ enum { RAS_SUCCESS, RAS_INVALID_STATE, RAS_CANNOT_OPEN_PROFILE, RAS_CANNOT_WRITE
        RAS_NO_CONNECTION = 7, RAS_DISCONNECTED = 12 };
 #define ERROR_BUFFER_TOO_SMALL 603
 #define WM_RASDIALEVENT 0xCCCD
+#define RASCS_CONNECT_DEVICE 2
 #define RASCS_CONNECTED 8192
 #define RASCS_DISCONNECTED 8193
 #define HANGUP_MS 200
@@ -49,7 +52,7 @@ static const int32_t steps[] = { 0, 1, 2, 3, 4, 5, 14, RASCS_CONNECTED };
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static window_proc_t window_proc;
 /* The modem's one link; handle 0 when there is none */
-static struct { int32_t handle, state, error, hung_up; char entry[21]; void *hwnd; long long down_at; } line;
+static struct { int32_t handle, state, error, hung_up, no_carrier; char entry[21]; void *hwnd; long long down_at; } line;
 static int32_t last_handle = 0x100;
 /* Dial parameters the program stored with RasSetEntryDialParams */
 static entry_t stored[MAX_ENTRIES];
@@ -147,7 +150,11 @@ static int32_t run_link(int32_t handle, void *hwnd)
         if (line.handle == handle && !line.hung_up) {
             if (line.state == RASCS_DISCONNECTED)
                 state = line.state, error = line.error;
-            else {
+            else if (steps[i] == RASCS_CONNECT_DEVICE && line.no_carrier) {
+                state = steps[i], error = RAS_NO_CONNECTION;
+                line.state = RASCS_DISCONNECTED, line.error = error;
+                zt_record("ras", "link %d (%s) no carrier", handle, line.entry);
+            } else {
                 state = line.state = steps[i];
                 error = RAS_SUCCESS;
                 if (state == RASCS_CONNECTED)
@@ -260,6 +267,7 @@ int32_t RasDial(void *extensions, const char *phoneBook, const RASDIALPARAMS *pa
     memset(&line, 0, sizeof line);
     handle = line.handle = ++last_handle;
     line.hwnd = notifier;
+    line.no_carrier = !e.phone[0];
     strcpy(line.entry, e.name);
     pthread_mutex_unlock(&lock);
     *connection = handle;

@@ -172,9 +172,10 @@ namespace ZTApps.Tests
             again.WSDeserialize("005001000777700012004502906");
             Assert.DoesNotContain(again, card.F0602_Carnet);
 
-            // The record past the file's capacity is refused by the card
+            // The record past the file's capacity is refused before it is sent to the card
             APDUResponse rsp = card.WriteF0602((byte)(card.F0602_Capacity + 1), carnet);
-            Assert.Equal(new[] { "APDU_CHECK_ERROR", "6A83" }, new[] { rsp.Result.ToString(), rsp.ErrCode });
+            Assert.Equal(APDU_RESULT.RESPONSE_FAILURE, rsp.Result);
+            Assert.Contains("record 31 over end of file", rsp.ErrMessage);
         }
 
         [Fact]

@@ -284,7 +284,47 @@ namespace ZTApps.Tests
             YearMonth result = new YearMonth(year, month).AddMonths(months);
             Assert.Equal(expected, result.Year.ToString("0000") + "-" + result.Month.ToString("00"));
             Assert.True(result.AddMonths(-months) == new YearMonth(year, month));
+            Assert.Equal(new YearMonth(year, month), result.AddMonths(-months));
             Assert.Equal(months > 0, result > new YearMonth(year, month));
+        }
+
+        [Fact]
+        public void DatesFormattedWhenTheFirstLanguageLoadedIsDoNotLocalize()
+        {
+            CommonUtilities.Localization.Localize.UploadDictionary("do-not-localize");
+            Assert.Equal("03/09/2026", CommonUtilities.Localization.Localize.GetLocalizedDateTime(new DateTime(2026, 3, 9), CommonUtilities.Localization.DateTimeFormat.DateShort));
+        }
+
+        [Fact]
+        public void RectangleCornersAreGivenAsXThenY()
+        {
+            var rect = new System.Drawing.Rectangle(10, 20, 30, 40);
+            Assert.Equal(new System.Drawing.Point(10, 20), CommonUtilities.ExtensionMethods.ExtensionMethods.TopLeft(rect));
+            Assert.Equal(new System.Drawing.Point(40, 20), CommonUtilities.ExtensionMethods.ExtensionMethods.TopRight(rect));
+            Assert.Equal(new System.Drawing.Point(10, 60), CommonUtilities.ExtensionMethods.ExtensionMethods.BottomLeft(rect));
+            Assert.Equal(new System.Drawing.Point(40, 60), CommonUtilities.ExtensionMethods.ExtensionMethods.BottomRight(rect));
+        }
+
+        [Theory]
+        [InlineData("int", "2147483648")]
+        [InlineData("byte", "256")]
+        [InlineData("short", "-32769")]
+        [InlineData("long", "9223372036854775808")]
+        [InlineData("decimal", "79228162514264337593543950336")]
+        [InlineData("sbyte", "200")]
+        [InlineData("uint", "4294967296")]
+        [InlineData("ushort", "65536")]
+        public void TryParseRefusesANumberOutOfItsTypesRange(string type, string text)
+        {
+            bool parsed = type == "int" ? ParseHelper.TryParse(text, out int _)
+                : type == "byte" ? ParseHelper.TryParse(text, out byte _)
+                : type == "short" ? ParseHelper.TryParse(text, out short _)
+                : type == "long" ? ParseHelper.TryParse(text, out long _)
+                : type == "decimal" ? ParseHelper.TryParse(text, out decimal _)
+                : type == "sbyte" ? ParseHelper.TryParse(text, out sbyte _)
+                : type == "uint" ? ParseHelper.TryParse(text, out uint _)
+                : ParseHelper.TryParse(text, out ushort _);
+            Assert.False(parsed);
         }
 
         [Fact]

@@ -67,12 +67,33 @@ namespace ZTApps.Tests
             Assert.Equal(RasResult.DialAlreadyInProgress, entry.Hangup());
             WaitFor(() => last == RasConnectionStatus.Connected);
             Assert.Equal(RasConnectionStatus.Connected, entry.Connection.CurrentStatus);
+            // The modem holds the link: another dial is refused at once and leaves no dial pending
+            RasEntry other = new RasEntry("ZTGPRS", true);
+            Assert.Equal(RasResult.InvalidState, other.TryDial());
 
             Assert.Equal(RasResult.Success, entry.Hangup());
             Assert.Equal(RasConnectionStatus.Disconnected, entry.Connection.CurrentStatus);
             // The link is gone: nothing to hang up
             Assert.Equal(RasResult.NoConnection, entry.Connection.Hangup(1000));
             Assert.Equal(RasResult.Success, entry.Hangup());
+            Assert.Equal(RasResult.Success, other.Hangup());
+        }
+
+        [Fact]
+        public void GprsDialFailingBeforeTheLinkIsUpCanBeHungUpAndRedialled()
+        {
+            // No phone number: the modem gets no carrier while connecting the device
+            File.WriteAllText(StubFile("ras-entries.txt"), "ZTNOPHONE,,gprs,secret,\n");
+            RasEntry entry = new RasEntry("ZTNOPHONE", true);
+            RasResult last = RasResult.Success;
+            entry.DialConnectionStatusChanged += (sender, status, result) => last = result;
+            for (int dial = 0; dial < 2; dial++)
+            {
+                last = RasResult.Success;
+                Assert.Equal(RasResult.Success, entry.TryDial());
+                WaitFor(() => last == RasResult.NoConnection);
+                Assert.Equal(RasResult.Success, entry.Hangup());
+            }
         }
 
         [Fact]
@@ -210,12 +231,13 @@ namespace ZTApps.Tests
             {
                 WaitFor(() => ProcessManager.IsProcessRunning(name.ToUpper()));
                 Assert.Equal(sleeper.Id, ProcessManager.GetIdProcessByName(name));
+                Assert.Equal(sleeper.Id, ProcessManager.GetIdProcessByName(name.ToUpper()));
                 ProcessManager.KillProcessByName(name);
                 Assert.True(sleeper.WaitForExit(2000));
                 Assert.False(ProcessManager.IsProcessRunning(name));
                 // Nothing by that name runs now: nothing is ended, and there is no id
                 ProcessManager.KillProcessByName(name);
-                Assert.Throws<NullReferenceException>(() => ProcessManager.GetIdProcessByName(name));
+                Assert.Equal(-1, ProcessManager.GetIdProcessByName(name));
             }
             finally
             {
@@ -236,6 +258,8 @@ namespace ZTApps.Tests
             NetworkInterfacesInfo.SubnetMask = "255.255.0.0";
             NetworkInterfacesInfo.DefaultGateway = "10.0.0.1";
             NetworkInterfacesInfo.PrimaryDns = "10.0.0.2";
+            // No DNS was set before: the secondary is written empty
+            Assert.Equal(new[] { "10.0.0.2", "" }, Registry.LocalMachine.OpenSubKey(@"Comm\EMAC1\Parms\TcpIp").GetValue("DNS"));
             NetworkInterfacesInfo.SecondaryDns = "10.0.0.3";
             NetworkInterfacesInfo.PrimaryDomain = "kiosk.lan";
 

@@ -302,22 +302,22 @@ namespace CommonUtilities.ExtensionMethods
 
     public static Point TopLeft(this Rectangle rect)
     {
-      return new Point(rect.Top, rect.Left);
+      return new Point(rect.Left, rect.Top);
     }
 
     public static Point BottomLeft(this Rectangle rect)
     {
-      return new Point(rect.Bottom, rect.Left);
+      return new Point(rect.Left, rect.Bottom);
     }
 
     public static Point BottomRight(this Rectangle rect)
     {
-      return new Point(rect.Bottom, rect.Right);
+      return new Point(rect.Right, rect.Bottom);
     }
 
     public static Point TopRight(this Rectangle rect)
     {
-      return new Point(rect.Top, rect.Right);
+      return new Point(rect.Right, rect.Top);
     }
 
     public static string ToHex(this byte b)

@@ -56,6 +56,7 @@ namespace CommonUtilities.Localization
             if (language == "do-not-localize")
             {
                 _dictionary = new LanguageDictionary("do-not-localize");
+                SetDefaultDateTimePatterns();
                 return;
             }
 
@@ -75,7 +76,7 @@ namespace CommonUtilities.Localization
                 LanguageDictionaryChangedNotification("Dictionary switched to " + selectedLanguage, true);
                 _dictionary = new LanguageDictionary(selectedLanguage);
                 _dictionary.LoadFromFile();
-                // The default formats are created here, so GetLocalizedFormat and
+                // The default formats are created at each load, so GetLocalizedFormat and
                 // GetFormatToString throw until the first dictionary load.
                 SetDefaultDateTimePatterns();
             }

@@ -200,7 +200,9 @@ namespace CommonUtilities.OS
 				TimeZoneInfo tzi = new TimeZoneInfo(id, name, dlt, std, timeInfo);
 
 				tzInfoList_.Add(tzi);
+				subKey.Close();
 			}
+			key.Close();
 
 			tzInfoList = tzInfoList_.OrderByDescending(t => t.Tzi.Bias).ToList();
 		}
@@ -305,12 +307,13 @@ namespace CommonUtilities.OS
 		{
 			get
 			{
-				return (Registry.LocalMachine.OpenSubKey(DST_KEY).GetValue("AutoDST").ToString() == "1");
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(DST_KEY))
+					return (key.GetValue("AutoDST").ToString() == "1");
 			}
 			set
 			{
-				Registry.LocalMachine.OpenSubKey(DST_KEY, true).SetValue(
-					"AutoDST", (value ? 1 : 0));
+				using (RegistryKey key = Registry.LocalMachine.OpenSubKey(DST_KEY, true))
+					key.SetValue("AutoDST", (value ? 1 : 0));
 			}
 		}
 

@@ -308,7 +308,8 @@ namespace CommonUtilities.RAS
                 return dialDataResult;
             }
 
-            // Stays true after an asynchronous dial until a callback reports a state above 3.
+            // Stays true after an asynchronous dial until a callback reports a state above 3 or an
+            // error.
             _dialing = true;
             RasResult result = RasResult.Unknown;
 
@@ -316,6 +317,9 @@ namespace CommonUtilities.RAS
             {
                 // an async dial call pass in our Window handle
                 result = RasDial(IntPtr.Zero, null, dialData, DIAL_TYPE, this.Hwnd, ref pConnection);
+                // A dial refused at once posts no callback
+                if (result != RasResult.Success)
+                    _dialing = false;
             }
             else
             {
@@ -358,8 +362,9 @@ namespace CommonUtilities.RAS
 
         protected virtual void OnConnectionStatusChanged(RasConnectionStatus currentState, RasResult result)
         {
-            // States above 3 are taken as the end of dialing and allow a new dial or a hangup.
-            if ((int)currentState > 3)
+            // States above 3, or an error in any state, are taken as the end of dialing and allow a
+            // new dial or a hangup.
+            if ((int)currentState > 3 || result != RasResult.Success)
             {
                 _dialing = false;
             }

@@ -406,8 +406,8 @@ namespace CommonUtilities.SmartCard
             if (rec_data.Length != EF_RecordSize)
                 return new APDUResponse("UpdateRecord: given data size " + rec_data.Length + " differs from record size " + EF_RecordSize);
             
-            // num_rec is 0-based, so num_rec equal to EF_RecordCapacity still passes this test.
-            if (num_rec > EF_RecordCapacity)
+            // num_rec is 0-based, so num_rec equal to EF_RecordCapacity is past the last record.
+            if (num_rec >= EF_RecordCapacity)
                 return new APDUResponse("UpdateRecord: record " + num_rec + " over end of file");
 
                 // from (0 based) to (1 based) indexing

@@ -169,9 +169,15 @@ namespace CommonUtilities.SmartCard
                 return response;
             }
 
-            // Layout of 16 bytes: type(1) number(8) circuit(6) blacklist(1). A type byte that is
-            // not a digit makes int.Parse throw, not return a failed response.
-            F0011_CardType = (CardType)int.Parse(buffer.SubArray(0, 1).ByteArrayToCharString());
+            // Layout of 16 bytes: type(1) number(8) circuit(6) blacklist(1).
+            String sCardType = buffer.SubArray(0, 1).ByteArrayToCharString();
+            Int32 iCardType;
+            if (!ParseHelper.TryParse(sCardType, out iCardType))
+            {
+                response.ForceFailure("VELTALIX.ReadF0011: card type " + sCardType + " is not a valid number");
+                return response;
+            }
+            F0011_CardType = (CardType)iCardType;
             F0011_CardNumber = buffer.SubArray(1, 8).ByteArrayToCharString();
             F0011_CardCircuit = buffer.SubArray(9, 6).ByteArrayToCharString();
             F0011_BlackListed = (buffer.SubArray(15, 1)[0] == 0x31); //ASCII '1'
