@@ -9,8 +9,10 @@ using System.Threading;
 using System.Windows.Forms;
 using CommonUtilities.BSP;
 using ZTGraphicLib.BaseControls.Containers;
+using ZTGraphicLib.BaseControls.Controls;
 using ZTGraphicLib.BaseControls.Controls.ZTComboBox;
 using ZTGraphicLib.Controls;
+using ZTGraphicLib.Controls.AlphaBlend;
 using ZTGraphicLib.GraphicsObjects;
 using Xunit;
 
@@ -164,6 +166,11 @@ namespace ZTApps.Tests
                 list.ScrollMode = ZTScrollableList.ScrollType.BY_ROW;
                 Press(down);
                 Assert.Equal(new[] { "b", "c", "d" }, Rows(list));
+                // A header asked for after the first load is not built; the list still scrolls
+                list.ColumnLabels = new[] { "Name" };
+                list.ShowHeader = true;
+                Press(down);
+                Assert.Equal(new[] { "c", "d", "e" }, Rows(list));
 
                 Show(groupForm);
                 grouped.LoadData(typeof(ZTCustomComboBoxItem), new object[] { "aa", "bb", "ccc", "dddd" });
@@ -178,6 +185,32 @@ namespace ZTApps.Tests
             {
                 form.Dispose();
                 groupForm.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ListGroupsShowTheValueAloneWithoutAFormat()
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            ZTScrollableList grouped = new ZTScrollableList();
+            grouped.GroupByField = "Length";
+            grouped.Bounds = new Rectangle(0, 0, 400, 72 * 2 + 500);
+            window.Controls.Add(grouped);
+            DefaultScrollableListGroup group = new DefaultScrollableListGroup();
+            group.GroupByProperty = "Length";
+            window.Controls.Add(group);
+            try
+            {
+                Show(form);
+                grouped.LoadData(typeof(ZTCustomComboBoxItem), new object[] { "aa", "bb", "ccc" });
+                Assert.Equal(new[] { "[2]", "aa", "bb", "[3]", "ccc" }, Rows(grouped));
+                group.RequestLoadData("dddd");
+                Assert.Equal("4", group.Controls.OfType<ZTControlText>().Single().Text);
+            }
+            finally
+            {
+                form.Dispose();
             }
         }
 
@@ -198,6 +231,7 @@ namespace ZTApps.Tests
                 Show(form);
                 Raise(Child<ZTControl>(combo, "controlImage"), "OnClick", EventArgs.Empty);
                 ZTCustomComboBoxPopup popup = Child<ZTCustomComboBoxPopup>(window, "ZTCustomComboBoxPopup");
+                Assert.Equal(new Point(combo.Left, combo.Bottom), popup.Location);
                 ZTScrollableList items = popup.ztComboBoxListItems;
                 // The second item is one row down
                 Press(Child<ZTControlText>(items, "ztButtonDown"));
@@ -208,17 +242,43 @@ namespace ZTApps.Tests
                 Assert.Equal(1, changes);
                 Assert.False(window.Controls.Contains(popup));
 
-                // A press outside the open popup (at the window's corner), here on the combo, is
-                // passed on by SendMessage and closes it
+                // A press outside the open popup, here on the combo above it, is passed on by
+                // SendMessage and closes it
                 string uiLog = Path.Combine(Environment.GetEnvironmentVariable("ZT_STUB_DIR") ?? "/tmp/ztapps-stubs", "ui.log");
                 long recorded = File.Exists(uiLog) ? new FileInfo(uiLog).Length : 0;
                 Raise(Child<ZTControl>(combo, "controlImage"), "OnClick", EventArgs.Empty);
                 popup = Child<ZTCustomComboBoxPopup>(window, "ZTCustomComboBoxPopup");
-                Raise(popup, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 310, 0));
+                int y = combo.Top + 10 - popup.Top;
+                Raise(popup, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, y, 0));
                 Assert.False(window.Controls.Contains(popup));
                 Assert.Equal("yy", combo.SelectedItem);
                 string ui = File.ReadAllText(uiLog).Substring((int)recorded);
-                Assert.Contains("msg=0x201 wparam=0 lparam=" + ((310 << 16) + 5), ui);
+                Assert.Contains("msg=0x201 wparam=0 lparam=" + ((y << 16) + 5), ui);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ComboShowsAnItemWithoutDisplayTextAsEmpty()
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            ZTCustomComboBox combo = new ZTCustomComboBox();
+            combo.DisplayMember = "Item2";
+            combo.Items = new List<object> { Tuple.Create("a", (string)null), Tuple.Create("b", "B") };
+            window.Controls.Add(combo);
+            try
+            {
+                Show(form);
+                Raise(Child<ZTControl>(combo, "controlImage"), "OnClick", EventArgs.Empty);
+                ZTCustomComboBoxPopup popup = Child<ZTCustomComboBoxPopup>(window, "ZTCustomComboBoxPopup");
+                Press(popup.ztComboBoxListItems.Controls.OfType<ZTCustomComboBoxItem>().Where(c => c.Visible).OrderBy(c => c.Top).First());
+
+                Assert.Equal(combo.Items[0], combo.SelectedItem);
+                Assert.Equal("", combo.SelectedText);
             }
             finally
             {
@@ -335,6 +395,12 @@ namespace ZTApps.Tests
 
                 Assert.Equal(expected, upDown.Value);
                 Assert.Equal(expected, Child<ZTControlText>(upDown, "lblValue").Text);
+
+                // A shorter list: the arrows step from the value's place in it
+                upDown.Value = "Wed";
+                upDown.ScrollableValues = new[] { "Tue", "Wed" };
+                Raise(Child<ZTControlText>(upDown, button), "OnClick", EventArgs.Empty);
+                Assert.Equal("Tue", upDown.Value);
             }
             finally
             {
@@ -369,6 +435,84 @@ namespace ZTApps.Tests
             finally
             {
                 form.Dispose();
+            }
+        }
+
+        [Theory]
+        [InlineData("^[0-9]*$", "1a", true)]
+        [InlineData("[1,31]", "40", true)]
+        [InlineData("[1,31]", "x", true)]
+        [InlineData("[1,31]", "12", false)]
+        public void ValidationTextBoxMarksAnInvalidTextWhenLeft(string rule, string text, bool marked)
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            ZTValidationTextBox box = new ZTValidationTextBox();
+            box.ValidationRegularExpression = rule;
+            window.Controls.Add(box);
+            try
+            {
+                Show(form);
+                string valid = box.HexBackColor;
+                box.Text = text;
+                Raise(box, "OnLostFocus", EventArgs.Empty);
+
+                Assert.Equal(marked ? box.HexNotValidatedColor : valid, box.HexBackColor);
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ControlsPaintWithoutTheirImage()
+        {
+            ZTFormBase form;
+            ZTWindowBase window = NewWindow(out form);
+            AnimateCtrl animation = new AnimateCtrl();
+            animation.Size = new Size(40, 40);
+            window.Controls.Add(animation);
+            try
+            {
+                Show(form);
+                using (Bitmap bitmap = new Bitmap(40, 40))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    Raise(animation, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 40, 40)));
+                    AlphaBlendHelper.DrawAlphaImage(g, ZTStoredImage.no_image, new Rectangle(0, 0, 40, 40));
+                    // The device context is let go, so the graphics still draws
+                    g.FillRectangle(Brushes.Red, 0, 0, 40, 40);
+                }
+            }
+            finally
+            {
+                form.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ImageFilePathKeepsTheLoadedFilesExtension()
+        {
+            TestEnvironment.Init();
+            SetFormFactor(FormFactors.CT55);
+            string folder = Path.Combine(FormFactor.GetFormFactorResourcesPath(), "images");
+            Directory.CreateDirectory(folder);
+            using (Bitmap bitmap = new Bitmap(8, 8))
+                bitmap.Save(Path.Combine(folder, "up_arrow.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+            try
+            {
+                FormFactor.UploadImages();
+                string path = FormFactor.GetImageFilePath(ZTStoredImage.up_arrow);
+
+                Assert.EndsWith("up_arrow.jpg", path);
+                Assert.True(File.Exists(path));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(folder), true);
+                SetFormFactor(FormFactors.ZT2);
+                FormFactor.UploadImages();
             }
         }
 

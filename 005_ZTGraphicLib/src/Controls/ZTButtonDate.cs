@@ -89,7 +89,8 @@ namespace ZTGraphicLib.Controls
 			// The fill is inset by 4 pixels on every side, leaving a frame of the base background;
 			// a 40x30 button gets a 32x22 fill.
 			if (_isSelected) {
-				gfxOffBuffer.FillRectangle(new SolidBrush(_selectedBackColor), new Rectangle(4, 4, this.Width - 8, this.Height - 8));
+				using (SolidBrush brush = new SolidBrush(_selectedBackColor))
+					gfxOffBuffer.FillRectangle(brush, new Rectangle(4, 4, this.Width - 8, this.Height - 8));
 			}
 		}
 

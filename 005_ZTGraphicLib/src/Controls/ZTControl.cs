@@ -499,7 +499,8 @@ namespace ZTGraphicLib.Controls
 
             if (_realImage != null)
             {
-                // The image is drawn at the centring offsets worked out in AdjustSize.
+                // The image is drawn at the centring offsets worked out in AdjustSize. rectDest
+                // holds right and bottom in Width and Height, as DrawAlphaImage takes them.
                 Rectangle rectDest = new Rectangle(imageLeftOffset, imageTopOffset, _realImage.Width+imageLeftOffset, _realImage.Height + imageTopOffset);
                 if (!Utility.IsDesignTime)
                 {
@@ -513,7 +514,7 @@ namespace ZTGraphicLib.Controls
                     // In the designer, pixels of ImageNullColor are keyed out to stand in for the
                     // alpha drawing used at run time.
                     attr.SetColorKey(_nullColor, _nullColor);
-                    gfxOffBuffer.DrawImage(_realImage, rectDest, imageLeftOffset, imageTopOffset, _realImage.Width, _realImage.Height, GraphicsUnit.Pixel, attr);
+                    gfxOffBuffer.DrawImage(_realImage, new Rectangle(imageLeftOffset, imageTopOffset, _realImage.Width, _realImage.Height), 0, 0, _realImage.Width, _realImage.Height, GraphicsUnit.Pixel, attr);
                 }
             }
             else if ((_imageFromPathFile != string.Empty) && (_imageFromPathFile != null) && (!Utility.IsDesignTime) && (System.IO.File.Exists(_imageFromPathFile)))

@@ -859,7 +859,8 @@ namespace ZTGraphicLib.Controls
             // width. Width 300, image 40 and separator 10 give 250.
             var _breakableThreshold = Width;
 
-            if (Image != ZTStoredImage.no_image)
+            // The resolved image, as the Image setter lays out before it stores the new value.
+            if (_realImage != null)
             {
                 if (TextImageRelation == TextImageRelations.ImageBeforeText || TextImageRelation == TextImageRelations.TextBeforeImage)
                 {

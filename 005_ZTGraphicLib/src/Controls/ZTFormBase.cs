@@ -101,26 +101,26 @@ namespace ZTGraphicLib.Controls
 
             if (_borderThickness.Length > 0 && _borderThickness[0] > 0)
             {
-                Pen pen = new Pen(_borderColor, _borderThickness[0]);
-                gfxOffBuffer.DrawLine(pen, 0, 1, Width, 1);
+                using (Pen pen = new Pen(_borderColor, _borderThickness[0]))
+                    gfxOffBuffer.DrawLine(pen, 0, 1, Width, 1);
             }
 
             if (_borderThickness.Length > 1 && _borderThickness[1] > 0)
             {
-                Pen pen = new Pen(_borderColor, _borderThickness[1]);
-                gfxOffBuffer.DrawLine(pen, Width - _borderThickness[1] + 1, 0, Width - _borderThickness[1] + 1, Height);
+                using (Pen pen = new Pen(_borderColor, _borderThickness[1]))
+                    gfxOffBuffer.DrawLine(pen, Width - _borderThickness[1] + 1, 0, Width - _borderThickness[1] + 1, Height);
             }
 
             if (_borderThickness.Length > 2 && _borderThickness[2] > 0)
             {
-                Pen pen = new Pen(_borderColor, _borderThickness[2]);
-                gfxOffBuffer.DrawLine(pen, 0, Height - _borderThickness[2] + 1, Width, Height - _borderThickness[2] + 1);
+                using (Pen pen = new Pen(_borderColor, _borderThickness[2]))
+                    gfxOffBuffer.DrawLine(pen, 0, Height - _borderThickness[2] + 1, Width, Height - _borderThickness[2] + 1);
             }
 
             if (_borderThickness.Length > 3 && _borderThickness[3] > 0)
             {
-                Pen pen = new Pen(_borderColor, _borderThickness[3]);
-                gfxOffBuffer.DrawLine(pen, 1, 0, 1, Height);
+                using (Pen pen = new Pen(_borderColor, _borderThickness[3]))
+                    gfxOffBuffer.DrawLine(pen, 1, 0, 1, Height);
             }
         }
 

@@ -121,10 +121,10 @@ namespace ZTGraphicLib.Controls
         {
             get
             {
-                if (!showHeader)
+                // The header exists only after CreateControls has run with showHeader set, so a
+                // header turned on after the first load is not built and takes no height.
+                if (!showHeader || this.header == null)
                     return this.Height - this.ztButtonUp.Height - this.ztButtonDown.Height;
-                // The header exists only after CreateControls has run with showHeader set, so
-                // turning ShowHeader on after the first load makes this line read a null header.
                 return this.Height - this.ztButtonUp.Height - this.ztButtonDown.Height - this.header.Height;
             }
         }
@@ -279,6 +279,7 @@ namespace ZTGraphicLib.Controls
             this.groupItems = new List<ZTScrollableListGroup>();
             this.scrollType = ScrollType.BY_PAGE;
             this.showHeader = false;
+            this.defaultGroupFieldFormat = "{0}";
             this.defaultGroupFontDimension = GraphicsObjects.FontDimension.Medium;
             this.defaultGroupFontName = ZTControlText.FontName.OpenSansLight;
             this.defaultGroupContentAlignment = ZTControlText.ContentAlignment.MiddleRight;

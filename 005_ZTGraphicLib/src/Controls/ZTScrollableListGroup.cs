@@ -182,6 +182,7 @@ namespace ZTGraphicLib.Controls
 		{
 			InitializeComponent();
 
+			this.defaultGroupFieldFormat = "{0}";
 			this.defaultGroupFontDimension = FontDimension.Medium;
 			this.defaultGroupFontName = ZTControlText.FontName.OpenSansLight;
 			this.defaultGroupContentAlignment = ZTControlText.ContentAlignment.MiddleRight;

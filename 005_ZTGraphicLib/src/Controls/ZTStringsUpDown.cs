@@ -149,6 +149,8 @@ namespace ZTGraphicLib.Controls
 			set
 			{
 				this._scrollValues = value;
+				// The arrows step from the value's place in the new list, or from its first value.
+				this.currentIndex = value == null ? 0 : Math.Max(0, Array.IndexOf(value, _value));
 			}
 		}
 		

@@ -484,7 +484,8 @@ namespace ZTGraphicLib.Controls
             }
             else
             {
-                gfxOffBuffer.FillRectangle(new SolidBrush(BackColor), ClientRectangle);
+                using (SolidBrush brush = new SolidBrush(BackColor))
+                    gfxOffBuffer.FillRectangle(brush, ClientRectangle);
             }
 
 

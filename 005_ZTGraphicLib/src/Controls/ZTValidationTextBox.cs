@@ -127,17 +127,15 @@ namespace ZTGraphicLib.Controls
             if (range.IsMatch(_validationRegex))
             {
                 int number;
-                if (!ParseHelper.TryParse(text, out number))
-                    return false;
-
                 Match match = range.Match(_validationRegex);
                 int min = Int32.Parse(match.Groups[1].Value);
                 int max = Int32.Parse(match.Groups[2].Value);
-                return (number >= min) && (number <= max);
+                // A text that is no number is out of range too; both are marked below.
+                validated = ParseHelper.TryParse(text, out number) && (number >= min) && (number <= max);
             }
-
-            //controllo per espressione regolare
-            validated = Regex.IsMatch(text, _validationRegex);
+            else
+                //controllo per espressione regolare
+                validated = Regex.IsMatch(text, _validationRegex);
 
             if (!validated && !_useRegexAsMask)
                 HexBackColor = HexNotValidatedColor;

@@ -162,13 +162,15 @@ namespace ZTGraphicLib.GraphicsObjects
                     // The Bitmap is created before the name is checked, so files with unknown
                     // names are still decoded and their images are never stored.
                     Image image = new Bitmap(imageFilePath);
+                    // The extension is kept with the image for GetImageFilePath.
+                    image.Tag = Path.GetExtension(imageFilePath);
                     Enum zTStoredImage = EnumHelper.GetEnumFromString(typeof(ZTStoredImage), fileName);
                     if(zTStoredImage != null)
                     {
                         // Two files with the same name and different extensions, such as "a.png"
-                        // and "a.jpg", map to one key; the second Add throws and the catch stops
-                        // loading the remaining files.
-                        _globalImages.Add((ZTStoredImage)zTStoredImage, image);
+                        // and "a.jpg", map to one key; the second replaces the first and the
+                        // remaining files still load.
+                        _globalImages[(ZTStoredImage)zTStoredImage] = image;
                     }
                 }
 
@@ -205,10 +207,9 @@ namespace ZTGraphicLib.GraphicsObjects
             if(image == ZTStoredImage.no_image)
                 return string.Empty;
 
-            // The path is built with a ".png" extension whatever extension the loaded file
-            // actually had.
+            // The path is built with the extension of the file the image was loaded from.
             if(Utility.IsDesignTime == false && _globalImages.ContainsKey(image))
-                return Path.Combine(GetFormFactorResourcesPath(), "images") + @"\" + image.ToString() + ".png";
+                return Path.Combine(GetFormFactorResourcesPath(), "images") + @"\" + image.ToString() + _globalImages[image].Tag;
 
             return string.Empty;
         }

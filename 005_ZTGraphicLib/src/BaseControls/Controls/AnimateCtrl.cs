@@ -66,10 +66,13 @@ namespace ZTGraphicLib.BaseControls.Controls
             int xPost = _currentFrame * _frameWidth;
             Rectangle cropArea = new Rectangle(xPost, 0, _frameWidth, _frameHeight);
 
-            e.Graphics.FillRectangle(new SolidBrush(this.BackColor), base.ClientRectangle);
+            using (SolidBrush brush = new SolidBrush(this.BackColor))
+                e.Graphics.FillRectangle(brush, base.ClientRectangle);
 
-            // Draws only the current frame's slice at the control's origin.
-            e.Graphics.DrawImage(_bitmap, 0, 0, cropArea, GraphicsUnit.Pixel);
+            // Draws only the current frame's slice at the control's origin; before a bitmap is
+            // set only the background is drawn.
+            if (_bitmap != null)
+                e.Graphics.DrawImage(_bitmap, 0, 0, cropArea, GraphicsUnit.Pixel);
         }
 
         private void timer1_Tick(object sender, EventArgs e)

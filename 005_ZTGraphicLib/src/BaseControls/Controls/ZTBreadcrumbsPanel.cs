@@ -43,8 +43,13 @@ namespace ZTGraphicLib.BaseControls.Controls
         /// </summary>
         public void ShowBreadcrumbs(int _currentStep, int _numberOfSteps)
         {
-            // Clearing first keeps repeated calls from stacking old markers.
+            // Clearing first keeps repeated calls from stacking old markers, and the old markers
+            // are disposed.
+            Control[] markers = new Control[this.Controls.Count];
+            this.Controls.CopyTo(markers, 0);
             this.Controls.Clear();
+            foreach (Control marker in markers)
+                marker.Dispose();
             for (int i = 0; i < _numberOfSteps; i++)
             {
                 ZTControl box = new ZTControl();
@@ -74,9 +79,9 @@ namespace ZTGraphicLib.BaseControls.Controls
         private Point GetBreadcrumbLocation(int _breadcrumbWidth, int _breadcrumbIndex, int _numberOfSteps)
         {
             // Centers the row: a Width of 300, 5 steps and a 20-pixel marker give (300-100)/2 =
-            // 100. If the row is wider than the panel, Abs flips the negative offset to positive
-            // instead of clipping.
-            int startX = Math.Abs((Width - _numberOfSteps * _breadcrumbWidth) / 2);
+            // 100. If the row is wider than the panel, the offset is negative and both ends are
+            // clipped alike.
+            int startX = (Width - _numberOfSteps * _breadcrumbWidth) / 2;
             return new Point(startX + _breadcrumbIndex * _breadcrumbWidth, 0);
         }
         #endregion

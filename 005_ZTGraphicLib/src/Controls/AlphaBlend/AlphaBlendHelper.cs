@@ -316,11 +316,14 @@ namespace ZTGraphicLib.Controls.AlphaBlend
         {
             // Returns null for no_image or an image UploadInterfacedImages did not load (its
             // native imaging exists only on Windows CE): GDI+ then draws the loaded image, alpha
-            // included. imgRect holds right and bottom in Width and Height, as the native RECT does.
+            // included, and nothing for no_image or an image with no file or resource. imgRect
+            // holds right and bottom in Width and Height, as the native RECT does.
             IImage image = InterfacedImages.GetAlphaImage(img);
             if (image == null)
             {
-                gfx.DrawImage(FormFactor.GetImage(img), imgRect.X, imgRect.Y, imgRect.Width - imgRect.X, imgRect.Height - imgRect.Y);
+                Image loaded = FormFactor.GetImage(img);
+                if (loaded != null)
+                    gfx.DrawImage(loaded, imgRect.X, imgRect.Y, imgRect.Width - imgRect.X, imgRect.Height - imgRect.Y);
                 return;
             }
             IntPtr hdc = gfx.GetHdc();
@@ -334,9 +337,10 @@ namespace ZTGraphicLib.Controls.AlphaBlend
             IntPtr hdc = gfx.GetHdc();
             Rectangle r = imgRect;
             // The file is decoded again on every call; a missing or unreadable file leaves image
-            // null.
+            // null, and nothing is drawn.
             IImage image = InterfacedImages.GetAlphaImage(imagePath);
-            image.Draw(hdc, ref r, IntPtr.Zero);
+            if (image != null)
+                image.Draw(hdc, ref r, IntPtr.Zero);
             gfx.ReleaseHdc(hdc);
         }
     }

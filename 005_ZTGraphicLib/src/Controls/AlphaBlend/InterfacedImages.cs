@@ -55,9 +55,10 @@ namespace ZTGraphicLib.Controls.AlphaBlend
                 foreach(string imageFilePath in imagesFilePath)
                 {
                     string fileName = Path.GetFileNameWithoutExtension(imageFilePath);
-                    // This Bitmap is decoded but never used or disposed; it only makes undecodable
-                    // files throw before the native load.
+                    // This Bitmap is decoded and disposed unused; it only makes undecodable files
+                    // throw before the native load.
                     Image image = new Bitmap(imageFilePath);
+                    image.Dispose();
                     Enum zTStoredImage = EnumHelper.GetEnumFromString(typeof(ZTStoredImage), fileName);
                     if(zTStoredImage != null)
                     {
@@ -67,9 +68,9 @@ namespace ZTGraphicLib.Controls.AlphaBlend
                         // parameter holds.
                         factory.CreateImageFromFile(imageFilePath, out img);
 
-                        // A repeated base name with another extension throws here and the catch
-                        // ends the load early, leaving the images loaded so far.
-                        _globalImagesInterfaces.Add((ZTStoredImage)zTStoredImage, img);
+                        // A repeated base name with another extension replaces the image loaded
+                        // before it, and the load goes on.
+                        _globalImagesInterfaces[(ZTStoredImage)zTStoredImage] = img;
                     }
                 }
             }

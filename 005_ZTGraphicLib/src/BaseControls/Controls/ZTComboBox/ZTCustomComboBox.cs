@@ -162,13 +162,13 @@ namespace ZTGraphicLib.BaseControls.Controls.ZTComboBox
         {
             if (_item != null)
             {
-                // If DisplayMember names a property whose value is null, ToString throws here; a
-                // missing property falls back to the item's own ToString.
+                // A property value of null reads as empty text; a missing property falls back to
+                // the item's own ToString.
                 if (_displayMember != string.Empty)
                 {
                     PropertyInfo prop = _item.GetType().GetProperty(_displayMember);
                     if (prop != null)
-                        return prop.GetValue(_item, null).ToString();
+                        return Convert.ToString(prop.GetValue(_item, null));
                     else
                         return _item.ToString();
                 }
@@ -221,6 +221,7 @@ namespace ZTGraphicLib.BaseControls.Controls.ZTComboBox
             // time.
             popupList = new ZTCustomComboBoxPopup(GetItemsList());
             popupList.Name = "ZTCustomComboBoxPopup";
+            popupList.Location = popupListLocation;
             popupList.MouseDown += new MouseEventHandler(popupList_MouseDown);
             popupList.ItemSelected += new ZTCustomComboBoxPopup.ItemSelectedEventHandler(popupList_ItemSelected);
 
