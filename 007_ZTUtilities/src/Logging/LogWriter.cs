@@ -238,9 +238,11 @@ namespace ZTUtilities.Logging
 
         public static void WriteLogEntry(String messageLog, LogLevel levelMessage, bool forced)
         {
-            // One caller at a time, so only one writer thread is started.
-            lock (bufferSyncObject)
-                InitializeLocal();
+            // Until the settings are read, one caller at a time, so only one writer thread is
+            // started; once read, no lock is taken here.
+            if (!initialized)
+                lock (bufferSyncObject)
+                    InitializeLocal();
             // Lower enum values are more important; an entry is kept when its level is at or below
             // the configured level, once the settings are read and the writer thread runs.
             if (initialized && levelMessage <= _logLevel)
