@@ -1,8 +1,10 @@
 using System.IO;
+using System.Reflection;
 using BravoNor;
 using CommonUtilities.ConstantValues;
 using SQLiteDBManager;
 using Xunit;
+using ZTUtilities.Logging;
 
 namespace ZTApps.Tests
 {
@@ -28,6 +30,8 @@ namespace ZTApps.Tests
             finally
             {
                 Program.Stop();
+                // Stop ends the log writer for good; the next log call starts it again, as the tests after this one need
+                typeof(LogWriter).GetField("initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
             }
             string log = File.ReadAllText(Path.Combine(Cvd.DIR_APP_LOGS, Configuration.GetValue(SectionDef.Logging, ParamDef.FileName)));
             Assert.Contains("ZTApps [", log);
